@@ -17,7 +17,7 @@ namespace BeldeVia
         /// </summary>
         private IntegralAwardGrid[] mIntegralAwardGrids = new IntegralAwardGrid[3];
 
-        public ItemActivityWeekIntegralAward(WindowBase owner, GameObject parent, string rename)
+        public ItemActivityWeekIntegralAward(WindowBase owner, GameObject parent, string rename = null)
             : base(owner, parent, rename)
         {
             mSpriteBg = Sprite("Sprite_Bg");

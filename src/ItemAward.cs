@@ -22,7 +22,7 @@ namespace BeldeVia
         /// <param name="owner"> 挂载点窗口</param>
         /// <param name="parent">挂载点父物体</param>
         /// <param name="rename">重命名</param>
-        public ItemAward(WindowBase owner, GameObject parent, string rename) : base(owner, parent, rename)
+        public ItemAward(WindowBase owner, GameObject parent, string rename = null) : base(owner, parent, rename)
         {
             mSprite_Quality = Sprite("Sprite_Quality");
             mSprite_Icon = Sprite("Sprite_Icon");

@@ -14,7 +14,7 @@ namespace BeldeVia
         /// NGUI colour markup wraps the buff name, and [-] restores the previous colour.
         /// </summary>
         private string buffFormat = "[E9B42BFF]{0}[-]";
-        public ItemEquipDetailBuff(WindowBase owner, GameObject parent, string rename) : base(owner, parent, rename)
+        public ItemEquipDetailBuff(WindowBase owner, GameObject parent, string rename = null) : base(owner, parent, rename)
         {
             mLabel_buff = Label("Label_buff");
         }

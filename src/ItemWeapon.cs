@@ -8,7 +8,7 @@ namespace BeldeVia
     /// </summary>
     public class ItemWeapon : WindowItem
     {
-        public ItemWeapon(WindowBase owner, GameObject parent, string rename) : base(owner, parent, rename)
+        public ItemWeapon(WindowBase owner, GameObject parent, string rename = null) : base(owner, parent, rename)
         {
             mLabelName = Label("Label_Name");
             // The label in the prefab must already carry UILocalize, because SetItemWeaponData

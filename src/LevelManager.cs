@@ -174,7 +174,7 @@ namespace BeldeVia
         /// <summary>
         /// 预构建该关卡需要的Prefab
         /// </summary>
-        public void BuildUnitHash(bool gameplay)
+        public void BuildUnitHash(bool gameplay = true)
         {
             //对所有已知将要用到的特效,音效,Prefab进行预加载对象池
             PreLoadAll();
@@ -379,7 +379,7 @@ namespace BeldeVia
                 {
                     foreach (var aitme in actionlist)
                     {
-                        Action act;
+                        Data.Action act;
                         if (item.Value.TryGetValue(aitme, out act))
                         {
                             PreHandleAction(act);
@@ -421,7 +421,7 @@ namespace BeldeVia
             mSpawnMonsterList.Add(info);
         }
 
-        private void PreHandleAction(Action action)
+        private void PreHandleAction(Data.Action action)
         {
             foreach (var item in action.EventList)
             {

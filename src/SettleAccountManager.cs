@@ -1,5 +1,5 @@
 using VALLANIA;
-using PackageTransceiver;
+using static PackageTransceiver;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,5 @@
 using System;
+using VALLANIA;
 using BeldeVia.Deploy;
 
 namespace BeldeVia

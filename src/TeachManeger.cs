@@ -65,7 +65,7 @@ namespace BeldeVia
         /// Same as the single-step overload, but fires when the current step is any entry in the
         /// array. An empty array never fires.
         /// </summary>
-        public void SendStepBeginMsg(int[] steps)
+        public void SendStepBeginMsg(params int[] steps)
         {
             if (Singleton<GameDataManager>.Instance.TeachStep >= GameDataManager.MaxTeachStep)
                 return;

@@ -14,7 +14,7 @@ namespace BeldeVia
 
         }
 
-        public EGameStateType StateType { get { return EGameStateType.EGST_Teach; } }
+        public EGameStateType StateType { get { return EGameStateType.EGST_TryPlay; } }
 
         public void Init()
         {

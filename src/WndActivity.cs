@@ -77,13 +77,13 @@ namespace BeldeVia
 		{
 			Hide();
 			Window<WndActivityDaily>.Instance.Open(true);
-			Window<WndMenu>.Instance.SetMenuState (EMenuState.EMS_ActivityDaily);
+			Window<WndMenu>.Instance.SetMenuState (EMenuState.EMS_ActivityDaily, false);
 		}
 		public void OpenActivityWeekView()
 		{
 			Hide();
 			Window<WndActivityWeekView>.Instance.Open(true);
-			Window<WndMenu>.Instance.SetMenuState (EMenuState.EMS_ActivityWeekView);
+			Window<WndMenu>.Instance.SetMenuState (EMenuState.EMS_ActivityWeekView, false);
 		}
 
 	}

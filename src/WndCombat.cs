@@ -1241,7 +1241,7 @@ namespace BeldeVia
         /// Buttons that are not found are skipped. The parent variant hides the whole parent
         /// object.
         /// </summary>
-        public void ShieldingButton(string[] names)
+        public void ShieldingButton(params string[] names)
         {
             for (int i = 0; i < names.Length; i++)
             {
@@ -1253,7 +1253,7 @@ namespace BeldeVia
             }            
         }
 
-        public void ShieldingButtonParent(string[] names)
+        public void ShieldingButtonParent(params string[] names)
         {
             for (int i = 0; i < names.Length; i++)
             {

@@ -429,11 +429,11 @@ namespace BeldeVia
                 else
                 {
                     var kvc = new KeyValuePair<int, EquipmentDataEntity>(p, equipmentDataEntity);
-                    var kv = new List<KeyValuePair<int, EquipmentDataEntity>>
+                    var kvList = new List<KeyValuePair<int, EquipmentDataEntity>>
                     {
                         kvc
                     };
-                    curEquiped.Add(star, kv);
+                    curEquiped.Add(star, kvList);
                 }
             }
 

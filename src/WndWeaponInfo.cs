@@ -451,7 +451,7 @@ namespace BeldeVia
         private void OpenWndUpLv()
         {
             Window<WndUpLv>.Instance.Open(true);
-            Window<WndUpLv>.Instance.InitWndUpLv(WndUpLv.EUpLvType.EUT_Weapon, this);
+            Window<WndUpLv>.Instance.InitWndUpLv(WndUpLv.EUpLvType.EUT_Weapon, this, null);
         }
 
         //worn Weapon
