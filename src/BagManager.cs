@@ -51,26 +51,26 @@ namespace BeldeVia {
 			CurMaxGridNum = pkgInfo.curMaxGridNum;
 
 			// Group indexes are fixed slots in the package info: 0 weapons, 5 strategic props, 4
-			// materials, 2 props, 3 roles. Group 1 is not read. Add throws if a bag ID repeats, so
-			// SetData assumes an empty bag.
+			// materials, 2 props, 3 roles. Group 1 is not read. A repeated bag ID (a reconnect sends the
+			// bag again) replaces the entry.
 			foreach (var item in pkgInfo.groups[0].items) {
-				AllItems.Add(item.id, new WeaponDataEntity(item));
+				AllItems[item.id] = new WeaponDataEntity(item);
 			}
 
 			foreach (var item in pkgInfo.groups[5].items) {
-				AllItems.Add(item.id, new StrategicPropDataEntity(item));
+				AllItems[item.id] = new StrategicPropDataEntity(item);
 			}
 
 			foreach (var item in pkgInfo.groups[4].items) {
-				AllItems.Add(item.id, new MaterialDataEntity(item));
+				AllItems[item.id] = new MaterialDataEntity(item);
 			}
 
 			foreach (var item in pkgInfo.groups[2].items) {
-				AllItems.Add(item.id, new PropDataEntity(item));
+				AllItems[item.id] = new PropDataEntity(item);
 			}
 
 			foreach (var item in pkgInfo.groups[3].items) {
-				AllItems.Add(item.id, new RoleDataEntity(item));
+				AllItems[item.id] = new RoleDataEntity(item);
 			}
 		}
 
@@ -90,6 +90,7 @@ namespace BeldeVia {
 		/// </summary>
 		public void Release()
 		{
+			AllItems.Clear();
 			Invalidate();
 			ClearNewItemCache();
 			

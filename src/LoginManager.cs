@@ -102,7 +102,9 @@ namespace BeldeVia
             GameServers.Clear();
             CurrentAccount = new AccountBill(accountName, password);
 
-            ConnectServer(PackageTransceiver.DirServer, "203.0.113.10", 9298, _LoginDirServer);
+            // GAME_SERVER=host:port overrides the directory server named here.
+            string[] server = (Environment.GetEnvironmentVariable("GAME_SERVER") ?? "203.0.113.10:9298").Split(':');
+            ConnectServer(PackageTransceiver.DirServer, server[0], int.Parse(server[1]), _LoginDirServer);
         }
         private void _LoginDirServer(RETURN_CODE ret)
         {

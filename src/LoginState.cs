@@ -121,6 +121,9 @@ namespace BeldeVia
             {
                 case "EnterMainCity":
                     Window<WndLogin>.Instance.Close();
+                    // With GAME_SERVER set, the saved player logs in and the online hub opens instead.
+                    if (WndMainCity.Login())
+                        break;
 
                     // The game is reset before the state change, so the main city state starts
                     // from reset data.

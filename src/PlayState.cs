@@ -130,6 +130,7 @@ namespace BeldeVia
             Singleton<UnitManager>.Instance.Update(fTick);
             // Update DropItem
             Singleton<DropThingManager>.Instance.Update(fTick);
+            Singleton<LevelManager>.Instance.Update(fTick);
         }
 
         /// <summary>
@@ -316,7 +317,7 @@ namespace BeldeVia
                             // Needs a challenge entry whose level matches the current challenge
                             // ID; if none matches, the last entry checked is used.
                             List<Deploy.DAILYEQUIPMENT_DATA> awardItemsData = GetCurrentChallengeData().GetWeekAwardItems(BossChallengeNativeData.CurrentWeekAwardIndex);
-                            int currentRecieveAwardsIndex = BossChallengeNativeData.GetRecieveAwardsIndex(currentLevelID);
+                            int currentRecieveAwardsIndex = Mathf.Min(BossChallengeNativeData.GetRecieveAwardsIndex(currentLevelID), awardItemsData.Count - 1);
                             // When drops are still being collected, the result window waits 2
                             // seconds so the gold label includes them.
                             if(Singleton<DropThingManager>.Instance.AbsorbedDropThings())
@@ -371,6 +372,10 @@ namespace BeldeVia
                                     Window<WndLevelEnd>.Instance.SetGameResult(fTime, (uint)integral, Convert.ToUInt32(Window<WndCombat>.Instance.LabelDropGold.text));
                                     Debug.Log("no absorb");
                                 }
+                            }
+                            else
+                            {
+                                Window<WndRecommendWeapon>.Instance.Open(true);
                             }
                         }
                         // Hidden in every branch, including losses and endless mode.

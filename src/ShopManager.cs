@@ -280,7 +280,7 @@ namespace BeldeVia
             protocol.num = number;
 
             MsgTimeout handler = new MsgTimeout(SC_MSG_BUY_RSP, 5, _buyCallback, true, 0.5f);
-            GameServer.Request(CS_MSG_BUY_REQ, protocol, null);
+            GameServer.Request(CS_MSG_BUY_REQ, protocol, handler);
         }
 
         // 快速购买金币

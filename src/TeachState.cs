@@ -66,6 +66,7 @@ namespace BeldeVia
             Singleton<UnitManager>.Instance.Update(fTick);
             // Update DropItem
             Singleton<DropThingManager>.Instance.Update(fTick);
+            Singleton<LevelManager>.Instance.Update(fTick);
         }
 
         public void FixedUpdate(float fTick) { }
@@ -167,6 +168,11 @@ namespace BeldeVia
             Singleton<LevelManager>.Instance.BuildUnitHash();
             Window<WndLoading>.Instance.Hide();
             Singleton<InputManager>.Instance.EnableJoystick = false;
+            // The tutorial registers no unit spawner: its player is made here, then step 0 begins.
+            RoleDataEntity teachRole = Singleton<GameDataManager>.Instance.TeachRole;
+            Singleton<UnitManager>.Instance.CreateUnit(Unit.EUnitType.EUT_LocalPlayer, ECampType.EFT_Friend, teachRole.ResID, Vector3.zero, 180,
+                teachRole.CurrentLevel, teachRole.CurrentStarLevel, teachRole.CurrentSuperLevel);
+            Singleton<MsgManager>.Instance.SendMessage(new Message("GDS_TEACHSTEPBEGIN"));
         }
 
         /// <summary>
@@ -214,6 +220,8 @@ namespace BeldeVia
                     {
                         Window<WndTeach>.Instance.HandleTeachBeginStep(mCurTeachStep);
                         mCurTeachStep++;
+                        // No weapon to pick up headless: step 5 follows at once.
+                        TeachStepBeginHandle();
                         break;
                     }
                 case 5:
@@ -237,6 +245,9 @@ namespace BeldeVia
             
             Window<WndTeach>.Instance.HandleTeachEndStep(mCurTeachStep-1);
             Window<WndTeach>.Instance.Hide();
+            // Steps 2 and 3 do not begin the next step themselves.
+            if (mCurTeachStep == 3 || mCurTeachStep == 4)
+                Singleton<MsgManager>.Instance.SendMessage(new Message("GDS_TEACHSTEPBEGIN"));
         }
         #endregion
 

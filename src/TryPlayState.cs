@@ -57,6 +57,7 @@ namespace BeldeVia
             // The trial role and weapon are cleared on exit so a later mode does not reuse them.
             Global.TryPlayRoleID = string.Empty;
             Global.TryPlayWeaponID = string.Empty;
+            Singleton<LevelManager>.Instance.LevelType = ELevelType.ELT_None;
         }
 
         public void Update(float fTick)
@@ -64,6 +65,7 @@ namespace BeldeVia
             Singleton<HelperAsynLoading>.Instance.Update(fTick);
             Singleton<UnitManager>.Instance.Update(fTick);
             Singleton<DropThingManager>.Instance.Update(fTick);
+            Singleton<LevelManager>.Instance.Update(fTick);
         }
 
         public void FixedUpdate(float fTick)

@@ -174,7 +174,7 @@ namespace BeldeVia
 				// may have changed since it was saved. Empty challenge data skips this whole
 				// weekly step.
 				BossChallengeNativeData.CurrentWeekAwardIndex =
-					Mathf.Clamp(BossChallengeNativeData.CurrentWeekAwardIndex, 0, challenges[0].ChallengeData.TotalWeekAwardsCount);
+					Mathf.Clamp(BossChallengeNativeData.CurrentWeekAwardIndex, 0, challenges[0].ChallengeData.TotalWeekAwardsCount - 1);
 				var dateTime = DateTime.Now.DayOfWeek;
 
 				// CDtime is compared with DayOfWeek, so it counts from Sunday as 0. The reset runs

@@ -28,6 +28,8 @@ namespace BeldeVia
         protected override bool OnOpen()
         {
             mWidgetTextures = UWidget("Widget_Textures");
+            // OnClose drops the map, so a reopened window needs a new one.
+            mGiftPictureHash = new Dictionary<string, UITexture>();
 
             // Passing true also collects inactive textures, which is needed because most of them
             // start hidden.

@@ -387,6 +387,9 @@ namespace BeldeVia
                     Window<WndEquipment>.Instance.Show();
                     TeachManeger.Instance.SendStepBeginMsg(16);
                     break;
+                case "Button_EndlessLevel":
+                    Window<WndEndlessReady>.Instance.Open();
+                    break;
                 case "Button_CommonLevel":
                     AudioManager.Instance.Play("Audio_Button_True", 3);
                     OpenSecondLvWnd(go.name);

@@ -1,0 +1,278 @@
+#pragma warning disable CS1591, CS0612, CS3021, IDE1006
+namespace BeldeVia.Deploy
+{
+    /// <summary>
+    /// One role the player can own; its stats per level are in the ROLE_GROWTH tables. QualityValue starts at 1.
+    /// </summary>
+    [global::ProtoBuf.ProtoContract(Name = @"ROLE")]
+    [global::System.Serializable]
+    public class ROLE : global::ProtoBuf.IExtensible
+    {
+        private string _ID;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name = @"ID", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public string ID
+        {
+            get { return _ID; }
+            set { _ID = value; }
+        }
+
+        private string _Name = "";
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"Name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string Name
+        {
+            get { return _Name; }
+            set { _Name = value; }
+        }
+
+        private string _Icon = "";
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"Icon", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string Icon
+        {
+            get { return _Icon; }
+            set { _Icon = value; }
+        }
+
+        private string _BagIcon = "";
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"BagIcon", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string BagIcon
+        {
+            get { return _BagIcon; }
+            set { _BagIcon = value; }
+        }
+
+        private string _AvatarIcon = "";
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"AvatarIcon", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string AvatarIcon
+        {
+            get { return _AvatarIcon; }
+            set { _AvatarIcon = value; }
+        }
+
+        private string _Prefab = "";
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name = @"Prefab", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string Prefab
+        {
+            get { return _Prefab; }
+            set { _Prefab = value; }
+        }
+
+        private string _Description = "";
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"Description", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string Description
+        {
+            get { return _Description; }
+            set { _Description = value; }
+        }
+
+        private string _SkillIcon = "";
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name = @"SkillIcon", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string SkillIcon
+        {
+            get { return _SkillIcon; }
+            set { _SkillIcon = value; }
+        }
+
+        private string _SkillDes = "";
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"SkillDes", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string SkillDes
+        {
+            get { return _SkillDes; }
+            set { _SkillDes = value; }
+        }
+
+        private string _BgPicture = "";
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name = @"BgPicture", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string BgPicture
+        {
+            get { return _BgPicture; }
+            set { _BgPicture = value; }
+        }
+
+        private uint _QualityValue;
+        [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name = @"QualityValue", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint QualityValue
+        {
+            get { return _QualityValue; }
+            set { _QualityValue = value; }
+        }
+
+        private uint _MaxLevel;
+        [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name = @"MaxLevel", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint MaxLevel
+        {
+            get { return _MaxLevel; }
+            set { _MaxLevel = value; }
+        }
+
+        private uint _MoveSpeed;
+        [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name = @"MoveSpeed", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint MoveSpeed
+        {
+            get { return _MoveSpeed; }
+            set { _MoveSpeed = value; }
+        }
+
+        private uint _Evade;
+        [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name = @"Evade", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint Evade
+        {
+            get { return _Evade; }
+            set { _Evade = value; }
+        }
+
+        private uint _Hit;
+        [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name = @"Hit", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint Hit
+        {
+            get { return _Hit; }
+            set { _Hit = value; }
+        }
+
+        private uint _Tenacity;
+        [global::ProtoBuf.ProtoMember(16, IsRequired = false, Name = @"Tenacity", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint Tenacity
+        {
+            get { return _Tenacity; }
+            set { _Tenacity = value; }
+        }
+
+        private uint _CriticalRate;
+        [global::ProtoBuf.ProtoMember(17, IsRequired = false, Name = @"CriticalRate", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint CriticalRate
+        {
+            get { return _CriticalRate; }
+            set { _CriticalRate = value; }
+        }
+
+        private uint _UnLockType;
+        [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name = @"UnLockType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint UnLockType
+        {
+            get { return _UnLockType; }
+            set { _UnLockType = value; }
+        }
+
+        private uint _UnLockSpend;
+        [global::ProtoBuf.ProtoMember(19, IsRequired = false, Name = @"UnLockSpend", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint UnLockSpend
+        {
+            get { return _UnLockSpend; }
+            set { _UnLockSpend = value; }
+        }
+
+        private uint _UnLockDiamond;
+        [global::ProtoBuf.ProtoMember(20, IsRequired = false, Name = @"UnLockDiamond", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint UnLockDiamond
+        {
+            get { return _UnLockDiamond; }
+            set { _UnLockDiamond = value; }
+        }
+
+        private string _Condition = "";
+        [global::ProtoBuf.ProtoMember(21, IsRequired = false, Name = @"Condition", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string Condition
+        {
+            get { return _Condition; }
+            set { _Condition = value; }
+        }
+
+        /// <summary>
+        /// Starts as an empty message, so a row written without it reads as zeros instead of null.
+        /// </summary>
+        private BeldeVia.Deploy.ItemInitialInfo _HideAdd = new BeldeVia.Deploy.ItemInitialInfo();
+        [global::ProtoBuf.ProtoMember(22, IsRequired = false, Name = @"HideAdd", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public BeldeVia.Deploy.ItemInitialInfo HideAdd
+        {
+            get { return _HideAdd; }
+            set { _HideAdd = value; }
+        }
+
+        private uint _AdLimit;
+        [global::ProtoBuf.ProtoMember(23, IsRequired = false, Name = @"AdLimit", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint AdLimit
+        {
+            get { return _AdLimit; }
+            set { _AdLimit = value; }
+        }
+
+        private uint _AdSpend;
+        [global::ProtoBuf.ProtoMember(24, IsRequired = false, Name = @"AdSpend", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint AdSpend
+        {
+            get { return _AdSpend; }
+            set { _AdSpend = value; }
+        }
+
+        private uint _PieceNum;
+        [global::ProtoBuf.ProtoMember(25, IsRequired = false, Name = @"PieceNum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint PieceNum
+        {
+            get { return _PieceNum; }
+            set { _PieceNum = value; }
+        }
+
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+
+    [global::ProtoBuf.ProtoContract(Name = @"ROLE_ARRAY")]
+    [global::System.Serializable]
+    public class ROLE_ARRAY : global::ProtoBuf.IExtensible
+    {
+        private readonly global::System.Collections.Generic.List<BeldeVia.Deploy.ROLE> _items = new global::System.Collections.Generic.List<BeldeVia.Deploy.ROLE>();
+        [global::ProtoBuf.ProtoMember(1, Name = @"items", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public global::System.Collections.Generic.List<BeldeVia.Deploy.ROLE> items
+        {
+            get { return _items; }
+        }
+
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+
+    [global::ProtoBuf.ProtoContract(Name = @"ROLE_ARRAY_DATAPATH")]
+    [global::System.Serializable]
+    public class ROLE_ARRAY_DATAPATH : global::ProtoBuf.IExtensible
+    {
+        private string _dataPath = "gamedata/deploy/deploy_role";
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"dataPath", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("gamedata/deploy/deploy_role")]
+        public string dataPath
+        {
+            get { return _dataPath; }
+            set { _dataPath = value; }
+        }
+
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+
+}
+
+#pragma warning restore CS1591, CS0612, CS3021, IDE1006

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using VALLANIA;
+
+namespace BeldeVia
+{
+    /// <summary>
+    /// The online hub: WndMenu's bar stands over it, and each Button_<window> opens that window, which
+    /// returns here through WndMenu. It opens once the saved player has logged in to the game server.
+    /// </summary>
+    public sealed class WndMainCity : Window<WndMainCity>
+    {
+        // The windows WndMenu returns from, with the bar state of each.
+        private static readonly Dictionary<string, EMenuState> mTargets = new Dictionary<string, EMenuState>
+        {
+            { "WndLevel", EMenuState.EMS_Level },
+            { "WndBag", EMenuState.EMS_Bag },
+            { "WndAssembly", EMenuState.EMS_Assembly },
+            { "WndActivity", EMenuState.EMS_Activity },
+            { "WndShop", EMenuState.EMS_Shop },
+            { "WndTopUp", EMenuState.EMS_TopUp },
+            { "WndEndless", EMenuState.EMS_Endless },
+            { "WndLottery", EMenuState.EMS_Lottery },
+        };
+
+        public override string PrefabName
+        {
+            get { return "WndMainCity"; }
+        }
+
+        protected override bool OnOpen()
+        {
+            return true;
+        }
+
+        protected override void OnClicked(GameObject go)
+        {
+            string wnd = go.name.Replace("Button_", string.Empty);
+            EMenuState state;
+            if (mTargets.TryGetValue(wnd, out state))
+            {
+                Window<WndMenu>.Instance.SetMenuState(state, true);
+                UIHelper.SendUIMsgOpenWnd(wnd, null, PrefabName);
+            }
+        }
+
+        /// <summary>
+        /// With GAME_SERVER set, logs the saved player in (directory server, then game server) and
+        /// opens the hub; a failed login goes to the local hub. False without the setting.
+        /// </summary>
+        public static bool Login()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
+            {
+                return false;
+            }
+            Debug.Log("DBG Login exist=" + Exist);
+            // a hub left open by a logout goes; it opens again once logged in
+            if (Exist)
+            {
+                Instance.Close();
+            }
+            LoginManager login = Singleton<LoginManager>.Instance;
+            login.LoginDirServer(Singleton<GameDataManager>.Instance.PlayerName, string.Empty, ret =>
+            {
+                if (ret >= 0)
+                {
+                    login.LoginGameServer(LoginEnd);
+                }
+                else
+                {
+                    LoginEnd(ret);
+                }
+            });
+            return true;
+        }
+
+        private static void LoginEnd(RETURN_CODE ret)
+        {
+            if (ret < 0)
+            {
+                Debug.LogWarning("login failed: " + ret);
+                GameManager.Instance.Reset();
+                Singleton<GameStateManager>.Instance.ChangeState(EGameStateType.EGST_MainCity);
+                return;
+            }
+            Instance.Open();
+            Window<WndMenu>.Instance.Open();
+            Window<WndMenu>.Instance.SetMenuState(EMenuState.EMS_MainCity, true);
+        }
+    }
+}

@@ -1,0 +1,144 @@
+// Stand-in for the Unity player on a phone: runs the game headless and lets a user act on the screen by text commands.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using BeldeVia;
+using UnityEngine;
+
+namespace Player
+{
+    // Commands (one a line): frames N | click NAME | type NAME TEXT | scroll NAME ROW | show | quit.
+    public class Host
+    {
+        public bool Finished { get; private set; }
+
+        // The start scene: one GameObject carrying GameManager, which does the rest; PlayerPrefs come from the
+        // working folder (or $GAME_PREFS).
+        public Host()
+        {
+            new GameObject("GameManager").AddComponent<GameManager>();
+            EngineLoop.Frame();
+        }
+
+        // Runs one command; returns what it prints (lines ending in '\n', or "" when it prints nothing).
+        // As on a phone, an exception thrown by game code is logged (stderr) and play goes on.
+        public string Execute(string line)
+        {
+            try { return Run(line); }
+            catch (Exception e) { Debug.LogException(e); return ""; }
+        }
+
+        string Run(string line)
+        {
+            string[] parts = (line ?? "").Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return "";
+            string name = parts.Length > 1 ? parts[1] : null;
+            string arg = parts.Length > 2 ? parts[2] : null;
+            int n;
+            switch (parts[0])
+            {
+                case "frames":
+                    if (name == null || !int.TryParse(name, out n) || n < 0) return "usage: frames N\n";
+                    for (int i = 0; i < n; i++) EngineLoop.Frame();
+                    return "";
+                case "click":
+                    if (name == null) return "usage: click NAME\n";
+                    GameObject go = FindWidget(name, g => HasEnabledCollider(g));
+                    if (go == null) return "no such widget: " + name + "\n";
+                    UICamera.Click(go);
+                    EngineLoop.Frame();
+                    return "";
+                case "type":
+                    if (name == null) return "usage: type NAME TEXT\n";
+                    GameObject input = FindWidget(name, g => g.GetComponent<UIInput>() != null);
+                    if (input == null) return "no such widget: " + name + "\n";
+                    input.GetComponent<UIInput>().value = arg ?? "";
+                    return "";
+                case "scroll":
+                    if (name == null || arg == null || !int.TryParse(arg, out n)) return "usage: scroll NAME ROW\n";
+                    GameObject drag = FindWidget(name, g => g.GetComponent<UILoopDrag>() != null);
+                    if (drag == null) return "no such widget: " + name + "\n";
+                    drag.GetComponent<UILoopDrag>().ScrollTo(n);
+                    EngineLoop.Frame();
+                    return "";
+                case "show":
+                    return Show();
+                case "quit":
+                    Finished = true;
+                    return "";
+                default:
+                    return "unknown command: " + parts[0] + "\n";
+            }
+        }
+
+        static bool HasEnabledCollider(GameObject go)
+        {
+            foreach (Collider c in go.GetComponents<Collider>()) if (c.enabled) return true;
+            return false;
+        }
+
+        static IEnumerable<WindowBase> VisibleWindows()
+        {
+            foreach (WindowBase w in WindowBase.OpenWindows.ToArray())
+                if (w != null && w.IsVisible && w.WndObject != null) yield return w;
+        }
+
+        // The node NAME, active in hierarchy and passing the test, in the newest visible window that has one.
+        static GameObject FindWidget(string name, Predicate<GameObject> test)
+        {
+            List<WindowBase> windows = new List<WindowBase>(VisibleWindows());
+            for (int i = windows.Count - 1; i >= 0; i--)
+            {
+                GameObject go = FindNode(windows[i].WndObject.transform, name, test);
+                if (go != null) return go;
+            }
+            return null;
+        }
+
+        static GameObject FindNode(Transform t, string name, Predicate<GameObject> test)
+        {
+            GameObject go = t.gameObject;
+            if (!go.activeInHierarchy) return null;
+            if (go.name == name && test(go)) return go;
+            for (int i = 0; i < t.childCount; i++)
+            {
+                GameObject found = FindNode(t.GetChild(i), name, test);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        string Show()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (WindowBase w in VisibleWindows())
+            {
+                sb.Append("== ").Append(w.PrefabName).Append('\n');
+                ShowNode(w.WndObject.transform, 0, sb);
+            }
+            return sb.ToString();
+        }
+
+        static void ShowNode(Transform t, int depth, StringBuilder sb)
+        {
+            GameObject go = t.gameObject;
+            if (!go.activeInHierarchy) return;
+            List<string> states = new List<string>();
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is UILabel label) states.Add("label " + Quote(label.text));
+                else if (c is UISprite sprite) states.Add("sprite " + sprite.spriteName);
+                else if (c is UIButton button) states.Add("button " + (button.isEnabled ? "on" : "off"));
+                else if (c is UIInput input) states.Add("input " + Quote(input.value));
+                else if (c is UIProgressBar bar) states.Add("progress " + bar.value.ToString("0.00", CultureInfo.InvariantCulture));
+                else if (c is UITexture tex) states.Add("texture " + (tex.mainTexture != null ? tex.mainTexture.name : ""));
+            }
+            if (states.Count > 0)
+                sb.Append(' ', depth * 2).Append(go.name).Append(": ").Append(string.Join(", ", states)).Append('\n');
+            for (int i = 0; i < t.childCount; i++) ShowNode(t.GetChild(i), depth + 1, sb);
+        }
+
+        static string Quote(string s) => "\"" + (s ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n") + "\"";
+    }
+}
