@@ -17,7 +17,7 @@ public class PackageTransceiver
     public static PackageTransceiver DirServer { get; } = new PackageTransceiver();
 
     /// <summary>
-    /// Waits for the reply reply; when it is late, the callback gets ERR_NETWORK_TIMEOUT. With
+    /// Waits for the message reply; when it is late, the callback gets ERR_NETWORK_TIMEOUT. With
     /// screensaver set, WndScreensaver shows once the wait passes delay seconds.
     /// </summary>
     public class MsgTimeout

@@ -55,7 +55,6 @@ namespace BeldeVia
             {
                 return false;
             }
-            Debug.Log("DBG Login exist=" + Exist);
             // a hub left open by a logout goes; it opens again once logged in
             if (Exist)
             {
