@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 
 namespace Game.Tests
 {
@@ -11,6 +12,30 @@ namespace Game.Tests
         public readonly string Folder = Directory.CreateTempSubdirectory("game-test-").FullName;
 
         public string PrefsPath => Path.Combine(Folder, "PlayerPrefs.txt");
+
+        // A save with the tutorial done, so that the start opens the hub.
+        public static GameRun AtHub(params string[] keyValues)
+        {
+            var run = new GameRun();
+            run.Save("TeachStep", "18");
+            run.Save("PlayerName", "Tester");
+            for (int i = 0; i + 1 < keyValues.Length; i += 2)
+                run.Save(keyValues[i], keyValues[i + 1]);
+            return run;
+        }
+
+        public void Save(string key, string value)
+        {
+            File.AppendAllText(PrefsPath, key + "=" + value + "\n");
+        }
+
+        public string Saved(string key)
+        {
+            foreach (string line in File.ReadAllLines(PrefsPath))
+                if (line.StartsWith(key + "="))
+                    return line.Substring(key.Length + 1);
+            return null;
+        }
 
         public string Play(string commands, string server = null)
         {
@@ -39,6 +64,34 @@ namespace Game.Tests
         public void Dispose()
         {
             try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+
+    // The game server's stand-in on a free loopback port, for the online jobs.
+    public sealed class ServerRun : IDisposable
+    {
+        private readonly Process mProcess;
+
+        public readonly string Address;
+
+        public ServerRun()
+        {
+            var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + " 0")
+            {
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            mProcess = Process.Start(info);
+            mProcess.ErrorDataReceived += (s, e) => { };
+            mProcess.BeginErrorReadLine();
+            string line = mProcess.StandardOutput.ReadLine();
+            Address = "127.0.0.1:" + line.Substring("listening on ".Length).Trim();
+        }
+
+        public void Dispose()
+        {
+            mProcess.Kill(true);
+            mProcess.Dispose();
         }
     }
 }
