@@ -869,6 +869,11 @@ namespace BeldeVia
                 mEquipmentBackpack.Remove(key);
             }
             SaveEquipmentBackpack();
+            // the backpack window shows the same stock: its only feed
+            if (Window<WndBackpack>.Exist)
+            {
+                Window<WndBackpack>.Instance.UpdateEquipment(equipID, equipLvID, delta);
+            }
         }
 
         /// <summary>

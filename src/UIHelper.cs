@@ -365,6 +365,7 @@ namespace BeldeVia
                 return;
             }
             Singleton<CurrentEquip>.Instance.ChangeCommit(bagID, slot);
+            WndMainCity.FollowEquip();
             Singleton<CurrentEquip>.Instance.PushChange(ret =>
             {
                 if (ret >= 0 && Window<WndAssembly>.Exist)

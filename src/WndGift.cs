@@ -69,8 +69,8 @@ namespace BeldeVia
 
             foreach (Deploy.GIFTBAG gift in gifts)
             {
-                // Adding a key twice throws, so gift bag names must be unique; a reopen finds
-                // entries left from the last open, as OnClose never clears this map.
+                // Adding a key twice throws, so gift bag names must be unique; OnClose clears
+                // this map for the next open.
                 mGiftPictureHash.Add(gift.Name, ts[count]);
 
                 ItemGift item_gift = new ItemGift(this, mGridGift.gameObject, "ItemGift" + count, Label("Label_SPLabel#" + count), Label("Label_CPLabel#" + count), gift);
@@ -120,6 +120,7 @@ namespace BeldeVia
             }
             
             mGiftBagButtons.Clear();
+            mGiftPictureHash.Clear();
 
             UIHelper.ActionModelArcBall(true);
 

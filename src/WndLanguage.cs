@@ -97,6 +97,7 @@ namespace BeldeVia
         protected override bool OnClose()
         {
             data = null;
+            hasInit = false;
             return true;
         }
 

@@ -31,6 +31,11 @@ namespace BeldeVia
 
         protected override bool OnOpen()
         {
+            // opened hidden, as the local hub opens its sub-windows: WndUpLevel fills it before showing it
+            if (!Window<WndUpSucceed>.Exist)
+            {
+                Window<WndUpSucceed>.Instance.Open(false);
+            }
             return true;
         }
 
@@ -75,6 +80,19 @@ namespace BeldeVia
             return true;
         }
 
+        /// <summary>
+        /// The online windows read the loadout from Global (equipped marks, fill-ins, icons): it
+        /// follows the account's current equip.
+        /// </summary>
+        public static void FollowEquip()
+        {
+            CurrentEquip equip = Singleton<CurrentEquip>.Instance;
+            BeldeVia.Data.Global.Player = equip.Role;
+            BeldeVia.Data.Global.PriWeapon = equip.WeaponPrimary;
+            BeldeVia.Data.Global.SecWeapon = equip.WeaponSecondary;
+            BeldeVia.Data.Global.StrategicProp = equip.StrategicProp;
+        }
+
         private static void LoginEnd(RETURN_CODE ret)
         {
             if (ret < 0)
@@ -84,6 +102,9 @@ namespace BeldeVia
                 Singleton<GameStateManager>.Instance.ChangeState(EGameStateType.EGST_MainCity);
                 return;
             }
+            FollowEquip();
+            // today's daily and this week's weekly challenge levels, for WndActivity
+            Singleton<CareerManager>.Instance.UpdateChallengeRecord();
             Instance.Open();
             Window<WndMenu>.Instance.Open();
             Window<WndMenu>.Instance.SetMenuState(EMenuState.EMS_MainCity, true);

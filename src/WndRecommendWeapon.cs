@@ -101,6 +101,8 @@ namespace BeldeVia
                 DataStatisticOperator.OnPurchase("buy_" + recommendWeapon.Name, 1, (int)recommendWeapon.UnLockSpend);
             Singleton<GameDataManager>.Instance.UnLockWeapon(recommendWeapon.ResID, 0, recommendWeapon.HideAdd.ID, (int)recommendWeapon.HideAdd.Number);
             Singleton<GameDataManager>.Instance.EquipWeapon(recommendWeapon.ResID);
+            // bought once: the offer can't be charged again
+            Sprite("Button_Buy").gameObject.SetActive(false);
         }
 
         private void BackMainCity()

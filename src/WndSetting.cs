@@ -264,7 +264,8 @@ namespace BeldeVia
                     break;
                 //读取游戏
                 case "Button_LoadGame":
-                    if (!GPSManager.Instance.OpenSavedGameToSaveOrLoad(false))
+                    bool loaded = GPSManager.Instance.OpenSavedGameToSaveOrLoad(false);
+                    if (!loaded)
                     {//打开保存游戏面板失败，则说明未登入
                         Singleton<GPSManager>.Instance.ConnectToGoogleServices();
                     }
@@ -277,6 +278,12 @@ namespace BeldeVia
                             Window<WndTeachSecond>.Instance.ShowFingerPos(24);
                             TeachManeger.Instance.SendStepEndMsg();
                         }
+                    if (loaded)
+                    {// the loaded save replaces the one read at start (after the tutorial check above)
+                        GameDataManager.Instance.Init();
+                        Window<WndMain>.Instance.SetPlayerGold();
+                        Window<WndMain>.Instance.SetPlayerDiamond();
+                    }
                     break;
 
                 case "Button_Language":

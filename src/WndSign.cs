@@ -232,6 +232,7 @@ namespace BeldeVia
         public void SetButtonState(bool isSigned, bool isToday) {
             if (isSigned) {
                 mSpriteSigned.gameObject.SetActive(true);
+                mButtonSign.isEnabled = false;
             }
             else {
                 mSpriteSigned.gameObject.SetActive(false);

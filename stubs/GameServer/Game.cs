@@ -330,7 +330,7 @@ namespace BeldeVia.Server
             var food = req.items.Select(c => a.Bag.TryGetValue(c.id, out var i) ? i : null).ToList();
             var bag = new SC_PKG_BAG_UPDATE_ITEM_RSP();
             RETURN_CODE ret = RETURN_CODE.SUCCESS;
-            if (target == null || food.Count == 0 || food.Any(i => i == null || i == target || a.Avatar.Contains(i.id)) || food.Distinct().Count() != food.Count)
+            if (target == null || food.Count == 0 || food.Any(i => i == null || i == target || a.Avatar.Take(3).Contains(i.id)) || food.Distinct().Count() != food.Count)
             {
                 ret = RETURN_CODE.ERR_INVALID_PARAM;
             }
@@ -352,6 +352,11 @@ namespace BeldeVia.Server
                     a.Gold -= gold;
                     foreach (var i in food)
                     {
+                        // the client's fill-in may feed the equipped strategic prop: its slot empties
+                        if (a.Avatar[(int)AVATAR_ITEM_SLOT.ITEM_SLOT_WEAPON_PROP] == i.id)
+                        {
+                            a.Avatar[(int)AVATAR_ITEM_SLOT.ITEM_SLOT_WEAPON_PROP] = 0;
+                        }
                         bag.items.Add(a.Take(i, 1));
                     }
                     target.exp += exp;

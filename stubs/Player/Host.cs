@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Player
 {
-    // Commands (one a line): frames N | click NAME | type NAME TEXT | scroll NAME ROW | show | quit.
+    // Commands (one a line): frames N | click NAME [N] | type NAME TEXT | scroll NAME ROW | show | quit.
     public class Host
     {
         public bool Finished { get; private set; }
@@ -35,7 +35,7 @@ namespace Player
             if (parts.Length == 0) return "";
             string name = parts.Length > 1 ? parts[1] : null;
             string arg = parts.Length > 2 ? parts[2] : null;
-            int n;
+            int n = 1;
             switch (parts[0])
             {
                 case "frames":
@@ -43,10 +43,11 @@ namespace Player
                     for (int i = 0; i < n; i++) EngineLoop.Frame();
                     return "";
                 case "click":
-                    if (name == null) return "usage: click NAME\n";
-                    GameObject go = FindWidget(name, g => HasEnabledCollider(g));
+                    if (name == null || (arg != null && (!int.TryParse(arg, out n) || n < 1))) return "usage: click NAME [N]\n";
+                    // N picks the Nth of several widgets of that name (list rows), in the order show prints them.
+                    GameObject go = FindWidget(name, g => HasEnabledCollider(g), n);
                     if (go == null) return "no such widget: " + name + "\n";
-                    UICamera.Click(go);
+                    UICamera.Click(MaskOver(go) ?? go);
                     EngineLoop.Frame();
                     return "";
                 case "type":
@@ -84,26 +85,41 @@ namespace Player
                 if (w != null && w.IsVisible && w.WndObject != null) yield return w;
         }
 
-        // The node NAME, active in hierarchy and passing the test, in the newest visible window that has one.
-        static GameObject FindWidget(string name, Predicate<GameObject> test)
+        // The nth node NAME, active in hierarchy and passing the test, in the newest visible window that has one.
+        static GameObject FindWidget(string name, Predicate<GameObject> test, int nth = 1)
         {
             List<WindowBase> windows = new List<WindowBase>(VisibleWindows());
             for (int i = windows.Count - 1; i >= 0; i--)
             {
-                GameObject go = FindNode(windows[i].WndObject.transform, name, test);
+                int left = nth;
+                GameObject go = FindNode(windows[i].WndObject.transform, name, test, ref left);
                 if (go != null) return go;
             }
             return null;
         }
 
-        static GameObject FindNode(Transform t, string name, Predicate<GameObject> test)
+        // As on a phone, an active mask laid right over a widget (its next sibling "..Mask", with a collider) takes the touch.
+        static GameObject MaskOver(GameObject go)
+        {
+            Transform parent = go.transform.parent;
+            if (parent == null) return null;
+            for (int i = 0; i + 1 < parent.childCount; i++)
+            {
+                if (parent.GetChild(i) != go.transform) continue;
+                GameObject next = parent.GetChild(i + 1).gameObject;
+                return next.activeInHierarchy && next.name.EndsWith("Mask") && HasEnabledCollider(next) ? next : null;
+            }
+            return null;
+        }
+
+        static GameObject FindNode(Transform t, string name, Predicate<GameObject> test, ref int left)
         {
             GameObject go = t.gameObject;
             if (!go.activeInHierarchy) return null;
-            if (go.name == name && test(go)) return go;
+            if (go.name == name && test(go) && --left == 0) return go;
             for (int i = 0; i < t.childCount; i++)
             {
-                GameObject found = FindNode(t.GetChild(i), name, test);
+                GameObject found = FindNode(t.GetChild(i), name, test, ref left);
                 if (found != null) return found;
             }
             return null;
