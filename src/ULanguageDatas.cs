@@ -12,7 +12,6 @@ namespace BeldeVia
         public LanguageSelecteData[] data = new LanguageSelecteData[]
         {
             new LanguageSelecteData(SystemLanguage.English, "en", "font_th", "ui_language_en"),
-            new LanguageSelecteData(SystemLanguage.ChineseSimplified, "cn", "font_cn", "ui_language_cn"),
             new LanguageSelecteData(SystemLanguage.ChineseTraditional, "ch", "font_ch", "ui_language_ch"),
             new LanguageSelecteData(SystemLanguage.Korean, "kr", "font_kr", "ui_language_kr"),
             new LanguageSelecteData(SystemLanguage.Japanese, "jp", "font_jp", "ui_language_jp"),

@@ -73,5 +73,134 @@ namespace Game.Tests
             Assert.Equal("3", run.Saved("WaitPassLevelIDIndex"));
             Assert.Null(run.Saved("WQ12003_Lock"));
         }
+
+        // G2: killed after a kill or two, the free revive stands the player up with full health and the run's gold, shielded
+        // for a while; play goes on to victory and the gold of both lives is paid
+        [Fact]
+        public void DieAndReviveKeepingTheRunsGold()
+        {
+            using var run = Hub();
+            string[] s = Screens(run.Play(ToFight + Taps(7) + "frames 2700\nshow\nclick Button_Relive\nframes 100\n" + Mark + "\nshow\n"
+                + Taps(12) + "frames 300\n" + Mark + "\nshow"));
+            string dead = Window(s[0], "WndCombat");
+            Assert.Equal("0", Label(dead, "Label_Hp"));
+            Assert.NotEqual("0", Label(dead, "Label_DropGold"));   // 7 shots killed at least one of the three
+            Assert.Contains("== WndRevive", s[0]);
+            string combat = Window(s[1], "WndCombat");
+            Assert.Equal("550", Label(combat, "Label_Hp"));   // 3 s among the monsters without a scratch
+            Assert.Equal(Label(dead, "Label_DropGold"), Label(combat, "Label_DropGold"));
+            Assert.DoesNotContain("== WndRevive", s[1]);
+            Assert.Equal("15", Label(Window(s[2], "WndLevelEnd"), "Label_Gold"));
+            Assert.Equal("15", run.Saved("PlayerGold"));
+        }
+
+        // G3: giving up when every recommended weapon is owned skips the offer and goes home, where the promotion shows
+        [Fact]
+        public void DieAndGiveUpWithNothingLeftToRecommend()
+        {
+            using var run = Hub("WQ12003_Lock", "0", "WQ13001_Lock", "0", "WQ14003_Lock", "0", "WQ04002_Lock", "0");
+            string screen = run.Play(ToFight + "frames 1550\nclick Button_Back\nframes 150\nshow");
+            Assert.Contains("== WndMain", screen);
+            Assert.Contains("== WndPromote", screen);
+            Assert.DoesNotContain("== WndRecommendWeapon", screen);
+            Assert.Equal("0", run.Saved("WaitPassLevelIDIndex") ?? "0");
+        }
+
+        // G4: while paused the level clock stands, and the monsters next to the player strike nothing for 40 s (they
+        // would kill in 30); play goes on after Continue
+        [Fact]
+        public void PauseStopsTheClockAndTheMonsters()
+        {
+            using var run = Hub();
+            string[] s = Screens(run.Play(ToFight + "frames 50\nclick Button_Pause\nshow\nframes 1200\n" + Mark + "\nshow\n"
+                + "click Button_Continue\nframes 1\n" + Mark + "\nshow\nframes 100\n" + Mark + "\nshow"));
+            string time = Label(Window(s[0], "WndLevelPause"), "Label_TimeS");
+            Assert.Equal(time, Label(Window(s[1], "WndLevelPause"), "Label_TimeS"));
+            Assert.DoesNotContain("== WndCombat", s[1]);
+            Assert.NotEqual("0", Label(Window(s[2], "WndCombat"), "Label_Hp"));
+            Assert.DoesNotContain("== WndRevive", s[2]);
+            Assert.NotEqual(time, Label(Window(s[3], "WndCombat"), "Label_LevelTimeS"));
+        }
+
+        // G5: the ammo prop refills the reserve and the bomb kills every enemy; each count drops to 0
+        [Fact]
+        public void UseTheAmmoAndBombProps()
+        {
+            using var run = Hub("PlayerPropNums", "0,1,1,0");
+            string[] s = Screens(run.Play(ToFight + Taps(3) + "click Button_Reload\nframes 60\nshow\nclick Button_PropAddBullet\nframes 3\n"
+                + "click Button_PropBomb\nframes 3\n" + Mark + "\nshow"));
+            Assert.Equal("12/69", Label(Window(s[0], "WndCombat"), "Label_CurBullets"));
+            string combat = Window(s[1], "WndCombat");
+            Assert.Equal("12/72", Label(combat, "Label_CurBullets"));
+            Assert.Contains("Label_TargetValue: label \"Kill the enemies  [ff0000]3[-]/3\"", combat);
+            Assert.Equal("0", Label(combat, "Label_PropAddBullet"));
+            Assert.Equal("0", Label(combat, "Label_PropBomb"));
+            Assert.Equal("0,0,0,0", run.Saved("PlayerPropNums"));
+        }
+
+        // G6: Reload shows the reload bar and then fills the clip from the reserve; Prop switches to the prop's weapon
+        [Fact]
+        public void ReloadAndSwitchToThePropWeapon()
+        {
+            using var run = Hub();
+            string[] s = Screens(run.Play(ToFight + Taps(2) + "click Button_Reload\nframes 3\nshow\nframes 60\n" + Mark + "\nshow\n"
+                + "click Button_Prop\nframes 3\n" + Mark + "\nshow"));
+            Assert.Equal("10/72", Label(Window(s[0], "WndCombat"), "Label_CurBullets"));
+            Assert.Contains("== WndWeaponReload", s[0]);
+            Assert.Equal("12/70", Label(Window(s[1], "WndCombat"), "Label_CurBullets"));
+            Assert.DoesNotContain("== WndWeaponReload", s[1]);
+            string combat = Window(s[2], "WndCombat");
+            Assert.Contains("Sprite_CurWeapon: sprite ui_wq_bag_WQ12003", combat);
+            Assert.Equal("30/180", Label(combat, "Label_CurBullets"));
+            Assert.Contains("Button_Prop: sprite , button off", combat);   // cooling down
+        }
+
+        // G7: the first wave's five kills score 50; the run ends by death and giving up; the end window counts the run
+        // up and pays it, and the endless tasks (the ranking's score) grow by the kills and the score
+        [Fact]
+        public void EndlessRunScoresForTheTasksAndIsPaid()
+        {
+            using var run = Hub("PlayerPropNums", "0,0,1,0");
+            string screen = run.Play(ToHub + "click Button_EndlessLevel\nframes 3\nclick Button_StartEndless\nframes 330\nclick Button_PropBomb\nframes 1500\n"
+                + "click Button_Back\nframes 600\nshow");
+            string end = Window(screen, "WndEndlessEnd");
+            Assert.Equal("50", Label(end, "Label_Score"));
+            Assert.Equal("25", Label(end, "Label_Gold"));
+            Assert.Contains("Label_TaskDegree: label \"50/500\"", end);
+            Assert.Equal("25", run.Saved("PlayerGold"));
+            Assert.Equal("5", run.Saved("Task_monster_Degree"));
+            Assert.Equal("50", run.Saved("Task_integral_Degree"));
+        }
+
+        // G8: the boss of the challenge is announced when it comes and when it falls; its points, gold and 1 % of the
+        // points as experience are paid at the end
+        [Fact]
+        public void BossChallengeAnnouncesTheBossAndPaysItsPoints()
+        {
+            using var run = Hub("WaitPassLevelIDIndex", "15", "PlayerPropNums", "0,0,1,1");
+            string[] s = Screens(run.Play(ToHub + "click Button_BossChallenge\nframes 3\nclick Button_LevelBegin\nframes 140\nshow\nframes 110\n"
+                + "click Button_PropBomb\nframes 3\n" + Mark + "\nshow\nframes 400\n" + Mark + "\nshow"));
+            Assert.Equal("Boss", Label(Window(s[0], "WndCombat"), "Label_BornBossName"));
+            Assert.Equal("Boss", Label(Window(s[1], "WndCombat"), "Label_DeadBossName"));
+            string end = Window(s[2], "WndBossChallengeLevelEnd");
+            Assert.Equal("100/100", Label(end, "Label_Intergral"));
+            Assert.Equal("50", Label(end, "Label_Gold"));
+            Assert.Equal("50", run.Saved("PlayerGold"));
+            Assert.Equal("1", run.Saved("PlayerExp"));
+        }
+
+        // G13: a survival level (8) is won by lasting its 30 s; the clock turns red for the last 10 s
+        [Fact]
+        public void SurviveTheTimeOfAChallengeLevel()
+        {
+            using var run = Hub("WaitPassLevelIDIndex", "7", "PlayerPropNums", "0,0,2,0");
+            string[] s = Screens(run.Play(ToFight + "frames 300\nclick Button_PropBomb\nframes 360\nclick Button_PropBomb\nframes 100\nshow\nframes 300\n"
+                + Mark + "\nshow"));
+            string combat = Window(s[0], "WndCombat");
+            Assert.Contains("Label_TargetValue: label \"Survive\"", combat);
+            Assert.Equal("[ff0000]30", Label(combat, "Label_LevelTimeS"));
+            Assert.Equal("30", Label(Window(s[1], "WndLevelEnd"), "Label_TimeS"));
+            Assert.Equal("8", run.Saved("WaitPassLevelIDIndex"));
+        }
     }
 }

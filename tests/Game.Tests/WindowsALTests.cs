@@ -565,14 +565,14 @@ namespace Game.Tests
         {
             using var run = Hub();
             string[] s = Screens(run.Play(
-                ToHub + "click Button_Set\nframes 5\nclick Button_Language\nframes 5\nclick Button_Language_2\nframes 2\nshow\n" +
-                "click Button_Apply\nframes 5\nclick Button_Close\nclick Button_Language\nframes 5\nclick Button_Language_3\n" +
+                ToHub + "click Button_Set\nframes 5\nclick Button_Language\nframes 5\nclick Button_Language_1\nframes 2\nshow\n" +
+                "click Button_Apply\nframes 5\nclick Button_Close\nclick Button_Language\nframes 5\nclick Button_Language_2\n" +
                 "click Button_Apply\nframes 5\n" + Mark + "\nshow"));
             string lang = Window(s[0], "WndLanguage");
-            Assert.Contains("Button_Language_2: sprite ui_language_ch, button on\n      Selected_Flag", lang);
+            Assert.Contains("Button_Language_1: sprite ui_language_ch, button on\n      Selected_Flag", lang);
             Assert.Equal("23", run.Saved("LanguageEnum"));   // Korean, chosen on the second open
             Assert.Equal("kr", run.Saved("Language"));
-            Assert.Contains("Button_Language_3: sprite ui_language_kr, button on\n      Selected_Flag", Window(s[1], "WndLanguage"));
+            Assert.Contains("Button_Language_2: sprite ui_language_kr, button on\n      Selected_Flag", Window(s[1], "WndLanguage"));
         }
 
         [Fact]

@@ -488,5 +488,97 @@ namespace Game.Tests
             Assert.Contains("Label_Gold: label \"1100\"", Window(screen, "WndMain"));
             Assert.Equal("1100", run.Saved("PlayerGold"));
         }
+
+        // J12: a priced role (Ranger, 5000 gold; second list row) is bought, unlocked and equipped
+        [Fact]
+        public void BuyAPricedRoleWithGold()
+        {
+            using var run = GameRun.AtHub("SignDate", NoSign, "PlayerGold", "6000", "2_Lock", "1");
+            string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select 2\nframes 3\nshow\nclick Button_Buy\nframes 3\nshow");
+            string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
+            Assert.Contains("Label_Spend: label \"5000\"", Window(first, "WndRoleInfo"));
+            Assert.Contains("Sprite_Spend: sprite hud_jb", Window(first, "WndRoleInfo"));
+            string info = Window(screen, "WndRoleInfo");
+            Assert.Contains("Label_Name: label \"Ranger\"", info);
+            Assert.Contains("Label_Equip: label \"Equipped\"", info);
+            Assert.Contains("Label_Gold: label \"1000\"", Window(screen, "WndMain"));
+            Assert.Equal("1000", run.Saved("PlayerGold"));
+            Assert.Equal("0", run.Saved("2_Lock"));
+            Assert.Equal("2", run.Saved("CurRoleID"));
+        }
+
+        // J13: a video role (Scout, 3 videos; fourth list row) counts each finished video and is granted and equipped at the third
+        [Fact]
+        public void EarnARoleByWatchingVideos()
+        {
+            using var run = GameRun.AtHub("SignDate", NoSign, "3_Lock", "1");
+            string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select 4\nframes 3\nclick Button_PlayVideo\nframes 3\nshow\n"
+                + "click Button_PlayVideo\nframes 3\nclick Button_PlayVideo\nframes 3\nshow");
+            string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
+            Assert.Contains("Label_PlayTime: label \"1/3\"", Window(first, "WndRoleInfo"));
+            string info = Window(screen, "WndRoleInfo");
+            Assert.Contains("Label_Name: label \"Scout\"", info);
+            Assert.Contains("Label_Equip: label \"Equipped\"", info);
+            Assert.DoesNotContain("Button_PlayVideo", info);
+            Assert.Equal("0", run.Saved("3_Lock"));
+            Assert.Equal("3", run.Saved("CurRoleID"));
+            Assert.Equal("3", run.Saved("LimitPlaytime_3"));
+        }
+
+        // J15: a priced weapon (Shotgun, 300 diamonds; third list row) is bought, unlocked and equipped
+        [Fact]
+        public void BuyAPricedWeaponWithDiamonds()
+        {
+            using var run = GameRun.AtHub("SignDate", NoSign, "PlayerDiamond", "350", "WQ13001_Lock", "1");
+            string screen = run.Play("frames 120\nclick Button_Weapon\nframes 3\nclick Button_Select 3\nframes 3\nshow\nclick Button_Buy\nframes 3\nshow");
+            string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
+            Assert.Contains("Label_Spend: label \"300\"", Window(first, "WndWeaponInfo"));
+            Assert.Contains("Sprite_Spend: sprite ui_zjm_zs", Window(first, "WndWeaponInfo"));
+            string info = Window(screen, "WndWeaponInfo");
+            Assert.Contains("Label_Name: label \"Shotgun\"", info);
+            Assert.Contains("Label_Equip: label \"Equipped\"", info);
+            Assert.Contains("Label_Diamond: label \"50\"", Window(screen, "WndMain"));
+            Assert.Equal("50", run.Saved("PlayerDiamond"));
+            Assert.Equal("0", run.Saved("WQ13001_Lock"));
+            Assert.Equal("WQ13001", run.Saved("CurWeaponID"));
+        }
+
+        // J16: a video weapon (Laser Gun, 3 videos; fourth list row) counts each finished video and is granted and equipped at the third
+        [Fact]
+        public void EarnAWeaponByWatchingVideos()
+        {
+            using var run = GameRun.AtHub("SignDate", NoSign, "WQ14003_Lock", "1");
+            string screen = run.Play("frames 120\nclick Button_Weapon\nframes 3\nclick Button_Select 4\nframes 3\nclick Button_PlayVideo\nframes 3\nshow\n"
+                + "click Button_PlayVideo\nframes 3\nclick Button_PlayVideo\nframes 3\nshow");
+            string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
+            Assert.Contains("Label_PlayTime: label \"1/3\"", Window(first, "WndWeaponInfo"));
+            string info = Window(screen, "WndWeaponInfo");
+            Assert.Contains("Label_Name: label \"Laser Gun\"", info);
+            Assert.Contains("Label_Equip: label \"Equipped\"", info);
+            Assert.DoesNotContain("Button_PlayVideo", info);
+            Assert.Equal("0", run.Saved("WQ14003_Lock"));
+            Assert.Equal("WQ14003", run.Saved("CurWeaponID"));
+            Assert.Equal("3", run.Saved("LimitPlaytime_WQ14003"));
+        }
+
+        // J12/J15: with too little gold a priced role only prompts; with too few diamonds a priced weapon offers a top-up
+        [Fact]
+        public void BuyARoleOrWeaponWithTooLittleCurrencyChangesNothing()
+        {
+            using var run = GameRun.AtHub("SignDate", NoSign, "PlayerGold", "100", "PlayerDiamond", "10", "2_Lock", "1", "WQ13001_Lock", "1");
+            string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select 2\nframes 3\nclick Button_Buy\nframes 3\nshow\n"
+                + "click Button_Weapon\nframes 3\nclick Button_Select 3\nframes 3\nclick Button_Buy\nframes 3\nshow");
+            string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
+            Assert.Contains("Label_Prompt: label \"Not enough gold\"", Window(first, "WndCostPrompt"));
+            Assert.Contains("Button_Buy: sprite , button on", Window(first, "WndRoleInfo"));
+            Assert.Contains("== WndLackDiamond", screen.Substring(first.Length));
+            Assert.Contains("Button_Buy: sprite , button on", Window(screen, "WndWeaponInfo"));
+            Assert.Contains("Label_Gold: label \"100\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"10\"", Window(screen, "WndMain"));
+            Assert.Equal("1", run.Saved("2_Lock"));
+            Assert.Equal("1", run.Saved("WQ13001_Lock"));
+            Assert.Null(run.Saved("CurRoleID"));
+            Assert.Null(run.Saved("CurWeaponID"));
+        }
     }
 }
