@@ -27,7 +27,6 @@ namespace BeldeVia
             }
         }
 
-        public string ID { get { return mID; } }
         public string Name { get { return _BUFF.Name; } }
         public uint TargetVariable { get { return _BUFF.TargetVariable; } }
         public int AddValue { get { return _BUFF.AddValue; } }

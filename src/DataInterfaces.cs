@@ -13,8 +13,6 @@ namespace BeldeVia
         string BagIcon { get; }
         string Description { get; }
         uint CurrentNumber { get; }
-        uint StackNumber { get; }
-        uint Price { get; }
         uint GetExpOfProvide(DataType targetType);
     }
 
@@ -30,17 +28,11 @@ namespace BeldeVia
 
     public interface IGrowableLevel
     {
-        uint InitialLevel { get; }
         uint CurrentLevel { get; }
-        uint CurrentLevelLimit { get; }
-        uint MaxLevel { get; }
     }
 
     public interface IGrowableStarLevel
     {
-        uint InitialStarLevel { get; }
         uint CurrentStarLevel { get; }
-        uint CurrentStarLevelLimit { get; }
-        uint MaxStarLevel { get; }
     }
 }

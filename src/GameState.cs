@@ -23,7 +23,5 @@ namespace BeldeVia
         void FixedUpdate(float fTick);
 
         void LateUpdate(float fTick);
-
-        void OnMessage(Message msg);
     }
 }

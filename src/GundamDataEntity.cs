@@ -13,8 +13,6 @@ namespace BeldeVia
             mResID = resID;
         }
 
-        public string ResID { get { return mResID; } }
-
         public string Perfab
         {
             get { return Singleton<PropertyManager>.Instance.GetPlayerProperty(mResID).Prefab; }

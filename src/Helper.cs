@@ -23,11 +23,6 @@ namespace BeldeVia
             return found != null ? found : inactive;
         }
 
-        public static Transform Find(GameObject root, string name, bool includeInactive = true)
-        {
-            return root == null ? null : Find(root.transform, name, includeInactive);
-        }
-
         static Transform FindIn(Transform node, string name, bool includeInactive, ref Transform inactive)
         {
             if (node.name == name)

@@ -115,10 +115,5 @@ namespace BeldeVia
         {
             return UIHelper.SetStaticFigure((uint)Mathf.Max(value, 0), font);
         }
-
-        public static string GetStringByValue(string font, float value)
-        {
-            return GetStringByValue(font, (int)value);
-        }
     }
 }

@@ -19,8 +19,6 @@ namespace BeldeVia
             set { mEnableJoystick = value; }
         }
 
-        public Camera GameCamera { get { return mGameCamera; } }
-
         /// <summary>
         /// 找到或创建游戏镜头,设为主镜头,按关卡的缩放,俯仰和朝向放置
         /// </summary>

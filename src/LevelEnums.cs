@@ -107,17 +107,10 @@ namespace BeldeVia
     [System.AttributeUsage(System.AttributeTargets.Property | System.AttributeTargets.Field)]
     public class EditorPropertyAttribute : System.Attribute
     {
-        private string mLabel;
-        private EditorPropertyType mType;
-
         public EditorPropertyAttribute(string label, EditorPropertyType type)
         {
-            mLabel = label;
-            mType = type;
         }
 
-        public string Label { get { return mLabel; } }
-        public EditorPropertyType Type { get { return mType; } }
         public string Description { get; set; }
     }
 

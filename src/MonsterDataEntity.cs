@@ -8,15 +8,11 @@ namespace BeldeVia
     public class MonsterDataEntity
     {
         private MonsterProperty mProperty;
-        private uint mLevel;
 
         public MonsterDataEntity(string resID, uint level)
         {
             mProperty = Singleton<PropertyManager>.Instance.GetMonsterProperty(resID);
-            mLevel = level;
         }
-
-        public uint Level { get { return mLevel; } }
 
         /// <summary>
         /// Share of the level's drops this monster carries: its kill score (at least 1), so

@@ -63,8 +63,6 @@ namespace BeldeVia
         public string Description { get { return _PROP.Description; } }
         public string BagIcon { get { return _PROP.BagIcon; } }
         public string Prefab { get { return _PROP.Prefab; } }
-        public uint StackNumber { get { return _PROP.StackNumber; } }
-        public uint Price { get { return _PROP.Price; } }
 
         public uint GetExpOfProvide(DataType targetType)
         {

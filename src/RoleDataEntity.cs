@@ -227,10 +227,6 @@ namespace BeldeVia
         }
 
         public uint CurrentNumber { get { return 1; } }
-        public uint StackNumber { get { return 1; } }
-
-        /// <summary>Sells for the gold spent on its current level.</summary>
-        public uint Price { get { return LvData.Gold; } }
 
         /// <summary>
         /// Exp given when fed to another role: its own exp plus the first level's.

@@ -52,7 +52,6 @@ namespace BeldeVia
             Helper.AddChild(cameraObject, mUIRoot);
             mUICamera = cameraObject.AddComponent<Camera>();
             mUICamera.orthographic = true;
-            mUICamera.depth = 1f;
             cameraObject.AddComponent<global::UICamera>();
         }
     }

@@ -43,7 +43,6 @@ namespace BeldeVia
         public WeaponDataEntity Entity { get { return mEntity; } }
         public int CurBullets { get { return mCurBullets; } }
         public int CurTotalBullets { get { return mCurTotalBullets; } }
-        public string PrincipleMode { get { return mPrincipleMode; } }
 
         /// <summary>
         /// 弹夹容量,0表示无限

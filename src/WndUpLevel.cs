@@ -313,6 +313,7 @@ namespace BeldeVia
                 }
 
                 Window<WndMsgBox>.Instance.SetMsg(code.ToString());
+                Window<WndMsgBox>.Instance.Show();
             }
         }
 

@@ -78,7 +78,7 @@ namespace BeldeVia.Server
         // A new draw of the mysterious shop's goods.
         public List<DT_GOODS_BASE_SALE_INFO> RefreshMysterious()
         {
-            Mysterious = Goods(SHOP_TYPE.SHOP_TYPE_MYSTERIOUS).Select(g => g.ID).OrderBy(id => Game.Random.Next()).Take(MysteriousSize).ToList();
+            Mysterious = Goods(SHOP_TYPE.SHOP_TYPE_MYSTERIOUS).Select(g => g.ID).OrderBy(id => Game.Random.Next()).Take(MysteriousSize).OrderBy(id => id, StringComparer.Ordinal).ToList();
             foreach (string id in Mysterious)
             {
                 Allowance.Remove(id);

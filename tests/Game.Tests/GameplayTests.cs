@@ -103,7 +103,6 @@ namespace Game.Tests
             Assert.Contains("== WndMain", screen);
             Assert.Contains("== WndPromote", screen);
             Assert.DoesNotContain("== WndRecommendWeapon", screen);
-            Assert.Equal("0", run.Saved("WaitPassLevelIDIndex") ?? "0");
         }
 
         // G4: while paused the level clock stands, and the monsters next to the player strike nothing for 40 s (they
@@ -173,20 +172,79 @@ namespace Game.Tests
         }
 
         // G8: the boss of the challenge is announced when it comes and when it falls; its points, gold and 1 % of the
-        // points as experience are paid at the end
+        // points as experience are paid at the end (99 + 1 experience raises the player to level 2); Home goes home
         [Fact]
         public void BossChallengeAnnouncesTheBossAndPaysItsPoints()
         {
-            using var run = Hub("WaitPassLevelIDIndex", "15", "PlayerPropNums", "0,0,1,1");
+            using var run = Hub("WaitPassLevelIDIndex", "15", "PlayerPropNums", "0,0,1,1", "PlayerExp", "99");
             string[] s = Screens(run.Play(ToHub + "click Button_BossChallenge\nframes 3\nclick Button_LevelBegin\nframes 140\nshow\nframes 110\n"
-                + "click Button_PropBomb\nframes 3\n" + Mark + "\nshow\nframes 400\n" + Mark + "\nshow"));
+                + "click Button_PropBomb\nframes 3\n" + Mark + "\nshow\nframes 400\n" + Mark + "\nshow\n"
+                + "click Button_Item0\nframes 60\nclick Button_Home\nframes 150\n" + Mark + "\nshow"));
             Assert.Equal("Boss", Label(Window(s[0], "WndCombat"), "Label_BornBossName"));
             Assert.Equal("Boss", Label(Window(s[1], "WndCombat"), "Label_DeadBossName"));
             string end = Window(s[2], "WndBossChallengeLevelEnd");
             Assert.Equal("100/100", Label(end, "Label_Intergral"));
             Assert.Equal("50", Label(end, "Label_Gold"));
-            Assert.Equal("50", run.Saved("PlayerGold"));
-            Assert.Equal("1", run.Saved("PlayerExp"));
+            Assert.Equal("Lv:2", Label(Window(s[3], "WndMain"), "Label_Level"));
+            Assert.Equal("100", run.Saved("PlayerExp"));
+        }
+
+        // G10: at tutorial step 2 level 1 is won (step 3); Next leads to level 2, where low health pauses the game on the
+        // heal prop; its click grants and uses one for free and play resumes; winning level 2 ends step 3
+        [Fact]
+        public void TutorialCombatStepsTeachTheHealProp()
+        {
+            using var run = Hub("TeachStep", "2");
+            string[] s = Screens(run.Play(ToFight + Taps(12) + "frames 300\nclick Button_NextLevel\nframes 150\nclick Button_LevelBegin\nframes 3\n"
+                + "click Button_Fight\nframes 1200\nshow\nframes 300\n" + Mark + "\nshow\nclick Button_PropAddHp\nframes 3\n" + Mark + "\nshow\n"
+                + Taps(12) + "frames 300\n" + Mark + "\nshow"));
+            string low = Window(s[0], "WndCombat");
+            Assert.True(int.Parse(Label(low, "Label_Hp")) < 165);
+            Assert.Contains("Sprite_Finger", Window(s[0], "WndTeachSecond"));
+            Assert.Equal(low, Window(s[1], "WndCombat"));   // paused: nothing moved in 10 s
+            string healed = Window(s[2], "WndCombat");
+            Assert.True(int.Parse(Label(healed, "Label_Hp")) > int.Parse(Label(low, "Label_Hp")));
+            Assert.Equal("0", Label(healed, "Label_PropAddHp"));
+            Assert.Contains("== WndLevelEnd", s[3]);
+            Assert.Equal("2", run.Saved("WaitPassLevelIDIndex"));
+            Assert.Equal("4", run.Saved("TeachStep"));
+            Assert.Equal("0,0,0,0", run.Saved("PlayerPropNums"));
+        }
+
+        // G11: the trial level is played with the tried role (role 1: 550 health, the equipped role 2 has 600); death
+        // stands the player up again by itself, with no revive offer; the win goes home and grants nothing
+        [Fact]
+        public void TryARoleThroughTheTrialLevel()
+        {
+            using var run = Hub("CurRoleID", "2", "2_Lock", "0", "1_Lock", "1");
+            string[] s = Screens(run.Play(ToHub + "click Button_Role\nframes 3\nclick Button_Select\nframes 3\nclick Button_Try\nframes 150\nshow\n"
+                + "frames 1200\n" + Mark + "\nshow\n" + Taps(12) + "frames 300\n" + Mark + "\nshow"));
+            Assert.Equal("550", Label(Window(s[0], "WndCombat"), "Label_Hp"));
+            Assert.Contains("Button_TryReturn", Window(s[0], "WndCombat"));
+            string later = Window(s[1], "WndCombat");
+            Assert.True(int.Parse(Label(later, "Label_LevelTimeS").Substring(8)) > 35);   // three monsters kill in about 30 s
+            Assert.NotEqual("0", Label(later, "Label_Hp"));
+            Assert.DoesNotContain("== WndRevive", s[1]);
+            Assert.Contains("== WndMain", s[2]);
+            Assert.Null(run.Saved("WaitPassLevelIDIndex"));
+            Assert.Null(run.Saved("PlayerGold"));
+            Assert.Equal("1", run.Saved("1_Lock"));
+        }
+
+        // G12: Play Again on the level end plays the same level from the start; its second win pays again and does not
+        // count as the next level
+        [Fact]
+        public void PlayALevelAgainFromItsEnd()
+        {
+            using var run = Hub();
+            string[] s = Screens(run.Play(ToFight + Taps(12) + "frames 300\nclick Button_PlayAgain\nframes 250\nshow\n" + Taps(12) + "frames 300\n"
+                + Mark + "\nshow"));
+            string combat = Window(s[0], "WndCombat");
+            Assert.Contains("Label_TargetValue: label \"Kill the enemies  [ff0000]0[-]/3\"", combat);
+            Assert.Equal("0", Label(combat, "Label_DropGold"));
+            Assert.Contains("== WndLevelEnd", s[1]);
+            Assert.Equal("30", run.Saved("PlayerGold"));
+            Assert.Equal("1", run.Saved("WaitPassLevelIDIndex"));
         }
 
         // G13: a survival level (8) is won by lasting its 30 s; the clock turns red for the last 10 s

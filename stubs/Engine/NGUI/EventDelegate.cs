@@ -52,8 +52,6 @@ public class EventDelegate
     private Parameter[] mParameters;
     private bool mCached;
 
-    public EventDelegate() { }
-
     public EventDelegate(Callback call)
     {
         mCallback = call;
@@ -159,12 +157,5 @@ public class EventDelegate
             }
         }
         return false;
-    }
-
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return;
-        list.Clear();
-        Add(list, callback);
     }
 }

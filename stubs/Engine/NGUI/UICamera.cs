@@ -102,14 +102,6 @@ public class UIEventListener : MonoBehaviour
     {
         if (onPress != null) onPress(gameObject, isPressed);
     }
-
-    /// <summary>The listener on <paramref name="go"/>, added when missing.</summary>
-    public static UIEventListener Get(GameObject go)
-    {
-        UIEventListener listener = go.GetComponent<UIEventListener>();
-        if (listener == null) listener = go.AddComponent<UIEventListener>();
-        return listener;
-    }
 }
 
 public class UIRoot : MonoBehaviour

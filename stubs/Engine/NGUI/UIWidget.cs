@@ -11,7 +11,6 @@ public class UIWidget : MonoBehaviour
         public float relative;
         public int absolute;
 
-        public AnchorPoint() { }
         public AnchorPoint(float relative) { this.relative = relative; }
 
         // Edge height in the space of <paramref name="space"/> (the widget's parent).

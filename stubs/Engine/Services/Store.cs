@@ -1,4 +1,4 @@
-// Stand-in for the real-money store (in-app billing): it always answers unpaid unless a test's own code says otherwise.
+// Stand-in for the real-money store (in-app billing): it always answers unpaid.
 using System;
 using UnityEngine;
 
@@ -6,20 +6,11 @@ namespace BeldeVia
 {
     public static class Store
     {
-        private static bool mPayForTest;
-
         /// <summary>Asks the store to buy <paramref name="sdkId"/>; onResult(true) only when paid.</summary>
         public static void Purchase(string sdkId, Action<bool> onResult)
         {
-            bool paid = mPayForTest;
-            Debug.Log("Store: purchase " + sdkId + (paid ? " paid (test)" : " not paid"));
-            if (onResult != null) onResult(paid);
-        }
-
-        /// <summary>For tests only: makes the following purchases report paid (true) or unpaid (false).</summary>
-        public static void PayForTest(bool pay)
-        {
-            mPayForTest = pay;
+            Debug.Log("Store: purchase " + sdkId + " not paid");
+            if (onResult != null) onResult(false);
         }
     }
 }

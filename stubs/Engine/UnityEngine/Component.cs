@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour: headless; messages are run by EngineLoop.
-using System.Collections;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -40,36 +38,5 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool mAwoken, mStarted;
-
-        // ---- coroutines (run by EngineLoop after LateUpdate; they yield null or WaitForSeconds) ----
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            if (!gameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-                return new Coroutine(this, routine) { mDone = true };
-            }
-            return EngineLoop.StartCoroutine(this, routine);
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.mDone = true; }
-        public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
-    }
-
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
-    {
-        internal readonly MonoBehaviour mOwner;
-        internal readonly IEnumerator mRoutine;
-        internal bool mDone;
-        internal int mStepFrame;
-        internal float mResumeAt = -1f;
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { mOwner = owner; mRoutine = routine; }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float mSeconds;
-        public WaitForSeconds(float seconds) { mSeconds = seconds; }
     }
 }

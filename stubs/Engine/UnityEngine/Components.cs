@@ -19,10 +19,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        bool mEnabled = true;
         Material mSharedMaterial;
         [System.NonSerialized] bool mOwnMaterial;
-        public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
         // As in Unity: reading material gives this renderer its own copy of the shared one.
         public Material material
         {
@@ -80,7 +78,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] mBytes;
-        TextAsset() : this(new byte[0]) { }
         internal TextAsset(byte[] bytes) { mBytes = bytes; }
         public string text => System.Text.Encoding.UTF8.GetString(mBytes);
         public byte[] bytes => mBytes;
@@ -93,7 +90,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float depth;
 
         public static Camera main
         {

@@ -1,6 +1,5 @@
-// Stand-in for Unity's player loop: headless frames (Start, Update, FixedUpdate, LateUpdate, coroutines, destroys).
+// Stand-in for Unity's player loop: headless frames (Start, Update, FixedUpdate, LateUpdate, destroys).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -13,7 +12,6 @@ namespace UnityEngine
 
         static readonly List<GameObject> sScene = new List<GameObject>();
         static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
-        static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
         static readonly List<Object> sDestroys = new List<Object>();
         static readonly Dictionary<Type, MethodInfo[]> sMessages = new Dictionary<Type, MethodInfo[]>();
         static readonly Dictionary<(Type, string), List<MethodInfo>> sMethods = new Dictionary<(Type, string), List<MethodInfo>>();
@@ -36,11 +34,9 @@ namespace UnityEngine
             Phase(Msg.Update, n);
             if (Time.deltaTime > 0f) Phase(Msg.FixedUpdate, n); // Unity runs no FixedUpdate while time is stopped
             Phase(Msg.LateUpdate, n);
-            RunCoroutines();
             RunDestroys();
             sScene.RemoveAll(g => g.mDestroyed);
             sBehaviours.RemoveAll(b => b.mDestroyed);
-            sCoroutines.RemoveAll(c => c.mDone);
         }
 
         static void Phase(Msg m, int n)
@@ -83,11 +79,7 @@ namespace UnityEngine
                     if (!mb.mAwoken) Wake(mb);
                     else if (mb.mEnabled) Call(mb, Msg.OnEnable);
                 }
-                else
-                {
-                    if (mb.mAwoken && mb.mEnabled) Call(mb, Msg.OnDisable);
-                    StopCoroutines(mb);
-                }
+                else if (mb.mAwoken && mb.mEnabled) Call(mb, Msg.OnDisable);
             }
             foreach (Transform t in go.transform.mChildren.ToArray())
                 if (t.gameObject.mActiveSelf) ActiveChanged(t.gameObject, nowActive);
@@ -143,7 +135,6 @@ namespace UnityEngine
             {
                 if (active && mb.mEnabled) Call(mb, Msg.OnDisable);
                 Call(mb, Msg.OnDestroy);
-                StopCoroutines(mb);
             }
             c.mDestroyed = true;
         }
@@ -153,8 +144,7 @@ namespace UnityEngine
         {
             MethodInfo mi = Messages(mb.GetType())[(int)m];
             if (mi == null) return;
-            object r = Invoke(mi, mb, null);
-            if (r is IEnumerator e && !mb.mDestroyed && mb.gameObject.activeInHierarchy) StartCoroutine(mb, e);
+            Invoke(mi, mb, null);
         }
 
         static MethodInfo[] Messages(Type type)
@@ -214,44 +204,6 @@ namespace UnityEngine
         {
             ParameterInfo[] pa = a.GetParameters(), pb = b.GetParameters();
             return pa.Length == pb.Length && (pa.Length == 0 || pa[0].ParameterType == pb[0].ParameterType);
-        }
-
-        // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
-        {
-            Coroutine c = new Coroutine(mb, routine);
-            Step(c);
-            if (!c.mDone) sCoroutines.Add(c);
-            return c;
-        }
-
-        static void Step(Coroutine c)
-        {
-            c.mStepFrame = FrameCount;
-            c.mResumeAt = -1f;
-            bool more;
-            try { more = c.mRoutine.MoveNext(); }
-            catch (Exception e) { Debug.LogException(e); more = false; }
-            if (!more) { c.mDone = true; return; }
-            if (c.mRoutine.Current is WaitForSeconds w) c.mResumeAt = Time.time + w.mSeconds;
-        }
-
-        static void RunCoroutines()
-        {
-            int n = sCoroutines.Count;
-            for (int i = 0; i < n; i++)
-            {
-                Coroutine c = sCoroutines[i];
-                if (c.mDone) continue;
-                if (c.mOwner.mDestroyed || !c.mOwner.gameObject.activeInHierarchy) { c.mDone = true; continue; }
-                if (c.mStepFrame < FrameCount && Time.time >= c.mResumeAt) Step(c); // null waits one frame
-            }
-        }
-
-        internal static void StopCoroutines(MonoBehaviour mb)
-        {
-            foreach (Coroutine c in sCoroutines)
-                if (ReferenceEquals(c.mOwner, mb)) c.mDone = true;
         }
     }
 

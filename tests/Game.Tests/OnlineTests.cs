@@ -1,0 +1,313 @@
+using System;
+using System.Buffers.Binary;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using VALLANIA;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The online account: the start's login, the hub WndMainCity under the WndMenu bar, and the server
+    // jobs of design/jobs-windows-m-z.md part C and the old online windows of jobs-windows-a-l.md, each
+    // against its own server stand-in (ServerRun). A new account holds 5000 gold, 50 diamonds, 50 stamina.
+    public class OnlineTests
+    {
+        // The login: both links answer within the first frames.
+        const string Login = "frames 60\n";
+
+        // A line the host prints between two steps: "no such widget: #n".
+        static string Mark(int n) => "click #" + n + "\n";
+
+        // What the host printed between mark n-1 (or the start) and mark n (or the end).
+        static string Step(string screen, int n)
+        {
+            int start = n == 0 ? 0 : screen.IndexOf("no such widget: #" + (n - 1) + "\n", StringComparison.Ordinal);
+            int end = screen.IndexOf("no such widget: #" + n + "\n", StringComparison.Ordinal);
+            Assert.True(start >= 0, "mark " + (n - 1) + " missing");
+            return end < 0 ? screen.Substring(start) : screen.Substring(start, end - start);
+        }
+
+        // The lines of the window `name` in a screen (up to the next window).
+        static string Window(string screen, string name)
+        {
+            int at = screen.LastIndexOf("== " + name + "\n", StringComparison.Ordinal);
+            if (at < 0) return "";
+            int end = screen.IndexOf("\n== ", at + 3, StringComparison.Ordinal);
+            return end < 0 ? screen.Substring(at) : screen.Substring(at, end - at);
+        }
+
+        static string Play(string commands)
+        {
+            using var server = new ServerRun();
+            using var run = GameRun.AtHub();
+            return run.Play(Login + commands, server.Address);
+        }
+
+        // Start + J24: the saved player logs in, the hub opens under the bar, each hub button opens its
+        // window and the bar's Button_Return brings the hub back.
+        [Fact]
+        public void LoginOpensTheOnlineHubAndTheTopBarReturnsFromEachWindow()
+        {
+            string[] windows = { "WndLevel", "WndBag", "WndActivity", "WndShop", "WndTopUp", "WndEndless", "WndLottery" };
+            string commands = "show\n" + Mark(0);
+            for (int i = 0; i < windows.Length; i++)
+                commands += "click Button_" + windows[i] + "\nframes 3\nshow\n" + Mark(2 * i + 1) + "click Button_Return\nframes 3\nshow\n" + Mark(2 * i + 2);
+            string screen = Play(commands);
+
+            string start = Step(screen, 0);
+            Assert.Contains("== WndMainCity", start);
+            Assert.Contains("Label_PlayerName: label \"Tester\"", Window(start, "WndMenu"));
+            Assert.Contains("Label_Money: label \"5000\"", start);
+            Assert.Contains("Label_Masonry: label \"50\"", start);
+            for (int i = 0; i < windows.Length; i++)
+            {
+                string open = Step(screen, 2 * i + 1);
+                Assert.Contains("== " + windows[i] + "\n", open);
+                Assert.DoesNotContain("== WndMainCity", open);
+                Assert.Contains("Button_Return: sprite", Window(open, "WndMenu"));
+                string back = Step(screen, 2 * i + 2);
+                Assert.DoesNotContain("== " + windows[i] + "\n", back);
+                Assert.Contains("== WndMainCity", back);
+                Assert.Contains("Label_PlayerName: label \"Tester\"", Window(back, "WndMenu"));
+            }
+        }
+
+        // J25
+        [Fact]
+        public void BuyGoldWithDiamondsFromTheTopBar()
+        {
+            string screen = Play("click Button_Money\nframes 3\nshow\n" + Mark(0) + "click Button_Buy\nframes 3\nshow");
+            string offer = Window(Step(screen, 0), "WndStructBuy");
+            Assert.Contains("Label_Consume: label \"10\"", offer);
+            Assert.Contains("Label_Get: label \"1000\"", offer);
+            string bought = Step(screen, 1);
+            Assert.Contains("Label_Tips: label \"恭喜！购买成功。\"", bought);
+            Assert.Contains("Label_Money: label \"6000\"", bought);
+            Assert.Contains("Label_Masonry: label \"40\"", bought);
+        }
+
+        // J26: recharge goods are paid in the store, which answers unpaid: the server refuses them.
+        [Fact]
+        public void TopUpDiamondsIsRefusedWithoutAStorePayment()
+        {
+            string screen = Play("click Button_Masonry\nframes 3\nshow\n" + Mark(0) + "click Button_Buy\nframes 10\nshow");
+            string packs = Window(Step(screen, 0), "WndTopUp");
+            Assert.Contains("Label_Get: label \"60\"", packs);
+            Assert.Contains("Label_Price: label \"6\"", packs);
+            string after = Step(screen, 1);
+            Assert.Contains("Label_Masonry: label \"50\"", after);
+            Assert.DoesNotContain("== WndMsgBox", after);
+        }
+
+        // J27
+        [Fact]
+        public void BrowseTheShopTabs()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nshow\n" + Mark(0) + "click Button_Prop\nframes 3\nshow\n" + Mark(1)
+                + "click Button_Weapon\nframes 3\nshow\n" + Mark(2) + "click Button_Rec\nframes 3\nshow");
+            Assert.Contains("Button_Rec: sprite ui_bb_qy_2, button off", Step(screen, 0));
+            Assert.Contains("Texture_RecBg: texture ui_sd_bg", Step(screen, 0));
+            string props = Window(Step(screen, 1), "WndShop");
+            Assert.Contains("Button_Prop: sprite ui_bb_qy_2, button off", props);
+            Assert.Contains("Sprite_Icon: sprite ui_cl_icon_1", props);
+            string weapons = Window(Step(screen, 2), "WndShop");
+            Assert.Contains("Button_Weapon: sprite ui_bb_qy_2, button off", weapons);
+            Assert.Contains("Label_NowPrice: label \"5000\"", weapons);
+            Assert.DoesNotContain("Sprite_Icon: sprite ui_cl_icon_1", weapons);
+            Assert.Contains("Button_Rec: sprite ui_bb_qy_2, button off", Step(screen, 3));
+        }
+
+        // J28 and its limit: the goods may be bought 5 times; once sold out its Buy opens nothing.
+        [Fact]
+        public void BuyAPropInTheShopUpToItsLimit()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Prop\nframes 3\nclick Button_Buy\nframes 3\n"
+                + "click Button_Add\nclick Button_Add\nclick Button_Add\nclick Button_Add\nclick Button_Add\nshow\n" + Mark(0)
+                + "click Button_Buy\nframes 3\nshow\n" + Mark(1) + "click Button_Ok\nframes 3\nclick Button_Buy\nframes 3\nshow");
+            string picker = Window(Step(screen, 0), "WndBuyProp");
+            Assert.Contains("Label_BuyNum: label \"5\"", picker);
+            Assert.Contains("Button_Add: sprite , button off", picker);
+            string bought = Step(screen, 1);
+            Assert.Contains("Label_Tips: label \"恭喜！购买【2150001】x5成功。\"", bought);
+            Assert.Contains("Label_Money: label \"4500\"", bought);
+            Assert.Contains("Label_LimitInfo: label \"已售完\"", bought);
+            string soldOut = Step(screen, 2);
+            Assert.DoesNotContain("== WndBuyProp", soldOut);
+            Assert.Contains("Label_Money: label \"4500\"", soldOut);
+        }
+
+        // J29
+        [Fact]
+        public void BuyAWeaponInTheMysteryShop()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Weapon\nframes 3\nclick Button_Buy\nframes 3\nshow\n" + Mark(0)
+                + "click Button_Ok\nframes 3\nshow");
+            string bought = Step(screen, 0);
+            Assert.Contains("Label_Tips: label \"恭喜！购买【2010002】x1成功。\"", bought);
+            Assert.Contains("Label_Money: label \"0\"", bought);
+            string shop = Window(Step(screen, 1), "WndShop");
+            Assert.Contains("Sprite_SaleInfo: sprite", shop);
+            Assert.Contains("Button_Buy: sprite , button off", shop);
+        }
+
+        // J30: a refresh puts sold goods on sale again.
+        [Fact]
+        public void RefreshTheMysteryShop()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Weapon\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Ok\nframes 3\n"
+                + "click Button_RefreshWeapon\nframes 3\nshow\n" + Mark(0) + "click Button_Ok\nframes 3\nshow");
+            string refreshed = Step(screen, 0);
+            Assert.Contains("Label_Tips: label \"刷新成功。\"", refreshed);
+            Assert.Contains("Label_Masonry: label \"30\"", refreshed);
+            string shop = Window(Step(screen, 1), "WndShop");
+            Assert.Contains("Label_NowPrice: label \"5000\"", shop);
+            Assert.DoesNotContain("Sprite_SaleInfo", shop);
+            Assert.DoesNotContain("button off", shop.Substring(shop.IndexOf("Label_NowPrice", StringComparison.Ordinal)));
+        }
+
+        // J31 (J34 reaches it): the fill-in feeds the one unequipped item, the strategic prop.
+        [Fact]
+        public void LevelUpABagItemByConsumingOtherItems()
+        {
+            string screen = Play("click Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\nclick Button_Assemble\nframes 3\nshow\n" + Mark(0)
+                + "click Button_Up\nframes 100\nshow\n" + Mark(1) + "click WndUpSucceed\nframes 3\nshow");
+            string filled = Window(Step(screen, 0), "WndUpLevel");
+            Assert.Contains("Label_LevelPData: label \"1/5\"", filled);
+            Assert.Contains("Sprite_UptakeIcon#0: sprite ui_tt_dj_4", filled);
+            Assert.DoesNotContain("Sprite_UptakeIcon#1", filled);
+            Assert.Contains("Label_Spend: label \"500\"", filled);
+            string done = Window(Step(screen, 1), "WndUpSucceed");
+            Assert.Contains("Sprite_Tips: sprite ui_cz_sjcg", done);
+            Assert.Contains("Label_LevelBData: label \"2(2)/5\"", done);
+            string back = Window(Step(screen, 2), "WndUpLevel");
+            Assert.Contains("Label_LevelPData: label \"2/5\"", back);
+        }
+
+        // J32: a weapon at its level cap takes 2 upgrade parts to its next star.
+        [Fact]
+        public void RaiseABagItemsStar()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Prop\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Add\nclick Button_Add\n"
+                + "click Button_Buy\nframes 3\nclick Button_Ok\nclick Button_Return\nframes 3\nclick Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\n"
+                + "click Button_Assemble\nframes 3\nclick Button_Up\nframes 100\nclick WndUpSucceed\nframes 3\nclick Button_Return\nframes 3\nshow\n" + Mark(0)
+                + "click Button_UpStar\nframes 3\nshow\n" + Mark(1) + "click Button_Assemble\nframes 10\nshow");
+            string bag = Window(Step(screen, 0), "WndBag");
+            Assert.Contains("Label_SWLevel: label \"5/5\"", bag);
+            Assert.Contains("Button_UpStar: sprite , button on", bag);
+            string before = Window(Step(screen, 1), "WndUpStar");
+            Assert.Contains("Sprite_BStar: sprite ui_zp_wq_xj_1", before);
+            Assert.Contains("Label_MaterialNum#0: label \"2/2\"", before);
+            string after = Window(Step(screen, 2), "WndUpStar");
+            Assert.Contains("Sprite_BStar: sprite ui_zp_wq_xj_2", after);
+            Assert.Contains("Button_Assemble: sprite , button off", after);
+        }
+
+        // J15 (A-L)
+        [Fact]
+        public void StartAnEndlessRunFromTheOldEndlessScreen()
+        {
+            string screen = Play("click Button_WndEndless\nframes 3\nshow\n" + Mark(0) + "click Button_Fight\nframes 200\nshow");
+            string endless = Window(Step(screen, 0), "WndEndless");
+            Assert.Contains("Sprite_Primary: sprite ui_wq_bag_WQ02001", endless);
+            Assert.Contains("Label_Num: label \"5\"", endless);
+            Assert.Contains("== WndCombat", Step(screen, 1));
+        }
+
+        // J16 (A-L)
+        [Fact]
+        public void PlayTheDailyChallenge()
+        {
+            string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Daily\nframes 3\nshow\n" + Mark(0) + "click Button_Start\nframes 200\nshow");
+            string daily = Window(Step(screen, 0), "WndActivityDaily");
+            Assert.Contains("Sprite_Normal: sprite ui_hdb_ndxz_7\n", daily);
+            Assert.Contains("Label_StrengthNormal: label \"5\"", daily);
+            Assert.Contains("== WndCombat", Step(screen, 1));
+        }
+
+        // J17 (A-L)
+        [Fact]
+        public void PlayTheWeeklyChallenge()
+        {
+            string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\nclick Button_Start\nframes 3\nshow\n" + Mark(0)
+                + "click Button_Start\nframes 200\nshow");
+            string week = Window(Step(screen, 0), "WndActivityWeek");
+            Assert.Contains("Label_StrengthLegend: label \"35\"", week);
+            Assert.Contains("== WndCombat", Step(screen, 1));
+        }
+
+        // J18, J19 (A-L): the week view's leaderboard and reward lists open and return to it.
+        [Fact]
+        public void ViewTheWeeklyEventLeaderboardAndRewards()
+        {
+            string commands = "click Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\n";
+            string[] buttons = { "Button_Rank", "Button_Reward", "Button_Points" };
+            for (int i = 0; i < buttons.Length; i++)
+                commands += "click " + buttons[i] + "\nframes 3\nshow\n" + Mark(2 * i) + "click Button_Return\nframes 3\nshow\n" + Mark(2 * i + 1);
+            string screen = Play(commands);
+            Assert.Contains("== WndActivityWeekRanking\n", Step(screen, 0));
+            Assert.Contains("Label_RankingSelf", Step(screen, 0));
+            Assert.Contains("== WndActivityWeekRankingAward", Step(screen, 2));
+            Assert.Contains("Sprite_AwardIcon#2", Step(screen, 2));
+            Assert.Contains("== WndActivityWeekIntegral", Step(screen, 4));
+            for (int i = 1; i < 6; i += 2)
+            {
+                Assert.Contains("== WndActivityWeekView", Step(screen, i));
+                Assert.DoesNotContain("== WndActivityWeekR", Step(screen, i));
+                Assert.DoesNotContain("== WndActivityWeekIntegral", Step(screen, i));
+            }
+        }
+
+        // J28 (A-L): a gold draw costs 1000 gold and gives 500 gold or a strategic prop.
+        [Fact]
+        public void DrawFromTheOldLottery()
+        {
+            string screen = Play("click Button_WndLottery\nframes 3\nclick Button_Left\nframes 3\nshow\n" + Mark(0)
+                + "click Button_NormalLottery\nframes 3\nshow");
+            Assert.Contains("Button_NormalLottery", Step(screen, 0));
+            string drawn = Step(screen, 1);
+            Assert.True(drawn.Contains("Label_Money: label \"4000\"") || drawn.Contains("Label_Money: label \"4500\""), drawn);
+        }
+
+        // J33 (A-L): the primary weapon taken off loses its equipped mark.
+        [Fact]
+        public void AssembleTheLoadout()
+        {
+            string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Primary\nframes 3\nclick ItemAssemblyGrid1\nframes 3\nshow\n" + Mark(0)
+                + "click Button_Equip\nframes 10\nshow");
+            string details = Window(Step(screen, 0), "WndAssembly");
+            Assert.Contains("Label_Name: label \"2010001\"", details);
+            Assert.Contains("Label_Equip: label \"卸 下\"", details);
+            Assert.Equal(2, Count(details, "Sprite_Equip"));
+            string after = Window(Step(screen, 1), "WndAssembly");
+            Assert.Equal(1, Count(after, "Sprite_Equip"));
+            Assert.DoesNotContain("Button_Equip", after);
+        }
+
+        // J34 (A-L): the bag opens on its weapons; its level-up returns to it; a role shows its details.
+        [Fact]
+        public void BrowseTheBagAndGoToLevelUp()
+        {
+            string screen = Play("click Button_WndBag\nframes 3\nshow\n" + Mark(0) + "click Button_UpLv\nframes 3\nshow\n" + Mark(1)
+                + "click Button_Return\nframes 3\nshow\n" + Mark(2) + "click Button_Role\nframes 3\nclick ItemBagGrid0\nframes 3\nshow");
+            string weapons = Window(Step(screen, 0), "WndBag");
+            Assert.Contains("Label_BagNum: label \"4/200\"", weapons);
+            Assert.Contains("Sprite_Icon: sprite ui_wq_bag_WQ02001", weapons);
+            Assert.Contains("Label_SWAttack: label \"40\"", weapons);
+            Assert.Contains("== WndUpLevel", Step(screen, 1));
+            string back = Step(screen, 2);
+            Assert.DoesNotContain("== WndUpLevel", back);
+            Assert.Contains("== WndBag", back);
+            string role = Window(Step(screen, 3), "WndBag");
+            Assert.Contains("Button_Role: sprite ui_bb_qy_2, button off", role);
+            Assert.Contains("Label_SRHp: label \"550\"", role);
+        }
+
+        static int Count(string text, string part)
+        {
+            int n = 0;
+            for (int at = text.IndexOf(part, StringComparison.Ordinal); at >= 0; at = text.IndexOf(part, at + 1, StringComparison.Ordinal)) n++;
+            return n;
+        }
+    }
+}
