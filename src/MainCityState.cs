@@ -256,6 +256,9 @@ namespace BeldeVia
 		{
 			GameObject gameObject = GameObject.FindWithTag("MainCamera");
 			mCamera = gameObject.GetComponent<Camera>();
+			// Logged in, the level returns to the online hub.
+			if (WndMainCity.Back())
+				return;
 			Window<WndMain>.Instance.Open();
 			// Secondary windows are opened with false, which OpenSecondLvWnd and the main window
 			// build on.

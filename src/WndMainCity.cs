@@ -36,7 +36,23 @@ namespace BeldeVia
             {
                 Window<WndUpSucceed>.Instance.Open(false);
             }
+            // the bar follows the server's base updates (gold, diamonds, stamina)
+            Singleton<MsgManager>.Instance.Register("ACCOUNT_UPDATE", OnAccountUpdate);
             return true;
+        }
+
+        protected override bool OnClose()
+        {
+            Singleton<MsgManager>.Instance.Unregister("ACCOUNT_UPDATE", OnAccountUpdate);
+            return true;
+        }
+
+        private void OnAccountUpdate(Message msg)
+        {
+            if (Window<WndMenu>.Exist)
+            {
+                Window<WndMenu>.Instance.SetAccountDataShow();
+            }
         }
 
         protected override void OnClicked(GameObject go)
@@ -91,6 +107,24 @@ namespace BeldeVia
             BeldeVia.Data.Global.PriWeapon = equip.WeaponPrimary;
             BeldeVia.Data.Global.SecWeapon = equip.WeaponSecondary;
             BeldeVia.Data.Global.StrategicProp = equip.StrategicProp;
+        }
+
+        /// <summary>
+        /// Back from a level while logged in: the online hub shows again in place of the local one.
+        /// False when offline.
+        /// </summary>
+        public static bool Back()
+        {
+            if (!Exist || Singleton<LoginManager>.Instance.CurrentState != LoginManager.State.online)
+            {
+                return false;
+            }
+            Window<WndLoading>.Instance.Hide();
+            Instance.Show();
+            Window<WndMenu>.Instance.Show();
+            Window<WndMenu>.Instance.SetMenuState(EMenuState.EMS_MainCity, true);
+            Window<WndMenu>.Instance.SetAccountDataShow();
+            return true;
         }
 
         private static void LoginEnd(RETURN_CODE ret)

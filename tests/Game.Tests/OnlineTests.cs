@@ -182,6 +182,7 @@ namespace Game.Tests
             Assert.Contains("Label_LevelBData: label \"2(2)/5\"", done);
             string back = Window(Step(screen, 2), "WndUpLevel");
             Assert.Contains("Label_LevelPData: label \"2/5\"", back);
+            Assert.Contains("Label_Money: label \"4500\"", Window(Step(screen, 2), "WndMenu"));
         }
 
         // J32: a weapon at its level cap takes 2 upgrade parts to its next star.
@@ -214,15 +215,20 @@ namespace Game.Tests
             Assert.Contains("== WndCombat", Step(screen, 1));
         }
 
-        // J16 (A-L)
+        // J16 (A-L): the normal level costs 5 stamina; quitting it returns to the online hub.
         [Fact]
         public void PlayTheDailyChallenge()
         {
-            string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Daily\nframes 3\nshow\n" + Mark(0) + "click Button_Start\nframes 200\nshow");
+            string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Daily\nframes 3\nshow\n" + Mark(0) + "click Button_Start\nframes 200\nshow\n" + Mark(1)
+                + "frames 100\nclick Button_Pause\nframes 3\nclick Button_Back\nframes 200\nshow");
             string daily = Window(Step(screen, 0), "WndActivityDaily");
             Assert.Contains("Sprite_Normal: sprite ui_hdb_ndxz_7\n", daily);
             Assert.Contains("Label_StrengthNormal: label \"5\"", daily);
             Assert.Contains("== WndCombat", Step(screen, 1));
+            string back = Step(screen, 2);
+            Assert.Contains("== WndMainCity", back);
+            Assert.Contains("Label_Power: label \"45\"", Window(back, "WndMenu"));
+            Assert.DoesNotContain("== WndMain\n", back);
         }
 
         // J17 (A-L)
@@ -301,6 +307,115 @@ namespace Game.Tests
             string role = Window(Step(screen, 3), "WndBag");
             Assert.Contains("Button_Role: sprite ui_bb_qy_2, button off", role);
             Assert.Contains("Label_SRHp: label \"550\"", role);
+        }
+
+        // Rules: a purchase the account can't pay. Gold short for a level-up: the server's code is shown;
+        // diamonds short for a quick buy: WndLackDiamond, and nothing is taken.
+        [Fact]
+        public void PurchasesTheAccountCannotPayAreRefused()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Weapon\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Ok\n"
+                + "click Button_Return\nframes 3\nclick Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\nclick Button_Assemble\nframes 3\n"
+                + "click Button_Up\nframes 100\nshow\n" + Mark(0) + "click Button_Ok\nframes 3\nclick Button_Power\nframes 3\n"
+                + "click Button_Buy\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Buy\nframes 3\nshow\n" + Mark(1)
+                + "click Button_Buy\nframes 3\nshow");
+            string levelUp = Step(screen, 0);
+            Assert.Contains("Label_Tips: label \"ERR_NOT_ENOUGH_GOLD\"", levelUp);
+            Assert.DoesNotContain("== WndUpSucceed", levelUp);
+            Assert.Contains("Label_LevelPData: label \"1/5\"", Window(levelUp, "WndUpLevel"));
+            string fifth = Step(screen, 1);
+            Assert.Contains("Label_Power: label \"75\"", fifth);
+            Assert.Contains("Label_Masonry: label \"0\"", fifth);
+            Assert.DoesNotContain("== WndLackDiamond", fifth);
+            string sixth = Step(screen, 2);
+            Assert.Contains("== WndLackDiamond", sixth);
+            Assert.Contains("Label_Power: label \"75\"", sixth);
+        }
+
+        // Rules: a level start the stamina can't pay. The legend weekly level costs 35 of the 50: the second
+        // start is refused with the server's code and takes nothing.
+        [Fact]
+        public void ALevelStartTheStaminaCannotPayIsRefused()
+        {
+            const string legend = "click Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\nclick Button_Start\nframes 3\nclick Button_Legend\nframes 3\nclick Button_Start\n";
+            string screen = Play(legend + "frames 300\nclick Button_Pause\nframes 3\nclick Button_Back\nframes 200\nshow\n" + Mark(0) + legend + "frames 30\nshow");
+            Assert.Contains("Label_Power: label \"15\"", Window(Step(screen, 0), "WndMenu"));
+            string refused = Step(screen, 1);
+            Assert.Contains("Label_Tips: label \"ERR_NOT_ENOUGH_ITEM\"", refused);
+            Assert.Contains("Label_Power: label \"15\"", refused);
+            Assert.Contains("== WndActivityWeek\n", refused);
+            Assert.DoesNotContain("== WndCombat", refused);
+        }
+
+        // Rules: the login sends the saved name with no password (src/WndMainCity.cs), so an account that
+        // another client made with a password refuses it, and the start falls back to the local hub.
+        [Fact]
+        public void LoginToAnAccountWithAnotherPasswordIsRefused()
+        {
+            using var server = new ServerRun();
+            using var run = GameRun.AtHub("SignDate", "1/1/3000");
+            string[] address = server.Address.Split(':');
+            using (var other = new TcpClient(address[0], int.Parse(address[1])))
+            {
+                var body = new MemoryStream();
+                ProtoBuf.Serializer.Serialize(body, new CS_PKG_ACCOUNT_LOGIN_REQ { accountName = "Tester", password = "secret" });
+                var frame = new byte[8 + body.Length];
+                BinaryPrimitives.WriteInt32BigEndian(frame, (int)MsgID.CS_MSG_ACCOUNT_LOGIN_REQ);
+                BinaryPrimitives.WriteInt32BigEndian(frame.AsSpan(4), (int)body.Length);
+                body.ToArray().CopyTo(frame, 8);
+                other.GetStream().Write(frame);
+                other.GetStream().ReadExactly(new byte[8]);
+            }
+            string screen = run.Play(Login + "frames 60\nshow", server.Address);
+            Assert.Contains("== WndMain\n", screen);
+            Assert.DoesNotContain("== WndMainCity", screen);
+            Assert.DoesNotContain("== WndMenu", screen);
+        }
+
+        // Rules: the server stops mid-session. The dropped link offers to reconnect; the three tries fail,
+        // the account logs out and the start falls back to the local hub.
+        [Fact]
+        public void ServerStoppedMidSessionOffersToReconnectThenFallsBackOffline()
+        {
+            var server = new ServerRun();
+            using var run = GameRun.AtHub("SignDate", "1/1/3000");
+            var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
+            {
+                WorkingDirectory = run.Folder,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            info.Environment["GAME_PREFS"] = run.PrefsPath;
+            info.Environment["GAME_SERVER"] = server.Address;
+            using var process = Process.Start(info);
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginErrorReadLine();
+            process.StandardInput.Write(Login + "show\n" + Mark(0));
+            process.StandardInput.Flush();
+            string online = "";
+            while (!online.Contains("no such widget: #0"))
+            {
+                string line = process.StandardOutput.ReadLine();
+                if (line == null) break;
+                online += line + "\n";
+            }
+            server.Dispose();
+            // the killed server's sockets close
+            System.Threading.Thread.Sleep(500);
+            process.StandardInput.Write("frames 30\nshow\n" + Mark(1) + "click Button_Ok\nframes 200\nshow\nquit\n");
+            process.StandardInput.Close();
+            string screen = online + process.StandardOutput.ReadToEnd();
+            if (!process.WaitForExit(120000))
+                process.Kill(true);
+
+            Assert.Contains("== WndMainCity", Step(screen, 0));
+            string dropped = Step(screen, 1);
+            Assert.Contains("Label_Tips: label \"你与服务器断开联系,是否重新连接?\"", dropped);
+            string after = Step(screen, 2);
+            Assert.Contains("== WndMain\n", after);
+            Assert.DoesNotContain("== WndMainCity", after);
+            Assert.DoesNotContain("== WndMenu", after);
         }
 
         static int Count(string text, string part)

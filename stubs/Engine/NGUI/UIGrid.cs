@@ -96,20 +96,15 @@ public class UIGrid : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-    public int columns = 0;
-
     void Start()
     {
         Reposition();
     }
 
-    /// <summary>Places the active children by their widget sizes, <c>columns</c> a row (0 = one row).</summary>
+    /// <summary>Places the active children in one row by their widget sizes.</summary>
     public void Reposition()
     {
         float x = 0f;
-        float y = 0f;
-        float rowHeight = 0f;
-        int col = 0;
         for (int i = 0; i < transform.childCount; ++i)
         {
             Transform t = transform.GetChild(i);
@@ -117,16 +112,8 @@ public class UITable : MonoBehaviour
             UIWidget w = t.GetComponent<UIWidget>();
             float width = (w != null) ? w.width : 0f;
             float height = (w != null) ? w.height : 0f;
-            t.localPosition = new Vector3(x + width * 0.5f, -(y + height * 0.5f), t.localPosition.z);
+            t.localPosition = new Vector3(x + width * 0.5f, -height * 0.5f, t.localPosition.z);
             x += width;
-            if (height > rowHeight) rowHeight = height;
-            if (++col >= columns && columns > 0)
-            {
-                col = 0;
-                x = 0f;
-                y += rowHeight;
-                rowHeight = 0f;
-            }
         }
     }
 }

@@ -8,9 +8,6 @@ public class UIPanel : MonoBehaviour
 
     public OnClippingMoved onClipMove;
 
-    // Clip rectangle in the panel's space: centre (x, y), size (z, w); zero size = no clipping.
-    public Vector4 baseClipRegion;
-
     private Vector2 mClipOffset;
 
     public Vector2 clipOffset
@@ -24,12 +21,11 @@ public class UIPanel : MonoBehaviour
         }
     }
 
-    /// <summary>Height of the clip region, or of the UI root when not clipped.</summary>
+    /// <summary>Height of the UI root (panels are not clipped).</summary>
     public float height
     {
         get
         {
-            if (baseClipRegion.w > 0f) return baseClipRegion.w;
             UIRoot root = NGUITools.FindInParents<UIRoot>(transform);
             return (root != null) ? root.activeHeight : 0f;
         }
@@ -169,8 +165,8 @@ public class UICenterOnChild : MonoBehaviour
         {
             Transform panelTrans = panel.transform;
             Vector3 cp = NGUITools.PositionIn(target, panelTrans);
-            float cx = panel.baseClipRegion.x + panel.clipOffset.x;
-            float cy = panel.baseClipRegion.y + panel.clipOffset.y;
+            float cx = panel.clipOffset.x;
+            float cy = panel.clipOffset.y;
             Vector3 offset = new Vector3(cp.x - cx, cp.y - cy, 0f);
             SpringPanel.Begin(panel.gameObject, panelTrans.localPosition - offset, springStrength);
         }

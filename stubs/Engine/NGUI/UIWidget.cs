@@ -4,12 +4,11 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    /// <summary>One anchored edge: a point at <c>relative</c> (0 bottom .. 1 top) of the target, plus <c>absolute</c>.</summary>
+    /// <summary>One anchored edge: a point at <c>relative</c> (0 bottom .. 1 top) of the target.</summary>
     public class AnchorPoint
     {
         public Transform target;
         public float relative;
-        public int absolute;
 
         public AnchorPoint(float relative) { this.relative = relative; }
 
@@ -19,7 +18,7 @@ public class UIWidget : MonoBehaviour
             Vector3 p = NGUITools.PositionIn(target, space);
             UIWidget w = target.GetComponent<UIWidget>();
             float h = (w != null) ? w.height : 0f;
-            return p.y - h * 0.5f + relative * h + absolute;
+            return p.y - h * 0.5f + relative * h;
         }
     }
 
@@ -45,7 +44,6 @@ public class UIWidget : MonoBehaviour
     public int width
     {
         get { return mWidth; }
-        set { mWidth = Math.Max(value, 2); }
     }
 
     public int height
@@ -123,7 +121,7 @@ public class UITexture : UIWidget
     {
         get
         {
-            if (mTexture == null) mTexture = new Texture2D(2, 2);
+            if (mTexture == null) mTexture = new Texture2D();
             return mTexture;
         }
         set { mTexture = value; }

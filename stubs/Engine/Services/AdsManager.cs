@@ -27,9 +27,6 @@ namespace Ads
         /// <summary>Placement to show ("rewardedVideo").</summary>
         public static string zoneId;
 
-        /// <summary>Test switch: when true every view reports Failed.</summary>
-        public static bool FailForTest;
-
         public bool CanShow
         {
             get { return true; }
@@ -37,7 +34,7 @@ namespace Ads
 
         public override void ShowAdPlacement(Action<ShowResult> callback)
         {
-            ShowResult result = FailForTest ? ShowResult.Failed : ShowResult.Finished;
+            ShowResult result = ShowResult.Finished;
             Debug.Log("Ads: placement " + zoneId + " (no video) -> " + result);
             if (callback != null) callback(result);
         }

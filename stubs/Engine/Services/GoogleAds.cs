@@ -12,9 +12,6 @@ namespace BeldeVia
         public static Action watchVideoAdGetReward;
         public static Action getRewardUIDisplay;
 
-        /// <summary>Test switch: when true the rewarded video fails to open.</summary>
-        public static bool FailForTest;
-
         public static GoogleAds Instance
         {
             get
@@ -24,15 +21,9 @@ namespace BeldeVia
             }
         }
 
-        /// <summary>Rewarded video: the view counts as watched (reward, then its display); or fails to open.</summary>
+        /// <summary>Rewarded video: the view counts as watched (reward, then its display).</summary>
         public void ShowRewardBasedVideo()
         {
-            if (FailForTest)
-            {
-                Debug.Log("GoogleAds: rewarded video failed to open");
-                if (openVideoAdFail != null) openVideoAdFail();
-                return;
-            }
             Debug.Log("GoogleAds: rewarded video (no video) watched");
             if (watchVideoAdGetReward != null) watchVideoAdGetReward();
             if (getRewardUIDisplay != null) getRewardUIDisplay();

@@ -33,7 +33,6 @@ namespace UnityEngine
                 }
                 return mSharedMaterial;
             }
-            set { mSharedMaterial = value; mOwnMaterial = true; }
         }
     }
 
@@ -63,17 +62,9 @@ namespace UnityEngine
     }
 
     // Art is not shipped: a texture is a named blank placeholder.
-    public class Texture : Object
-    {
-        public int width { get; set; } = 2;
-        public int height { get; set; } = 2;
-    }
+    public class Texture : Object { }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
+    public class Texture2D : Texture { }
 
     public class TextAsset : Object
     {

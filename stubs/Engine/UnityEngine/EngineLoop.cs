@@ -17,12 +17,9 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), List<MethodInfo>> sMethods = new Dictionary<(Type, string), List<MethodInfo>>();
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        public static int FrameCount { get; private set; }
-
-        public static void Frame(float dt = 1f / 30f)
+        public static void Frame()
         {
-            FrameCount++;
-            Time.Advance(dt);
+            Time.Advance(1f / 30f);
             int n = sBehaviours.Count;
             for (int i = 0; i < n; i++)
             {
@@ -212,14 +209,12 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
 
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
-            time += deltaTime;
             realtimeSinceStartup += dt;
         }
     }

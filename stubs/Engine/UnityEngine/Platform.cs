@@ -20,9 +20,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public TouchPhase phase { get; set; }
-        public Vector2 position { get; set; }
+        public int fingerId { get; }
+        public TouchPhase phase { get; }
+        public Vector2 position { get; }
     }
 
     // The host sends clicks through NGUI; no finger ever touches the screen.

@@ -165,7 +165,6 @@ namespace UnityEngine
             float[] f = null;
             if (t == typeof(Vector2)) { f = Floats(s, 2); return new Vector2(f[0], f[1]); }
             if (t == typeof(Vector3)) { f = Floats(s, 3); return new Vector3(f[0], f[1], f[2]); }
-            if (t == typeof(Vector4)) { f = Floats(s, 4); return new Vector4(f[0], f[1], f[2], f[3]); }
             if (t == typeof(Quaternion)) { f = Floats(s, 3); return Quaternion.Euler(f[0], f[1], f[2]); }
             if (t == typeof(Color))
             {
