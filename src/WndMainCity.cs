@@ -68,7 +68,7 @@ namespace BeldeVia
 
         /// <summary>
         /// With GAME_SERVER set, logs the saved player in (directory server, then game server) and
-        /// opens the hub; a failed login goes to the local hub. False without the setting.
+        /// opens the hub; a failed login is told and goes to the local hub. False without the setting.
         /// </summary>
         public static bool Login()
         {
@@ -131,9 +131,11 @@ namespace BeldeVia
         {
             if (ret < 0)
             {
-                Debug.LogWarning("login failed: " + ret);
                 GameManager.Instance.Reset();
                 Singleton<GameStateManager>.Instance.ChangeState(EGameStateType.EGST_MainCity);
+                // the refusal is told, as the online windows tell theirs (the code's name)
+                Window<WndMsgBox>.Instance.Open(true);
+                Window<WndMsgBox>.Instance.SetMsg(ret.ToString(), true);
                 return;
             }
             FollowEquip();

@@ -2,6 +2,7 @@ using System;
 using System.Buffers.Binary;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using VALLANIA;
 using Xunit;
@@ -348,7 +349,8 @@ namespace Game.Tests
         }
 
         // Rules: the login sends the saved name with no password (src/WndMainCity.cs), so an account that
-        // another client made with a password refuses it, and the start falls back to the local hub.
+        // another client made with a password refuses it: the refusal is told and the start falls back to the
+        // local hub. So does a login with no server to answer it.
         [Fact]
         public void LoginToAnAccountWithAnotherPasswordIsRefused()
         {
@@ -367,9 +369,19 @@ namespace Game.Tests
                 other.GetStream().ReadExactly(new byte[8]);
             }
             string screen = run.Play(Login + "frames 60\nshow", server.Address);
+            Assert.Contains("Label_Tips: label \"ERR_WRONG_PASSWORD\"", screen);
             Assert.Contains("== WndMain\n", screen);
             Assert.DoesNotContain("== WndMainCity", screen);
             Assert.DoesNotContain("== WndMenu", screen);
+
+            // No server listening: the login reports its failure and the game plays offline.
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            screen = run.Play(Login + "frames 60\nshow", "127.0.0.1:" + port);
+            Assert.Contains("Label_Tips: label \"ERR_NETWORK_FAILECONNECT\"", screen);
+            Assert.Contains("== WndMain\n", screen);
         }
 
         // Rules: the server stops mid-session. The dropped link offers to reconnect; the three tries fail,
