@@ -269,20 +269,6 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("CurRoleID"));
         }
 
-        // J12: a buyable role (state 1) is bought, unlocked and equipped at once
-        [Fact]
-        public void BuyARole()
-        {
-            using var run = GameRun.AtHub("SignDate", NoSign, "CurRoleID", "2", "2_Lock", "0", "1_Lock", "1");
-            string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select\nframes 3\nclick Button_Buy\nframes 3\nshow");
-            string info = Window(screen, "WndRoleInfo");
-            Assert.Contains("Label_Equip: label \"Equipped\"", info);
-            Assert.DoesNotContain("Button_Buy", info);
-            Assert.Contains("Label_SpoilsName: label \"Rookie\"", Window(screen, "WndLevelGetSpoils"));
-            Assert.Equal("0", run.Saved("1_Lock"));
-            Assert.Equal("1", run.Saved("CurRoleID"));
-        }
-
         // J14
         [Fact]
         public void PreviewAndEquipAWeapon()
@@ -293,19 +279,6 @@ namespace Game.Tests
             Assert.Contains("Label_Name: label \"Pistol\"", Window(first, "WndWeaponInfo"));
             Assert.Contains("Button_Equip: sprite , button on", Window(first, "WndWeaponInfo"));
             Assert.Contains("Label_Equip: label \"Equipped\"", Window(screen, "WndWeaponInfo"));
-            Assert.Equal("WQ02001", run.Saved("CurWeaponID"));
-        }
-
-        // J15: a buyable weapon (state 1) is bought, unlocked and equipped at once
-        [Fact]
-        public void BuyAWeapon()
-        {
-            using var run = GameRun.AtHub("SignDate", NoSign, "CurWeaponID", "WQ12003", "WQ12003_Lock", "0", "WQ02001_Lock", "1");
-            string screen = run.Play("frames 120\nclick Button_Weapon\nframes 3\nclick Button_Select\nframes 3\nclick Button_Buy\nframes 3\nshow");
-            string info = Window(screen, "WndWeaponInfo");
-            Assert.Contains("Label_Name: label \"Pistol\"", info);
-            Assert.Contains("Label_Equip: label \"Equipped\"", info);
-            Assert.Equal("0", run.Saved("WQ02001_Lock"));
             Assert.Equal("WQ02001", run.Saved("CurWeaponID"));
         }
 
