@@ -6,28 +6,17 @@ using BeldeVia.Deploy;
 namespace BeldeVia
 {
     /// <summary>
-    /// A weapon: its WEAPON row and the growth rows of its level, star and super level. Rows are
-    /// read lazily (Global and CurrentEquip build entities before the tables may be loaded).
+    /// A weapon: its WEAPON row and the growth rows of its level, star and super level.
     /// </summary>
-    public class WeaponDataEntity : IBaseDataItem, IBagItem
+    public class WeaponDataEntity : GrowthDataEntity<WEAPON, WEAPON_GROWTH_LV, WEAPON_GROWTH_STAR, WEAPON_GROWTH_SUPER_LV>, IBaseDataItem, IBagItem
     {
-        #region inner field
-
-        private string mResID;
-        private int mLevel;
-        private uint mExp;
-        private bool mByExp;
-        private uint mStar;
-        private uint mSuperLevel;
-
-        private WEAPON mBaseData;
-        private WEAPON_GROWTH_LV mLvData;
-        private WEAPON_GROWTH_STAR mStarData;
-        private WEAPON_GROWTH_SUPER_LV mSuperData;
-        private List<WEAPON_GROWTH_LV> mLvRows;
-        private List<WEAPON_GROWTH_STAR> mStarRows;
-
-        #endregion
+        static readonly Keys WeaponKeys = new Keys
+        {
+            MaxLevel = r => r.MaxLevel,
+            LvOwner = r => r.WeaponID, Level = r => r.Level, Exp = r => r.Exp,
+            StarOwner = r => r.WeaponID, Star = r => r.StarLevel, LevelLimit = r => r.CurrentLevelLimit,
+            SuperOwner = r => r.WeaponID, SuperLevel = r => r.Level,
+        };
 
         #region constructor
 
@@ -47,19 +36,8 @@ namespace BeldeVia
         /// levelOrExp is the level, or the accumulated exp when isExp.
         /// </summary>
         public WeaponDataEntity(string resID, uint levelOrExp, uint superLv, uint star, bool isExp = false)
+            : base(resID, levelOrExp, superLv, star, isExp, WeaponKeys)
         {
-            mResID = resID;
-            mSuperLevel = superLv;
-            mStar = Math.Max(1u, star);
-            mByExp = isExp;
-            if (isExp)
-            {
-                mExp = levelOrExp;
-            }
-            else
-            {
-                mLevel = (int)Math.Max(1u, levelOrExp);
-            }
         }
 
         /// <summary>A weapon at a level, super level (given as int) and star.</summary>
@@ -82,128 +60,12 @@ namespace BeldeVia
 
         #endregion
 
-        #region rows
-
-        void ClearRows()
-        {
-            mBaseData = null;
-            mLvData = null;
-            mStarData = null;
-            mSuperData = null;
-            mLvRows = null;
-            mStarRows = null;
-        }
-
-        List<WEAPON_GROWTH_LV> LvRows
-        {
-            get
-            {
-                if (mLvRows == null)
-                {
-                    mLvRows = DataRows.FindAll<WEAPON_GROWTH_LV>(r => r.WeaponID == mResID);
-                    mLvRows.Sort((a, b) => a.Level.CompareTo(b.Level));
-                }
-                return mLvRows;
-            }
-        }
-
-        List<WEAPON_GROWTH_STAR> StarRows
-        {
-            get
-            {
-                if (mStarRows == null)
-                {
-                    mStarRows = DataRows.FindAll<WEAPON_GROWTH_STAR>(r => r.WeaponID == mResID);
-                    mStarRows.Sort((a, b) => a.StarLevel.CompareTo(b.StarLevel));
-                }
-                return mStarRows;
-            }
-        }
-
-        WEAPON_GROWTH_LV LvRow(int level)
-        {
-            foreach (WEAPON_GROWTH_LV row in LvRows)
-            {
-                if (row.Level == level)
-                {
-                    return row;
-                }
-            }
-            return null;
-        }
-
-        WEAPON_GROWTH_LV LvData
-        {
-            get
-            {
-                if (mLvData == null)
-                {
-                    mLvData = LvRow(CurrentLevel) ?? new WEAPON_GROWTH_LV();
-                }
-                return mLvData;
-            }
-        }
-
-        WEAPON_GROWTH_STAR StarData
-        {
-            get
-            {
-                if (mStarData == null)
-                {
-                    mStarData = StarRows.Find(r => r.StarLevel == mStar) ?? new WEAPON_GROWTH_STAR();
-                }
-                return mStarData;
-            }
-        }
-
-        /// <summary>Null below super level 1.</summary>
-        WEAPON_GROWTH_SUPER_LV SuperData
-        {
-            get
-            {
-                if (mSuperData == null && mSuperLevel > 0)
-                {
-                    mSuperData = DataRows.Find<WEAPON_GROWTH_SUPER_LV>(r => r.WeaponID == mResID && r.Level == mSuperLevel);
-                }
-                return mSuperData;
-            }
-        }
-
-        #endregion
-
         #region identity (IBagItem)
 
         [DescriptionAttribute("WEAPON")]
         public WEAPON _WEAPON
         {
-            get
-            {
-                if (mBaseData == null)
-                {
-                    mBaseData = DataContainer<string, WEAPON>.Instance[mResID] ?? new WEAPON();
-                }
-                return mBaseData;
-            }
-        }
-
-        public ulong BagID { get; set; }
-
-        public string ResID
-        {
-            get { return mResID; }
-            set
-            {
-                if (mResID != value)
-                {
-                    mResID = value;
-                    ClearRows();
-                }
-            }
-        }
-
-        public string ID
-        {
-            get { return mResID; }
+            get { return BaseData; }
         }
 
         /// <summary>The tables hold no weapon slot, so every weapon counts as a primary one.</summary>
@@ -232,156 +94,20 @@ namespace BeldeVia
             get { return string.IsNullOrEmpty(StarData.Prefab) ? _WEAPON.Prefab : StarData.Prefab; }
         }
 
-        public uint CurrentNumber { get { return 1; } }
-
-        /// <summary>
-        /// Exp given when fed to another weapon: its own exp plus the first level's.
-        /// </summary>
         public uint GetExpOfProvide(DataType targetType)
         {
-            if (targetType != DataType.WeaponBase && targetType != DataType.WeaponPri && targetType != DataType.WeaponSec)
-            {
-                return 0;
-            }
-            WEAPON_GROWTH_LV first = LvRows.Count > 0 ? LvRows[0] : null;
-            return CurrentExp / 2 + (first != null ? Math.Max(1u, first.Exp) : 1u);
+            bool weapon = targetType == DataType.WeaponBase || targetType == DataType.WeaponPri || targetType == DataType.WeaponSec;
+            return weapon ? ExpOfProvide : 0;
         }
 
         #endregion
 
-        #region level
-
-        public int CurrentLevel
-        {
-            get
-            {
-                if (mByExp)
-                {
-                    return (int)Math.Min(CurrentOverflowShowLevel, CurrentLevelLimit);
-                }
-                return mLevel;
-            }
-        }
-
-        public int MaxLevel
-        {
-            get
-            {
-                if (_WEAPON.MaxLevel > 0)
-                {
-                    return (int)_WEAPON.MaxLevel;
-                }
-                return LvRows.Count > 0 ? (int)LvRows[LvRows.Count - 1].Level : 1;
-            }
-        }
-
-        /// <summary>The highest level the current star allows.</summary>
-        uint CurrentLevelLimit
-        {
-            get { return StarData.CurrentLevelLimit > 0 ? Math.Min(StarData.CurrentLevelLimit, (uint)MaxLevel) : (uint)MaxLevel; }
-        }
-
-        public uint CurrentExp
-        {
-            get { return mByExp ? mExp : CurrentLevelLeastExp; }
-            set
-            {
-                mExp = value;
-                mByExp = true;
-                mLvData = null;
-            }
-        }
-
-        /// <summary>Exp at which the current level starts (the previous level's row).</summary>
-        public uint CurrentLevelLeastExp
-        {
-            get
-            {
-                WEAPON_GROWTH_LV previous = LvRow(CurrentLevel - 1);
-                return previous != null ? previous.Exp : 0;
-            }
-        }
-
-        /// <summary>Exp that ends the current level (its row holds the cumulative exp to leave it).</summary>
-        public uint NextLevelExp
-        {
-            get { return LvData.Exp; }
-        }
-
-        public uint CurrentShowLevel
-        {
-            get { return (uint)CurrentLevel; }
-        }
-
-        public uint CurrentShowLevelLimit
-        {
-            get { return CurrentLevelLimit; }
-        }
-
-        /// <summary>The level the exp reaches, not capped by the star's limit.</summary>
-        public uint CurrentOverflowShowLevel
-        {
-            get
-            {
-                if (!mByExp)
-                {
-                    return (uint)mLevel;
-                }
-                foreach (WEAPON_GROWTH_LV row in LvRows)
-                {
-                    if (mExp < row.Exp)
-                    {
-                        return Math.Max(1u, row.Level);
-                    }
-                }
-                return (uint)MaxLevel;
-            }
-        }
+        #region growth
 
         /// <summary>Gold to go from the current level to the next.</summary>
         public uint Gold__WEAPON_GROWTH_LV
         {
             get { return LvData.Gold; }
-        }
-
-        #endregion
-
-        #region star and super level
-
-        public uint CurrentStarLevel
-        {
-            get { return mStar; }
-            set
-            {
-                mStar = Math.Max(1u, value);
-                mStarData = null;
-            }
-        }
-
-        public uint StarLevel
-        {
-            get { return mStar; }
-        }
-
-        public uint CurrentStarLevelLimit
-        {
-            get { return StarRows.Count > 0 ? StarRows[StarRows.Count - 1].StarLevel : 1; }
-        }
-
-        public uint CurrentSuperLevel
-        {
-            get { return mSuperLevel; }
-            set
-            {
-                mSuperLevel = value;
-                mSuperData = null;
-            }
-        }
-
-        /// <summary>Percent added to a super-level roll when this weapon is fed: 10 per star.</summary>
-        public uint SuperLevelGrowthChance
-        {
-            get { return Math.Min(100u, 10u * mStar); }
         }
 
         public List<MaterialItem> MaterialToNext
@@ -391,7 +117,7 @@ namespace BeldeVia
 
         public List<string> BuffInfoOfMaxStarLevel
         {
-            get { return StarRows.Count > 0 ? StarRows[StarRows.Count - 1].BuffInfo : new List<string>(); }
+            get { return MaxStarRow != null ? MaxStarRow.BuffInfo : new List<string>(); }
         }
 
         #endregion
@@ -400,15 +126,7 @@ namespace BeldeVia
 
         public uint FightPoint
         {
-            get
-            {
-                uint point = LvData.FightPoint + StarData.FightPoint;
-                if (SuperData != null)
-                {
-                    point += SuperData.FightPoint;
-                }
-                return point;
-            }
+            get { return LvData.FightPoint + StarData.FightPoint + (SuperData != null ? SuperData.FightPoint : 0); }
         }
 
         public uint PhysicalAttack

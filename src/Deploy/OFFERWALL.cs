@@ -8,13 +8,13 @@ namespace BeldeVia.Deploy
     public enum OFFERWALL
     {
         [global::ProtoBuf.ProtoEnum(Name = @"WindowItem0")]
-        WindowItem0 = 0,
+        WindowItem0 = 1,
 
         [global::ProtoBuf.ProtoEnum(Name = @"RWEAPON")]
-        RWEAPON = 1,
+        RWEAPON = 2,
 
         [global::ProtoBuf.ProtoEnum(Name = @"WindowItem1")]
-        WindowItem1 = 2,
+        WindowItem1 = 9,
 
         [global::ProtoBuf.ProtoEnum(Name = @"Window")]
         Window = 7,
