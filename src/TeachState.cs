@@ -99,7 +99,8 @@ namespace BeldeVia
                         // Any login window is closed first, then the game is reset before the
                         // switch to MainCity.
                         GameManager.Instance.Reset();
-                        Singleton<GameStateManager>.Instance.ChangeState(EGameStateType.EGST_MainCity);
+                        // Online, the login state logs the player in and opens the online hub.
+                        Singleton<GameStateManager>.Instance.ChangeState(WndMainCity.Online ? EGameStateType.EGST_Login : EGameStateType.EGST_MainCity);
                     }
                     break;
                 case "CMD_DEAD":

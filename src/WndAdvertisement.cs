@@ -96,8 +96,9 @@ namespace BeldeVia
 			if (go.name == "Button_CloseAd#0")
 			{
 				ShowWidget("Widget_Ad#0", false);
-                // Closing or buying bag 0 or 1 ends the current teach step and starts step 2, so
-                // the tutorial moves on whichever button is pressed.
+                // Closing or buying bag 0 or 1 closes the window; in teach step 1 it ends that step
+                // (which closes the window) and starts step 2, whichever button is pressed.
+                if (Singleton<GameDataManager>.Instance.TeachStep != 1) { Close(); return; }
                 Singleton<TeachManeger>.Instance.SendStepEndMsg();
                 Singleton<TeachManeger>.Instance.SendStepBeginMsg(2);
 				return;
@@ -108,12 +109,14 @@ namespace BeldeVia
 				mBuyWndMainGiftIndex = 2;
 				BuyAdGiftBag();
 				ShowWidget("Widget_Ad#0", false);
+                if (Singleton<GameDataManager>.Instance.TeachStep != 1) { Close(); return; }
                 Singleton<TeachManeger>.Instance.SendStepEndMsg();
                 Singleton<TeachManeger>.Instance.SendStepBeginMsg(2);
 				return;
 			}
 			if (go.name == "Button_CloseAd#1")
 			{
+                if (Singleton<GameDataManager>.Instance.TeachStep != 1) { Close(); return; }
                 Singleton<TeachManeger>.Instance.SendStepEndMsg();
                 Singleton<TeachManeger>.Instance.SendStepBeginMsg(2);
 				return;
@@ -123,6 +126,7 @@ namespace BeldeVia
 				mAdGiftBagIndex = 1;
 				mBuyWndMainGiftIndex = 0;
 				BuyAdGiftBag();
+                if (Singleton<GameDataManager>.Instance.TeachStep != 1) { Close(); return; }
                 Singleton<TeachManeger>.Instance.SendStepEndMsg();
                 Singleton<TeachManeger>.Instance.SendStepBeginMsg(2);
 				return;

@@ -66,13 +66,19 @@ namespace BeldeVia
             }
         }
 
+        /// <summary>True with the setting GAME_SERVER=host:port: the game plays on the server's account.</summary>
+        public static bool Online
+        {
+            get { return !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")); }
+        }
+
         /// <summary>
         /// With GAME_SERVER set, logs the saved player in (directory server, then game server) and
         /// opens the hub; a failed login is told and goes to the local hub. False without the setting.
         /// </summary>
         public static bool Login()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
+            if (!Online)
             {
                 return false;
             }

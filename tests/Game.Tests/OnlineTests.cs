@@ -348,6 +348,19 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndCombat", refused);
         }
 
+        // A new player plays the tutorial, picks a name, and is logged in under it: the online hub opens.
+        [Fact]
+        public void NewPlayerEndsTheTutorialInTheOnlineHub()
+        {
+            using var server = new ServerRun();
+            using var run = new GameRun();
+            string screen = run.Play("frames 150\nclick Button_Move\nframes 200\nclick Button_Roll\nframes 300\nclick Button_Attack\nframes 300\n"
+                + "click Button_Prop\nframes 300\nclick Button_End\nframes 300\ntype Input_ID Neo\nclick Button_Login\nframes 300\nshow", server.Address);
+            Assert.Contains("== WndMainCity", screen);
+            Assert.Contains("Label_PlayerName: label \"Neo\"", screen);
+            Assert.DoesNotContain("== WndMain\n", screen);
+        }
+
         // Rules: the login sends the saved name with no password (src/WndMainCity.cs), so an account that
         // another client made with a password refuses it: the refusal is told and the start falls back to the
         // local hub. So does a login with no server to answer it.
