@@ -385,7 +385,7 @@ namespace Game.Tests
             using var run = Hub("PlayerDiamond", "2000");
             string[] s = Screens(run.Play(
                 ToHub + "click Button_Gift_5\nframes 5\nshow\nclick Button_BuyAd#10\nframes 5\n" + Mark + "\nshow\n" +
-                "click Button_Black\nclick Button_Gift_4\nframes 5\nclick Button_BuyAd#2\nframes 5\n" + Mark + "\nshow"));
+                "click Button_Black\nclick Button_Gift_4\nframes 5\nclick Button_BuyAd#9\nframes 5\n" + Mark + "\nshow"));
             Assert.Contains("Button_BuyAd#10", Window(s[0], "WndAdvertisement"));
             Assert.Contains("Label_SpoilsName: label \"Laser Gun\"", Window(s[1], "WndLevelGetSpoils"));
             Assert.DoesNotContain("Button_Gift_5", Window(s[1], "WndMain"));
@@ -395,6 +395,28 @@ namespace Game.Tests
             Assert.Equal("10000", run.Saved("PlayerGold"));
             Assert.Equal("0", run.Saved("WQ14003_Lock"));
             Assert.Equal("0,0,0,0,1", run.Saved("WndMainGiftBags"));
+        }
+
+        [Fact]
+        public void CloseOrBuyTheFirstGiftButtonsLimitedOfferPackOnlyOnce()
+        {
+            using var run = Hub("PlayerDiamond", "2000");
+            string[] s = Screens(run.Play(
+                ToHub + "click Button_Gift_1\nframes 5\nshow\nclick Button_CloseAd#1\nframes 5\n" + Mark + "\nshow\n" +
+                "click Button_Gift_1\nframes 5\nclick Button_BuyAd#1\nframes 5\nclick Button_Black\nframes 5\n" + Mark + "\n" +
+                "click Button_Gift_1\nframes 5\nshow"));
+            Assert.Contains("Button_BuyAd#1: sprite", Window(s[0], "WndAdvertisement"));
+            // closing returns to the hub, the pack still offered
+            Assert.DoesNotContain("== WndAdvertisement", s[1]);
+            Assert.Contains("Button_Gift_1: sprite , button on", Window(s[1], "WndMain"));
+            // bought with diamonds: its button gives way to MoreGift and is not offered again
+            Assert.Contains("no such widget: Button_Gift_1", s[2]);
+            Assert.DoesNotContain("== WndAdvertisement", s[2]);
+            Assert.Contains("Button_MoreGift: sprite , button on", Window(s[2], "WndMain"));
+            Assert.Equal("1700", run.Saved("PlayerDiamond"));
+            Assert.Equal("0", run.Saved("WQ13001_Lock"));
+            Assert.Equal("1,0,0,0,0", run.Saved("WndMainGiftBags"));
+            Assert.Equal("18", run.Saved("TeachStep"));   // the tutorial is not moved
         }
 
         [Fact]
