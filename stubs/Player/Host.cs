@@ -67,6 +67,7 @@ namespace Player
                     return Show();
                 case "quit":
                     Finished = true;
+                    EngineLoop.Quit();
                     return "";
                 default:
                     return "unknown command: " + parts[0] + "\n";

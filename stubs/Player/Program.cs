@@ -14,6 +14,8 @@ namespace Player
                 Console.Write(host.Execute(line));
                 Console.Out.Flush();
             }
+            // the end of the input quits the player too
+            if (!host.Finished) host.Execute("quit");
         }
     }
 }

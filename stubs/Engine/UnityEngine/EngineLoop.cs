@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: headless frames (Start, Update, FixedUpdate, LateUpdate, destroys).
+// Stand-in for Unity's player loop: headless frames (Start, Update, FixedUpdate, LateUpdate, destroys) and the quit.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -8,7 +8,7 @@ namespace UnityEngine
     // The host's hook: Frame() runs one frame of the scene.
     public static class EngineLoop
     {
-        internal enum Msg { Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy }
+        internal enum Msg { Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit }
 
         static readonly List<GameObject> sScene = new List<GameObject>();
         static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
@@ -34,6 +34,13 @@ namespace UnityEngine
             RunDestroys();
             sScene.RemoveAll(g => g.mDestroyed);
             sBehaviours.RemoveAll(b => b.mDestroyed);
+        }
+
+        // The player quits: every live behaviour hears OnApplicationQuit.
+        public static void Quit()
+        {
+            foreach (MonoBehaviour b in sBehaviours.ToArray())
+                if (!b.mDestroyed) Call(b, Msg.OnApplicationQuit);
         }
 
         static void Phase(Msg m, int n)
