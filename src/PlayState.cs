@@ -104,6 +104,7 @@ namespace BeldeVia
             Window<WndRevive>.Instance.Close();
             Window<WndPause>.Instance.Close();
             Window<WndEndlessEnd>.Instance.Close();
+            Window<WndTaskEnd>.Instance.Close();
             Window<WndGiftInGame>.Instance.Close();
             Window<WndDialogue>.Instance.Close();
             Window<WndVictory>.Instance.Close();
@@ -142,6 +143,10 @@ namespace BeldeVia
             if (Window<WndEndlessEnd>.Exist && Window<WndEndlessEnd>.Instance.IsVisible)
             {
                 Window<WndEndlessEnd>.Instance.UpDate(fTick);
+            }
+            if (Window<WndTaskEnd>.Exist && Window<WndTaskEnd>.Instance.IsVisible)
+            {
+                Window<WndTaskEnd>.Instance.UpDate(fTick);
             }
             if (Window<WndReady>.Exist && Window<WndReady>.Instance.IsVisible)
             {
@@ -303,7 +308,17 @@ namespace BeldeVia
                         // challenge shows its end window only on a win. Other levels except the
                         // tutorial show the level-end window only on a win; on a loss nothing
                         // opens here.
-                        if (Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin)
+                        // A daily or weekly level the server started is settled with it and ends in WndTaskEnd.
+                        if (WndMainCity.ServerLevel && (Global.SCLevelType == Deploy.LevelType.ELT_Daily || Global.SCLevelType == Deploy.LevelType.ELT_Week))
+                        {
+                            Singleton<SettleAccountManager>.Instance.EndLevel(bResult ? VALLANIA.MISSION_REQ_CODE.MISSION_WIN : VALLANIA.MISSION_REQ_CODE.MISSION_LOSE,
+                                (uint)integral, (uint)(fTime * 1000), (uint)maxSpawnTimes, delegate(VALLANIA.RETURN_CODE ret, List<ItemMapCell> items, uint stars, uint score)
+                            {
+                                Window<WndTaskEnd>.Instance.Open();
+                                Window<WndTaskEnd>.Instance.Init(bResult, fTime, items);
+                            });
+                        }
+                        else if (Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin)
                         {
                             Window<WndEndlessEnd>.Instance.Show();
                             // The gold shown on the combat screen's drop label is parsed as a

@@ -391,6 +391,8 @@ namespace BeldeVia
         public static void SendUIMsgEnterPlay()
         {
             Singleton<MsgManager>.Instance.SendMessage(new Message("EnterPlay"));
+            // only the server's start (Global.StartFightCallback) comes here
+            WndMainCity.ServerLevel = true;
 
             WindowBase[] open = WindowBase.OpenWindows.ToArray();
             for (int i = 0; i < open.Length; ++i)

@@ -121,6 +121,7 @@ namespace BeldeVia
         /// </summary>
         public static bool Back()
         {
+            ServerLevel = false;
             if (!Exist || Singleton<LoginManager>.Instance.CurrentState != LoginManager.State.online)
             {
                 return false;
@@ -130,8 +131,33 @@ namespace BeldeVia
             Window<WndMenu>.Instance.Show();
             Window<WndMenu>.Instance.SetMenuState(EMenuState.EMS_MainCity, true);
             Window<WndMenu>.Instance.SetAccountDataShow();
+            // an activity level's Continue (WndTaskEnd) goes on to its activity window, opened anew as
+            // from the hub so that it shows the settled records
+            string next = BeldeVia.Data.Global.WndSwitch;
+            BeldeVia.Data.Global.WndSwitch = null;
+            if (next == "WndActivityDaily" || next == "WndActivityWeek")
+            {
+                Window<WndActivity>.Instance.Close();
+                Window<WndMenu>.Instance.SetMenuState(EMenuState.EMS_Activity, true);
+                UIHelper.SendUIMsgOpenWnd("WndActivity", null, Instance.PrefabName);
+                if (next == "WndActivityDaily")
+                {
+                    Window<WndActivity>.Instance.OpenActivityDaily();
+                }
+                else
+                {
+                    Window<WndActivity>.Instance.OpenActivityWeekView();
+                    Window<WndActivityWeekView>.Instance.OpenActivityWeek();
+                }
+            }
             return true;
         }
+
+        /// <summary>
+        /// True from the start of a level the server started (SettleAccountManager.StartLevel) until
+        /// the return to the city: its end is settled with the server (PlayState, CMD_SETTLEACCOUNT).
+        /// </summary>
+        public static bool ServerLevel;
 
         private static void LoginEnd(RETURN_CODE ret)
         {

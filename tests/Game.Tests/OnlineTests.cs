@@ -443,6 +443,35 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndMenu", after);
         }
 
+        // J33 (M-Z): a won daily level ends in WndTaskEnd, settled with the server (the level's record takes the
+        // score). Restart plays it again (5 more stamina), Return goes to the hub, Continue to the daily window.
+        [Fact]
+        public void FinishAnActivityLevelThenRetryReturnOrContinue()
+        {
+            // auto-aim on, so the taps kill the three monsters of the level
+            const string win = "frames 250\n" + "click Button_Attack\nframes 10\nclick Button_Attack\nframes 10\nclick Button_Attack\nframes 10\n"
+                + "click Button_Attack\nframes 10\nclick Button_Attack\nframes 10\nclick Button_Attack\nframes 10\nclick Button_Attack\nframes 10\n"
+                + "click Button_Attack\nframes 10\nclick Button_Attack\nframes 10\nclick Button_Attack\nframes 10\nclick Button_Attack\nframes 10\n"
+                + "click Button_Attack\nframes 10\nframes 300\n";
+            const string daily = "click Button_WndActivity\nframes 3\nclick Button_Daily\nframes 3\n";
+            using var server = new ServerRun();
+            using var run = GameRun.AtHub("AutoPresent", "1");
+            string screen = run.Play(Login + daily + "show\n" + Mark(0) + "click Button_Start\n" + win + "show\n" + Mark(1)
+                + "click Button_Restart\n" + win + "click Button_Return\nframes 200\nshow\n" + Mark(2)
+                + daily + "click Button_Start\n" + win + "click Button_Continue\nframes 200\nshow", server.Address);
+            Assert.Contains("Label_Exp: label \"0\"", Window(Step(screen, 0), "WndActivityDaily"));
+            string end = Window(Step(screen, 1), "WndTaskEnd");
+            Assert.Contains("Sprite_DeathTips: sprite ui_hdb_rwwc", end);
+            Assert.Contains("Button_Continue: sprite , button on", end);
+            string back = Step(screen, 2);
+            Assert.Contains("== WndMainCity", back);
+            Assert.Contains("Label_Power: label \"40\"", Window(back, "WndMenu"));
+            string next = Step(screen, 3);
+            Assert.DoesNotContain("== WndTaskEnd", next);
+            Assert.Contains("Label_Exp: label \"30\"", Window(next, "WndActivityDaily"));
+            Assert.Contains("Label_Power: label \"35\"", Window(next, "WndMenu"));
+        }
+
         static int Count(string text, string part)
         {
             int n = 0;
