@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Text;
+using System.Linq;
 
 namespace Game.Tests
 {
@@ -92,6 +92,39 @@ namespace Game.Tests
         {
             mProcess.Kill(true);
             mProcess.Dispose();
+        }
+    }
+
+    // Reading what the host's show printed.
+    public static class Shown
+    {
+        // The lines of window NAME in a screen, where it is first shown ("" when it is not shown).
+        public static string Window(string screen, string name)
+        {
+            int at = screen.IndexOf("== " + name + "\n");
+            if (at < 0) return "";
+            int end = screen.IndexOf("\n== ", at + 1);
+            return end < 0 ? screen.Substring(at) : screen.Substring(at, end + 1 - at);
+        }
+
+        // The lines of window NAME where it is last shown ("" when it is not shown).
+        public static string LastWindow(string screen, string name)
+        {
+            int at = screen.LastIndexOf("== " + name + "\n", StringComparison.Ordinal);
+            if (at < 0) return "";
+            int end = screen.IndexOf("\n== ", at + 3, StringComparison.Ordinal);
+            return end < 0 ? screen.Substring(at) : screen.Substring(at, end - at);
+        }
+
+        // The screens of an output cut at each "no such widget" (a mark set by clicking a name nothing has).
+        public static string[] Screens(string output)
+        {
+            return output.Split("no such widget: |\n");
+        }
+
+        public static string Taps(int count)
+        {
+            return string.Concat(Enumerable.Repeat("click Button_Attack\nframes 10\n", count));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Xunit;
+using static Game.Tests.Shown;
 
 namespace Game.Tests
 {
@@ -21,28 +22,9 @@ namespace Game.Tests
             return GameRun.AtHub(hub.Concat(keyValues).ToArray());
         }
 
-        static string[] Screens(string output)
-        {
-            return output.Split("no such widget: |\n");
-        }
-
-        // The lines of window NAME in a screen ("" when it is not shown).
-        static string Window(string screen, string name)
-        {
-            int at = screen.IndexOf("== " + name + "\n");
-            if (at < 0) return "";
-            int end = screen.IndexOf("\n== ", at + 1);
-            return end < 0 ? screen.Substring(at) : screen.Substring(at, end + 1 - at);
-        }
-
         static string Label(string window, string name)
         {
             return window.Split(name + ": label \"")[1].Split('"')[0];
-        }
-
-        static string Taps(int count)
-        {
-            return string.Concat(Enumerable.Repeat("click Button_Attack\nframes 10\n", count));
         }
 
         // G1 + data job 13/14: three kills win level 1; the settlement counts the run up and pays it; the first clear

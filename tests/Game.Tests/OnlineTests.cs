@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using VALLANIA;
 using Xunit;
+using static Game.Tests.Shown;
 
 namespace Game.Tests
 {
@@ -30,14 +31,6 @@ namespace Game.Tests
         }
 
         // The lines of the window `name` in a screen (up to the next window).
-        static string Window(string screen, string name)
-        {
-            int at = screen.LastIndexOf("== " + name + "\n", StringComparison.Ordinal);
-            if (at < 0) return "";
-            int end = screen.IndexOf("\n== ", at + 3, StringComparison.Ordinal);
-            return end < 0 ? screen.Substring(at) : screen.Substring(at, end - at);
-        }
-
         static string Play(string commands)
         {
             using var server = new ServerRun();
@@ -58,7 +51,7 @@ namespace Game.Tests
 
             string start = Step(screen, 0);
             Assert.Contains("== WndMainCity", start);
-            Assert.Contains("Label_PlayerName: label \"Tester\"", Window(start, "WndMenu"));
+            Assert.Contains("Label_PlayerName: label \"Tester\"", LastWindow(start, "WndMenu"));
             Assert.Contains("Label_Money: label \"5000\"", start);
             Assert.Contains("Label_Masonry: label \"50\"", start);
             for (int i = 0; i < windows.Length; i++)
@@ -66,11 +59,11 @@ namespace Game.Tests
                 string open = Step(screen, 2 * i + 1);
                 Assert.Contains("== " + windows[i] + "\n", open);
                 Assert.DoesNotContain("== WndMainCity", open);
-                Assert.Contains("Button_Return: sprite", Window(open, "WndMenu"));
+                Assert.Contains("Button_Return: sprite", LastWindow(open, "WndMenu"));
                 string back = Step(screen, 2 * i + 2);
                 Assert.DoesNotContain("== " + windows[i] + "\n", back);
                 Assert.Contains("== WndMainCity", back);
-                Assert.Contains("Label_PlayerName: label \"Tester\"", Window(back, "WndMenu"));
+                Assert.Contains("Label_PlayerName: label \"Tester\"", LastWindow(back, "WndMenu"));
             }
         }
 
@@ -79,7 +72,7 @@ namespace Game.Tests
         public void BuyGoldWithDiamondsFromTheTopBar()
         {
             string screen = Play("click Button_Money\nframes 3\nshow\n" + Mark(0) + "click Button_Buy\nframes 3\nshow");
-            string offer = Window(Step(screen, 0), "WndStructBuy");
+            string offer = LastWindow(Step(screen, 0), "WndStructBuy");
             Assert.Contains("Label_Consume: label \"10\"", offer);
             Assert.Contains("Label_Get: label \"1000\"", offer);
             string bought = Step(screen, 1);
@@ -93,7 +86,7 @@ namespace Game.Tests
         public void TopUpDiamondsIsRefusedWithoutAStorePayment()
         {
             string screen = Play("click Button_Masonry\nframes 3\nshow\n" + Mark(0) + "click Button_Buy\nframes 10\nshow");
-            string packs = Window(Step(screen, 0), "WndTopUp");
+            string packs = LastWindow(Step(screen, 0), "WndTopUp");
             Assert.Contains("Label_Get: label \"60\"", packs);
             Assert.Contains("Label_Price: label \"6\"", packs);
             string after = Step(screen, 1);
@@ -109,10 +102,10 @@ namespace Game.Tests
                 + "click Button_Weapon\nframes 3\nshow\n" + Mark(2) + "click Button_Rec\nframes 3\nshow");
             Assert.Contains("Button_Rec: sprite ui_bb_qy_2, button off", Step(screen, 0));
             Assert.Contains("Texture_RecBg: texture ui_sd_bg", Step(screen, 0));
-            string props = Window(Step(screen, 1), "WndShop");
+            string props = LastWindow(Step(screen, 1), "WndShop");
             Assert.Contains("Button_Prop: sprite ui_bb_qy_2, button off", props);
             Assert.Contains("Sprite_Icon: sprite ui_cl_icon_1", props);
-            string weapons = Window(Step(screen, 2), "WndShop");
+            string weapons = LastWindow(Step(screen, 2), "WndShop");
             Assert.Contains("Button_Weapon: sprite ui_bb_qy_2, button off", weapons);
             Assert.Contains("Label_NowPrice: label \"5000\"", weapons);
             Assert.DoesNotContain("Sprite_Icon: sprite ui_cl_icon_1", weapons);
@@ -126,7 +119,7 @@ namespace Game.Tests
             string screen = Play("click Button_WndShop\nframes 3\nclick Button_Prop\nframes 3\nclick Button_Buy\nframes 3\n"
                 + "click Button_Add\nclick Button_Add\nclick Button_Add\nclick Button_Add\nclick Button_Add\nshow\n" + Mark(0)
                 + "click Button_Buy\nframes 3\nshow\n" + Mark(1) + "click Button_Ok\nframes 3\nclick Button_Buy\nframes 3\nshow");
-            string picker = Window(Step(screen, 0), "WndBuyProp");
+            string picker = LastWindow(Step(screen, 0), "WndBuyProp");
             Assert.Contains("Label_BuyNum: label \"5\"", picker);
             Assert.Contains("Button_Add: sprite , button off", picker);
             string bought = Step(screen, 1);
@@ -147,7 +140,7 @@ namespace Game.Tests
             string bought = Step(screen, 0);
             Assert.Contains("Label_Tips: label \"恭喜！购买【2010002】x1成功。\"", bought);
             Assert.Contains("Label_Money: label \"0\"", bought);
-            string shop = Window(Step(screen, 1), "WndShop");
+            string shop = LastWindow(Step(screen, 1), "WndShop");
             Assert.Contains("Sprite_SaleInfo: sprite", shop);
             Assert.Contains("Button_Buy: sprite , button off", shop);
         }
@@ -161,7 +154,7 @@ namespace Game.Tests
             string refreshed = Step(screen, 0);
             Assert.Contains("Label_Tips: label \"刷新成功。\"", refreshed);
             Assert.Contains("Label_Masonry: label \"30\"", refreshed);
-            string shop = Window(Step(screen, 1), "WndShop");
+            string shop = LastWindow(Step(screen, 1), "WndShop");
             Assert.Contains("Label_NowPrice: label \"5000\"", shop);
             Assert.DoesNotContain("Sprite_SaleInfo", shop);
             Assert.DoesNotContain("button off", shop.Substring(shop.IndexOf("Label_NowPrice", StringComparison.Ordinal)));
@@ -173,17 +166,17 @@ namespace Game.Tests
         {
             string screen = Play("click Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\nclick Button_Assemble\nframes 3\nshow\n" + Mark(0)
                 + "click Button_Up\nframes 100\nshow\n" + Mark(1) + "click WndUpSucceed\nframes 3\nshow");
-            string filled = Window(Step(screen, 0), "WndUpLevel");
+            string filled = LastWindow(Step(screen, 0), "WndUpLevel");
             Assert.Contains("Label_LevelPData: label \"1/5\"", filled);
             Assert.Contains("Sprite_UptakeIcon#0: sprite ui_tt_dj_4", filled);
             Assert.DoesNotContain("Sprite_UptakeIcon#1", filled);
             Assert.Contains("Label_Spend: label \"500\"", filled);
-            string done = Window(Step(screen, 1), "WndUpSucceed");
+            string done = LastWindow(Step(screen, 1), "WndUpSucceed");
             Assert.Contains("Sprite_Tips: sprite ui_cz_sjcg", done);
             Assert.Contains("Label_LevelBData: label \"2(2)/5\"", done);
-            string back = Window(Step(screen, 2), "WndUpLevel");
+            string back = LastWindow(Step(screen, 2), "WndUpLevel");
             Assert.Contains("Label_LevelPData: label \"2/5\"", back);
-            Assert.Contains("Label_Money: label \"4500\"", Window(Step(screen, 2), "WndMenu"));
+            Assert.Contains("Label_Money: label \"4500\"", LastWindow(Step(screen, 2), "WndMenu"));
         }
 
         // J32: a weapon at its level cap takes 2 upgrade parts to its next star.
@@ -194,13 +187,13 @@ namespace Game.Tests
                 + "click Button_Buy\nframes 3\nclick Button_Ok\nclick Button_Return\nframes 3\nclick Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\n"
                 + "click Button_Assemble\nframes 3\nclick Button_Up\nframes 100\nclick WndUpSucceed\nframes 3\nclick Button_Return\nframes 3\nshow\n" + Mark(0)
                 + "click Button_UpStar\nframes 3\nshow\n" + Mark(1) + "click Button_Assemble\nframes 10\nshow");
-            string bag = Window(Step(screen, 0), "WndBag");
+            string bag = LastWindow(Step(screen, 0), "WndBag");
             Assert.Contains("Label_SWLevel: label \"5/5\"", bag);
             Assert.Contains("Button_UpStar: sprite , button on", bag);
-            string before = Window(Step(screen, 1), "WndUpStar");
+            string before = LastWindow(Step(screen, 1), "WndUpStar");
             Assert.Contains("Sprite_BStar: sprite ui_zp_wq_xj_1", before);
             Assert.Contains("Label_MaterialNum#0: label \"2/2\"", before);
-            string after = Window(Step(screen, 2), "WndUpStar");
+            string after = LastWindow(Step(screen, 2), "WndUpStar");
             Assert.Contains("Sprite_BStar: sprite ui_zp_wq_xj_2", after);
             Assert.Contains("Button_Assemble: sprite , button off", after);
         }
@@ -210,7 +203,7 @@ namespace Game.Tests
         public void StartAnEndlessRunFromTheOldEndlessScreen()
         {
             string screen = Play("click Button_WndEndless\nframes 3\nshow\n" + Mark(0) + "click Button_Fight\nframes 200\nshow");
-            string endless = Window(Step(screen, 0), "WndEndless");
+            string endless = LastWindow(Step(screen, 0), "WndEndless");
             Assert.Contains("Sprite_Primary: sprite ui_wq_bag_WQ02001", endless);
             Assert.Contains("Label_Num: label \"5\"", endless);
             Assert.Contains("== WndCombat", Step(screen, 1));
@@ -222,13 +215,13 @@ namespace Game.Tests
         {
             string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Daily\nframes 3\nshow\n" + Mark(0) + "click Button_Start\nframes 200\nshow\n" + Mark(1)
                 + "frames 100\nclick Button_Pause\nframes 3\nclick Button_Back\nframes 200\nshow");
-            string daily = Window(Step(screen, 0), "WndActivityDaily");
+            string daily = LastWindow(Step(screen, 0), "WndActivityDaily");
             Assert.Contains("Sprite_Normal: sprite ui_hdb_ndxz_7\n", daily);
             Assert.Contains("Label_StrengthNormal: label \"5\"", daily);
             Assert.Contains("== WndCombat", Step(screen, 1));
             string back = Step(screen, 2);
             Assert.Contains("== WndMainCity", back);
-            Assert.Contains("Label_Power: label \"45\"", Window(back, "WndMenu"));
+            Assert.Contains("Label_Power: label \"45\"", LastWindow(back, "WndMenu"));
             Assert.DoesNotContain("== WndMain\n", back);
         }
 
@@ -238,7 +231,7 @@ namespace Game.Tests
         {
             string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\nclick Button_Start\nframes 3\nshow\n" + Mark(0)
                 + "click Button_Start\nframes 200\nshow");
-            string week = Window(Step(screen, 0), "WndActivityWeek");
+            string week = LastWindow(Step(screen, 0), "WndActivityWeek");
             Assert.Contains("Label_StrengthLegend: label \"35\"", week);
             Assert.Contains("== WndCombat", Step(screen, 1));
         }
@@ -282,11 +275,11 @@ namespace Game.Tests
         {
             string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Primary\nframes 3\nclick ItemAssemblyGrid1\nframes 3\nshow\n" + Mark(0)
                 + "click Button_Equip\nframes 10\nshow");
-            string details = Window(Step(screen, 0), "WndAssembly");
+            string details = LastWindow(Step(screen, 0), "WndAssembly");
             Assert.Contains("Label_Name: label \"2010001\"", details);
             Assert.Contains("Label_Equip: label \"卸 下\"", details);
             Assert.Equal(2, Count(details, "Sprite_Equip"));
-            string after = Window(Step(screen, 1), "WndAssembly");
+            string after = LastWindow(Step(screen, 1), "WndAssembly");
             Assert.Equal(1, Count(after, "Sprite_Equip"));
             Assert.DoesNotContain("Button_Equip", after);
         }
@@ -297,7 +290,7 @@ namespace Game.Tests
         {
             string screen = Play("click Button_WndBag\nframes 3\nshow\n" + Mark(0) + "click Button_UpLv\nframes 3\nshow\n" + Mark(1)
                 + "click Button_Return\nframes 3\nshow\n" + Mark(2) + "click Button_Role\nframes 3\nclick ItemBagGrid0\nframes 3\nshow");
-            string weapons = Window(Step(screen, 0), "WndBag");
+            string weapons = LastWindow(Step(screen, 0), "WndBag");
             Assert.Contains("Label_BagNum: label \"4/200\"", weapons);
             Assert.Contains("Sprite_Icon: sprite ui_wq_bag_WQ02001", weapons);
             Assert.Contains("Label_SWAttack: label \"40\"", weapons);
@@ -305,7 +298,7 @@ namespace Game.Tests
             string back = Step(screen, 2);
             Assert.DoesNotContain("== WndUpLevel", back);
             Assert.Contains("== WndBag", back);
-            string role = Window(Step(screen, 3), "WndBag");
+            string role = LastWindow(Step(screen, 3), "WndBag");
             Assert.Contains("Button_Role: sprite ui_bb_qy_2, button off", role);
             Assert.Contains("Label_SRHp: label \"550\"", role);
         }
@@ -323,7 +316,7 @@ namespace Game.Tests
             string levelUp = Step(screen, 0);
             Assert.Contains("Label_Tips: label \"ERR_NOT_ENOUGH_GOLD\"", levelUp);
             Assert.DoesNotContain("== WndUpSucceed", levelUp);
-            Assert.Contains("Label_LevelPData: label \"1/5\"", Window(levelUp, "WndUpLevel"));
+            Assert.Contains("Label_LevelPData: label \"1/5\"", LastWindow(levelUp, "WndUpLevel"));
             string fifth = Step(screen, 1);
             Assert.Contains("Label_Power: label \"75\"", fifth);
             Assert.Contains("Label_Masonry: label \"0\"", fifth);
@@ -340,7 +333,7 @@ namespace Game.Tests
         {
             const string legend = "click Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\nclick Button_Start\nframes 3\nclick Button_Legend\nframes 3\nclick Button_Start\n";
             string screen = Play(legend + "frames 300\nclick Button_Pause\nframes 3\nclick Button_Back\nframes 200\nshow\n" + Mark(0) + legend + "frames 30\nshow");
-            Assert.Contains("Label_Power: label \"15\"", Window(Step(screen, 0), "WndMenu"));
+            Assert.Contains("Label_Power: label \"15\"", LastWindow(Step(screen, 0), "WndMenu"));
             string refused = Step(screen, 1);
             Assert.Contains("Label_Tips: label \"ERR_NOT_ENOUGH_ITEM\"", refused);
             Assert.Contains("Label_Power: label \"15\"", refused);
@@ -459,17 +452,17 @@ namespace Game.Tests
             string screen = run.Play(Login + daily + "show\n" + Mark(0) + "click Button_Start\n" + win + "show\n" + Mark(1)
                 + "click Button_Restart\n" + win + "click Button_Return\nframes 200\nshow\n" + Mark(2)
                 + daily + "click Button_Start\n" + win + "click Button_Continue\nframes 200\nshow", server.Address);
-            Assert.Contains("Label_Exp: label \"0\"", Window(Step(screen, 0), "WndActivityDaily"));
-            string end = Window(Step(screen, 1), "WndTaskEnd");
+            Assert.Contains("Label_Exp: label \"0\"", LastWindow(Step(screen, 0), "WndActivityDaily"));
+            string end = LastWindow(Step(screen, 1), "WndTaskEnd");
             Assert.Contains("Sprite_DeathTips: sprite ui_hdb_rwwc", end);
             Assert.Contains("Button_Continue: sprite , button on", end);
             string back = Step(screen, 2);
             Assert.Contains("== WndMainCity", back);
-            Assert.Contains("Label_Power: label \"40\"", Window(back, "WndMenu"));
+            Assert.Contains("Label_Power: label \"40\"", LastWindow(back, "WndMenu"));
             string next = Step(screen, 3);
             Assert.DoesNotContain("== WndTaskEnd", next);
-            Assert.Contains("Label_Exp: label \"30\"", Window(next, "WndActivityDaily"));
-            Assert.Contains("Label_Power: label \"35\"", Window(next, "WndMenu"));
+            Assert.Contains("Label_Exp: label \"30\"", LastWindow(next, "WndActivityDaily"));
+            Assert.Contains("Label_Power: label \"35\"", LastWindow(next, "WndMenu"));
         }
 
         static int Count(string text, string part)

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Xunit;
+using static Game.Tests.Shown;
 
 namespace Game.Tests
 {
@@ -15,25 +16,6 @@ namespace Game.Tests
         {
             string[] hub = { "SignDate", DateTime.Now.ToShortDateString(), "AutoPresent", "1" };
             return GameRun.AtHub(hub.Concat(keyValues).ToArray());
-        }
-
-        static string[] Screens(string output)
-        {
-            return output.Split("no such widget: |\n");
-        }
-
-        // The lines of window NAME in a screen ("" when it is not shown).
-        static string Window(string screen, string name)
-        {
-            int at = screen.IndexOf("== " + name + "\n");
-            if (at < 0) return "";
-            int end = screen.IndexOf("\n== ", at + 1);
-            return end < 0 ? screen.Substring(at) : screen.Substring(at, end + 1 - at);
-        }
-
-        static string Taps(int count)
-        {
-            return string.Concat(Enumerable.Repeat("click Button_Attack\nframes 10\n", count));
         }
 
         const string ToHub = "frames 120\n";

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Xunit;
+using static Game.Tests.Shown;
 
 namespace Game.Tests
 {
@@ -11,14 +12,6 @@ namespace Game.Tests
         const string NoSign = "1/1/3000";
 
         // The lines of the window `name` in the last `show` of a screen (up to the next window).
-        static string Window(string screen, string name)
-        {
-            int at = screen.LastIndexOf("== " + name + "\n", StringComparison.Ordinal);
-            if (at < 0) return "";
-            int end = screen.IndexOf("\n== ", at + 3, StringComparison.Ordinal);
-            return end < 0 ? screen.Substring(at) : screen.Substring(at, end - at);
-        }
-
         // J1
         [Fact]
         public void NavigateTheMainMenuToTheRolesTabAndBack()
@@ -52,8 +45,8 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_VideoAd\nframes 3\nshow\nclick Button_VideoAd\nframes 3\nshow\nframes 900\nclick Button_VideoAd\nframes 3\nshow");
             string[] shows = screen.Split("== WndMain");
             Assert.Contains("Label_Diamond: label \"7\"", shows[1]);
-            Assert.Contains("Label_SpoilsNum: label \"2\"", Window(shows[1], "WndLevelGetSpoils"));
-            Assert.Contains("Label_Prompt: label \"The next video is not ready yet\"", Window(shows[2], "WndCostPrompt"));
+            Assert.Contains("Label_SpoilsNum: label \"2\"", LastWindow(shows[1], "WndLevelGetSpoils"));
+            Assert.Contains("Label_Prompt: label \"The next video is not ready yet\"", LastWindow(shows[2], "WndCostPrompt"));
             Assert.Contains("Label_Diamond: label \"7\"", shows[2]);
             Assert.Contains("Label_Diamond: label \"9\"", shows[3]);
             Assert.Equal("9", run.Saved("PlayerDiamond"));
@@ -67,8 +60,8 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_Pay\nframes 3\nshow\nclick Button_Pay\nframes 3\nshow");
             Assert.Contains("Label_FixedNum: label \"Diamonds 60\"", screen);
             Assert.Contains("Label_Cost: label \"$0.99 USD\"", screen);
-            Assert.Contains("Label_Message: label \"Payment not completed. Nothing was charged.\"", Window(screen, "WndPaymentOptions"));
-            Assert.Contains("Label_Diamond: label \"5\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Message: label \"Payment not completed. Nothing was charged.\"", LastWindow(screen, "WndPaymentOptions"));
+            Assert.Contains("Label_Diamond: label \"5\"", LastWindow(screen, "WndMain"));
             Assert.Equal("5", run.Saved("PlayerDiamond"));
         }
 
@@ -78,11 +71,11 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerDiamond", "5");
             string screen = run.Play("frames 120\nclick Button_Pay\nframes 3\nclick Button_PlayVideo\nframes 3\nshow");
-            Assert.Contains("Label_Diamond: label \"25\"", Window(screen, "WndMain"));
-            string pay = Window(screen, "WndPay");
+            Assert.Contains("Label_Diamond: label \"25\"", LastWindow(screen, "WndMain"));
+            string pay = LastWindow(screen, "WndPay");
             Assert.DoesNotContain("Button_PlayVideo", pay);
             Assert.Contains("Label_RemindTime: label \"Free after 03:59:5", pay);
-            Assert.Contains("Label_SpoilsNum: label \"20\"", Window(screen, "WndLevelGetSpoils"));
+            Assert.Contains("Label_SpoilsNum: label \"20\"", LastWindow(screen, "WndLevelGetSpoils"));
             Assert.Equal("25", run.Saved("PlayerDiamond"));
         }
 
@@ -93,10 +86,10 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerDiamond", "5",
                 "LastPlayVideoTime_2", DateTime.UtcNow.AddHours(-1).Ticks.ToString());
             string screen = run.Play("frames 120\nclick Button_Pay\nframes 3\nclick Button_PlayVideo\nframes 3\nshow");
-            string pay = Window(screen, "WndPay");
+            string pay = LastWindow(screen, "WndPay");
             Assert.DoesNotContain("Button_PlayVideo", pay);
             Assert.Contains("Label_RemindTime: label \"Free after 02:59:", pay);
-            Assert.Contains("Label_Diamond: label \"5\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"5\"", LastWindow(screen, "WndMain"));
         }
 
         // J5
@@ -106,7 +99,7 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign);
             string screen = run.Play("frames 120\nclick Button_Ranking\nframes 5\nshow\nclick Button_Return\nframes 2\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            string rank = Window(first, "WndRank");
+            string rank = LastWindow(first, "WndRank");
             Assert.Contains("Sprite_RankMedal: sprite ui_ph_no.1", rank);
             Assert.Contains("Label_Name: label \"Tester\"", rank);
             Assert.Contains("Label_Fight: label \"110\"", rank);
@@ -119,12 +112,12 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("PlayerGold", "100");
             string screen = run.Play("frames 120\nclick Button_Sign#0\nframes 3\nclick Button_Sign#0\nframes 3\nshow");
-            string sign = Window(screen, "WndSign");
+            string sign = LastWindow(screen, "WndSign");
             Assert.Contains("Button_Sign#0: sprite , button off", sign);
             Assert.Contains("Sprite_Signed#0", sign);
             Assert.Contains("Button_Close: sprite , button on", sign);
-            Assert.Contains("Label_Gold: label \"600\"", Window(screen, "WndMain"));
-            Assert.Contains("Label_Diamond: label \"0\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Gold: label \"600\"", LastWindow(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"0\"", LastWindow(screen, "WndMain"));
             Assert.Equal("1", run.Saved("SignIndex"));
             Assert.Equal("1,0,0,0,0,0,0", run.Saved("WeekSignStates"));
         }
@@ -138,9 +131,9 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nshow\nclick Button_Sign\nframes 3\nclick Button_Sign#1\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
             Assert.DoesNotContain("== WndSign", first);
-            string sign = Window(screen, "WndSign");
+            string sign = LastWindow(screen, "WndSign");
             Assert.Contains("Button_Sign#1: sprite , button off", sign);
-            Assert.Contains("Label_Diamond: label \"0\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"0\"", LastWindow(screen, "WndMain"));
             Assert.Equal("1", run.Saved("SignIndex"));
         }
 
@@ -150,7 +143,7 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignIndex", "6", "WeekSignStates", "1,1,1,1,1,1,0", "SignDate", "1/1/2020");
             string screen = run.Play("frames 120\nclick Button_Sign#6\nframes 3\nclick Button_Close\nframes 3\nshow");
-            Assert.DoesNotContain("Button_Sign", Window(screen, "WndMain"));
+            Assert.DoesNotContain("Button_Sign", LastWindow(screen, "WndMain"));
             Assert.Equal("1,1,1,1,1,1,1", run.Saved("WeekSignStates"));
             Assert.Equal("0", run.Saved("WQ12003_Lock"));
         }
@@ -162,7 +155,7 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign);
             string screen = run.Play("frames 120\nclick Button_Set\nclick Button_OnMusic\nclick Button_Present\nframes 2\nshow\nclick Button_Close\nframes 2\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            string set = Window(first, "WndSetting");
+            string set = LastWindow(first, "WndSetting");
             Assert.Contains("Sprite_OffMusicHighlight", set);
             Assert.DoesNotContain("Sprite_OnMusicHighlight", set);
             Assert.Contains("Sprite_OnSoundHighlight", set);
@@ -184,7 +177,7 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_Set\nframes 3\nclick Button_OnMusic\nclick Button_Close\nframes 2\nshow\n"
                 + "click Button_SaveGame\nframes 3\nclick Button_LoadGame\nframes 3\nclick Button_Close\nframes 3\nshow");
             string[] shows = screen.Split("== WndMain");
-            Assert.Contains("Sprite_OnMusicHighlight", Window(shows[1], "WndSetting"));
+            Assert.Contains("Sprite_OnMusicHighlight", LastWindow(shows[1], "WndSetting"));
             Assert.DoesNotContain("== WndSetting", shows[2]);
             Assert.Null(run.Saved("MuteMusic"));
             Assert.Equal("18", run.Saved("TeachStep"));
@@ -213,7 +206,7 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_Set\nclick Button_LoginOrLogout\nclick Button_SaveGame\nclick Button_Close\n"
                 + "click Button_VideoAd\nframes 2\nclick Button_Set\nclick Button_LoadGame\nclick Button_Close\nframes 2\nclick Button_Pay\nclick Button_PlayVideo\nframes 2\nshow");
             Assert.True(File.Exists(Path.Combine(run.Folder, "CloudSave.txt")));
-            Assert.Contains("Label_Diamond: label \"25\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"25\"", LastWindow(screen, "WndMain"));
             Assert.Equal("25", run.Saved("PlayerDiamond"));
         }
 
@@ -224,8 +217,8 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerDiamond", "5");
             string screen = run.Play("frames 120\nclick Button_Set\nclick Button_SaveGame\nclick Button_LoadGame\nclick Button_Close\nclick Button_Set\nframes 1\nshow");
             Assert.False(File.Exists(Path.Combine(run.Folder, "CloudSave.txt")));
-            Assert.Contains("Label_LoginOrLogout: label \"Sign out\"", Window(screen, "WndSetting"));
-            Assert.Contains("Label_Diamond: label \"5\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_LoginOrLogout: label \"Sign out\"", LastWindow(screen, "WndSetting"));
+            Assert.Contains("Label_Diamond: label \"5\"", LastWindow(screen, "WndMain"));
             Assert.Equal("5", run.Saved("PlayerDiamond"));
         }
 
@@ -238,7 +231,7 @@ namespace Game.Tests
                 + "click Button_Prop\nframes 300\nshow\nclick Button_End\nframes 300\nshow");
             int login = screen.IndexOf("== WndLogin", StringComparison.Ordinal);
             Assert.True(login > 0);
-            Assert.Contains("Button_End", Window(screen.Substring(0, login), "WndTeach"));
+            Assert.Contains("Button_End", LastWindow(screen.Substring(0, login), "WndTeach"));
         }
 
         // J10: the replay from the settings ends back at the main menu, not the login
@@ -261,9 +254,9 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign, "CurRoleID", "2", "2_Lock", "0");
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select\nframes 3\nshow\nclick Button_Equip\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            Assert.Contains("Label_Name: label \"Rookie\"", Window(first, "WndRoleInfo"));
-            Assert.Contains("Button_Equip: sprite , button on", Window(first, "WndRoleInfo"));
-            string info = Window(screen, "WndRoleInfo");
+            Assert.Contains("Label_Name: label \"Rookie\"", LastWindow(first, "WndRoleInfo"));
+            Assert.Contains("Button_Equip: sprite , button on", LastWindow(first, "WndRoleInfo"));
+            string info = LastWindow(screen, "WndRoleInfo");
             Assert.Contains("Button_Equip: sprite , button off", info);
             Assert.Contains("Label_Equip: label \"Equipped\"", info);
             Assert.Equal("1", run.Saved("CurRoleID"));
@@ -276,9 +269,9 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign, "CurWeaponID", "WQ12003", "WQ12003_Lock", "0");
             string screen = run.Play("frames 120\nclick Button_Weapon\nframes 3\nclick Button_Select\nframes 3\nshow\nclick Button_Equip\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            Assert.Contains("Label_Name: label \"Pistol\"", Window(first, "WndWeaponInfo"));
-            Assert.Contains("Button_Equip: sprite , button on", Window(first, "WndWeaponInfo"));
-            Assert.Contains("Label_Equip: label \"Equipped\"", Window(screen, "WndWeaponInfo"));
+            Assert.Contains("Label_Name: label \"Pistol\"", LastWindow(first, "WndWeaponInfo"));
+            Assert.Contains("Button_Equip: sprite , button on", LastWindow(first, "WndWeaponInfo"));
+            Assert.Contains("Label_Equip: label \"Equipped\"", LastWindow(screen, "WndWeaponInfo"));
             Assert.Equal("WQ02001", run.Saved("CurWeaponID"));
         }
 
@@ -288,7 +281,7 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "CurRoleID", "2", "2_Lock", "0", "1_Lock", "1");
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select\nframes 3\nclick Button_Try\nframes 200\nshow");
-            Assert.Contains("Button_TryReturn: sprite , button on", Window(screen, "WndCombat"));
+            Assert.Contains("Button_TryReturn: sprite , button on", LastWindow(screen, "WndCombat"));
             Assert.DoesNotContain("== WndMain", screen);
             Assert.Equal("1", run.Saved("1_Lock"));
         }
@@ -299,11 +292,11 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerGold", "1000");
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Uplv\nframes 3\nclick Button_CommonUpLv\nframes 30\nshow");
-            string up = Window(screen, "WndUpLv");
+            string up = LastWindow(screen, "WndUpLv");
             Assert.Contains("Label_Curlv: label \"LV.2\"", up);
             Assert.Contains("Label_CommonCost: label \"1200\"", up);
-            Assert.Contains("Label_Lv: label \"2\"", Window(screen, "WndRoleInfo"));
-            Assert.Contains("Label_Gold: label \"400\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Lv: label \"2\"", LastWindow(screen, "WndRoleInfo"));
+            Assert.Contains("Label_Gold: label \"400\"", LastWindow(screen, "WndMain"));
             Assert.Equal("400", run.Saved("PlayerGold"));
             Assert.Equal("2", run.Saved("1"));
         }
@@ -317,9 +310,9 @@ namespace Game.Tests
                 + "click Button_SuperUpLv\nframes 3\nshow");
             Assert.Contains("Label_Prompt: label \"Not enough gold\"", screen);
             Assert.Contains("== WndLackDiamond", screen);
-            Assert.Contains("Label_Lv: label \"1\"", Window(screen, "WndUpLv"));
-            Assert.Contains("Label_Gold: label \"100\"", Window(screen, "WndMain"));
-            Assert.Contains("Label_Diamond: label \"1\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Lv: label \"1\"", LastWindow(screen, "WndUpLv"));
+            Assert.Contains("Label_Gold: label \"100\"", LastWindow(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"1\"", LastWindow(screen, "WndMain"));
             Assert.Null(run.Saved("1"));
         }
 
@@ -329,8 +322,8 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerGold", "0", "PlayerDiamond", "150");
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Uplv\nframes 3\nclick Button_SuperUpLv\nframes 30\nshow");
-            Assert.Contains("Label_Lv: label \"5\"", Window(screen, "WndRoleInfo"));
-            Assert.Contains("Label_Diamond: label \"50\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Lv: label \"5\"", LastWindow(screen, "WndRoleInfo"));
+            Assert.Contains("Label_Diamond: label \"50\"", LastWindow(screen, "WndMain"));
             Assert.Equal("5", run.Saved("1"));
             Assert.Equal("50", run.Saved("PlayerDiamond"));
         }
@@ -341,7 +334,7 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerGold", "5000", "PlayerDiamond", "500", "1", "5");
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Uplv\nframes 3\nclick Button_CommonUpLv\nframes 3\nclick Button_SuperUpLv\nframes 3\nshow");
-            Assert.Contains("Label_Lv: label \"MAX\"", Window(screen, "WndUpLv"));
+            Assert.Contains("Label_Lv: label \"MAX\"", LastWindow(screen, "WndUpLv"));
             Assert.Equal("5000", run.Saved("PlayerGold"));
             Assert.Equal("500", run.Saved("PlayerDiamond"));
         }
@@ -370,9 +363,9 @@ namespace Game.Tests
                 + "frames 300\nclick Button_Continue\nframes 1\nshow\nclick Button_Pause\nframes 3\nclick Button_Return\nframes 200\nshow");
             string[] shows = screen.Split("== WndMain");
             Assert.Equal(2, shows.Length);
-            string paused = Window(shows[0].Substring(0, shows[0].LastIndexOf("== WndCombat", StringComparison.Ordinal)), "WndPause");
+            string paused = LastWindow(shows[0].Substring(0, shows[0].LastIndexOf("== WndCombat", StringComparison.Ordinal)), "WndPause");
             string time = paused.Substring(paused.IndexOf("Label_LevelTimeS", StringComparison.Ordinal)).Split('\n')[0];
-            Assert.Contains(time, Window(shows[0], "WndCombat"));
+            Assert.Contains(time, LastWindow(shows[0], "WndCombat"));
             Assert.DoesNotContain("== WndPause", shows[0].Substring(shows[0].LastIndexOf("== WndCombat", StringComparison.Ordinal)));
             Assert.Contains("Label_Gold: label \"100\"", shows[1]);
             Assert.Equal("0", run.Saved("Task_monster_Level"));
@@ -425,7 +418,7 @@ namespace Game.Tests
                 "WQ12003_Lock", "0", "WQ13001_Lock", "0", "WQ14003_Lock", "0");
             string screen = run.Play("frames 120\nclick Button_CommonLevel\nframes 3\nclick Button_LevelBegin\nframes 3\nclick Button_Fight\nframes 2000\n"
                 + "click Button_Back\nframes 10\nshow\nclick Button_Buy\nframes 3\nclick Button_Buy\nframes 3\nshow");
-            string offer = Window(screen.Substring(0, screen.IndexOf("== WndLevelGetSpoils", StringComparison.Ordinal)), "WndRecommendWeapon");
+            string offer = LastWindow(screen.Substring(0, screen.IndexOf("== WndLevelGetSpoils", StringComparison.Ordinal)), "WndRecommendWeapon");
             Assert.Contains("Label_Name: label \"Machine Gun\"", offer);
             Assert.Contains("Label_OriginalCost: label \"[s]8000[/s]\"", offer);
             Assert.Contains("Label_Spend: label \"7200\"", offer);
@@ -443,7 +436,7 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_CommonLevel\nframes 3\nclick Button_LevelBegin\nframes 3\nclick Button_Fight\nframes 2000\n"
                 + "click Button_Back\nframes 10\nclick Button_Buy\nframes 3\nshow\nclick Button_Back\nframes 200\nshow");
             Assert.Contains("== WndLackDiamond", screen);
-            Assert.Contains("Label_Diamond: label \"100\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"100\"", LastWindow(screen, "WndMain"));
             Assert.Null(run.Saved("WQ04002_Lock"));
             Assert.Null(run.Saved("CurWeaponID"));
         }
@@ -454,11 +447,11 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "WaitPassLevelIDIndex", "12", "PlayerGold", "100", "Task_monster_Degree", "50");
             string screen = run.Play("frames 120\nclick Button_EndlessLevel\nframes 3\nclick Button_Receive\nframes 3\nclick Button_Receive\nframes 3\nshow");
-            string ready = Window(screen, "WndEndlessReady");
+            string ready = LastWindow(screen, "WndEndlessReady");
             Assert.Contains("Label_TaskLevel: label \"lV:2\"", ready);
             Assert.Contains("Label_TaskDegree: label \"0/100\"", ready);
             Assert.DoesNotContain("Button_Receive", ready);
-            Assert.Contains("Label_Gold: label \"1100\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Gold: label \"1100\"", LastWindow(screen, "WndMain"));
             Assert.Equal("1100", run.Saved("PlayerGold"));
         }
 
@@ -469,12 +462,12 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerGold", "6000", "2_Lock", "1");
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select 2\nframes 3\nshow\nclick Button_Buy\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            Assert.Contains("Label_Spend: label \"5000\"", Window(first, "WndRoleInfo"));
-            Assert.Contains("Sprite_Spend: sprite hud_jb", Window(first, "WndRoleInfo"));
-            string info = Window(screen, "WndRoleInfo");
+            Assert.Contains("Label_Spend: label \"5000\"", LastWindow(first, "WndRoleInfo"));
+            Assert.Contains("Sprite_Spend: sprite hud_jb", LastWindow(first, "WndRoleInfo"));
+            string info = LastWindow(screen, "WndRoleInfo");
             Assert.Contains("Label_Name: label \"Ranger\"", info);
             Assert.Contains("Label_Equip: label \"Equipped\"", info);
-            Assert.Contains("Label_Gold: label \"1000\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Gold: label \"1000\"", LastWindow(screen, "WndMain"));
             Assert.Equal("1000", run.Saved("PlayerGold"));
             Assert.Equal("0", run.Saved("2_Lock"));
             Assert.Equal("2", run.Saved("CurRoleID"));
@@ -488,8 +481,8 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select 4\nframes 3\nclick Button_PlayVideo\nframes 3\nshow\n"
                 + "click Button_PlayVideo\nframes 3\nclick Button_PlayVideo\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            Assert.Contains("Label_PlayTime: label \"1/3\"", Window(first, "WndRoleInfo"));
-            string info = Window(screen, "WndRoleInfo");
+            Assert.Contains("Label_PlayTime: label \"1/3\"", LastWindow(first, "WndRoleInfo"));
+            string info = LastWindow(screen, "WndRoleInfo");
             Assert.Contains("Label_Name: label \"Scout\"", info);
             Assert.Contains("Label_Equip: label \"Equipped\"", info);
             Assert.DoesNotContain("Button_PlayVideo", info);
@@ -505,12 +498,12 @@ namespace Game.Tests
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerDiamond", "350", "WQ13001_Lock", "1");
             string screen = run.Play("frames 120\nclick Button_Weapon\nframes 3\nclick Button_Select 3\nframes 3\nshow\nclick Button_Buy\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            Assert.Contains("Label_Spend: label \"300\"", Window(first, "WndWeaponInfo"));
-            Assert.Contains("Sprite_Spend: sprite ui_zjm_zs", Window(first, "WndWeaponInfo"));
-            string info = Window(screen, "WndWeaponInfo");
+            Assert.Contains("Label_Spend: label \"300\"", LastWindow(first, "WndWeaponInfo"));
+            Assert.Contains("Sprite_Spend: sprite ui_zjm_zs", LastWindow(first, "WndWeaponInfo"));
+            string info = LastWindow(screen, "WndWeaponInfo");
             Assert.Contains("Label_Name: label \"Shotgun\"", info);
             Assert.Contains("Label_Equip: label \"Equipped\"", info);
-            Assert.Contains("Label_Diamond: label \"50\"", Window(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"50\"", LastWindow(screen, "WndMain"));
             Assert.Equal("50", run.Saved("PlayerDiamond"));
             Assert.Equal("0", run.Saved("WQ13001_Lock"));
             Assert.Equal("WQ13001", run.Saved("CurWeaponID"));
@@ -524,8 +517,8 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_Weapon\nframes 3\nclick Button_Select 4\nframes 3\nclick Button_PlayVideo\nframes 3\nshow\n"
                 + "click Button_PlayVideo\nframes 3\nclick Button_PlayVideo\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            Assert.Contains("Label_PlayTime: label \"1/3\"", Window(first, "WndWeaponInfo"));
-            string info = Window(screen, "WndWeaponInfo");
+            Assert.Contains("Label_PlayTime: label \"1/3\"", LastWindow(first, "WndWeaponInfo"));
+            string info = LastWindow(screen, "WndWeaponInfo");
             Assert.Contains("Label_Name: label \"Laser Gun\"", info);
             Assert.Contains("Label_Equip: label \"Equipped\"", info);
             Assert.DoesNotContain("Button_PlayVideo", info);
@@ -542,12 +535,12 @@ namespace Game.Tests
             string screen = run.Play("frames 120\nclick Button_Role\nframes 3\nclick Button_Select 2\nframes 3\nclick Button_Buy\nframes 3\nshow\n"
                 + "click Button_Weapon\nframes 3\nclick Button_Select 3\nframes 3\nclick Button_Buy\nframes 3\nshow");
             string first = screen.Substring(0, screen.LastIndexOf("== WndMain", StringComparison.Ordinal));
-            Assert.Contains("Label_Prompt: label \"Not enough gold\"", Window(first, "WndCostPrompt"));
-            Assert.Contains("Button_Buy: sprite , button on", Window(first, "WndRoleInfo"));
+            Assert.Contains("Label_Prompt: label \"Not enough gold\"", LastWindow(first, "WndCostPrompt"));
+            Assert.Contains("Button_Buy: sprite , button on", LastWindow(first, "WndRoleInfo"));
             Assert.Contains("== WndLackDiamond", screen.Substring(first.Length));
-            Assert.Contains("Button_Buy: sprite , button on", Window(screen, "WndWeaponInfo"));
-            Assert.Contains("Label_Gold: label \"100\"", Window(screen, "WndMain"));
-            Assert.Contains("Label_Diamond: label \"10\"", Window(screen, "WndMain"));
+            Assert.Contains("Button_Buy: sprite , button on", LastWindow(screen, "WndWeaponInfo"));
+            Assert.Contains("Label_Gold: label \"100\"", LastWindow(screen, "WndMain"));
+            Assert.Contains("Label_Diamond: label \"10\"", LastWindow(screen, "WndMain"));
             Assert.Equal("1", run.Saved("2_Lock"));
             Assert.Equal("1", run.Saved("WQ13001_Lock"));
             Assert.Null(run.Saved("CurRoleID"));
