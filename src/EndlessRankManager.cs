@@ -120,9 +120,9 @@ namespace BeldeVia
                     info.fightPoint = item.fight;
                     info.score = item.score;
                     info.maxWave = item.monsterWaves;
-                    // Ranking is the zero-based position in response order, assigned before the
-                    // add; for example the third entry gets 2.
-                    info.ranking = (uint)Players.Count;
+                    // Ranking is the one-based position in response order, assigned before the
+                    // add; for example the third entry gets 3.
+                    info.ranking = (uint)Players.Count + 1;
                     Players.Add(info);
                 }
 

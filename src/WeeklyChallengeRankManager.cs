@@ -115,8 +115,8 @@ namespace BeldeVia
                     info.fightPoint = item.fight;
                     info.score = item.score;
                     info.maxWave = item.monsterWaves;
-                    // Zero-based position in the order the server sent the entries.
-                    info.ranking = (uint)Players.Count;
+                    // One-based position in the order the server sent the entries.
+                    info.ranking = (uint)Players.Count + 1;
                     Players.Add(info);
                 }
 

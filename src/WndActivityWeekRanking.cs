@@ -81,8 +81,8 @@ namespace BeldeVia
             {
                 return;
             }
-            // The data index comes from the count of the list passed at creation, so it must stay
-            // in range for this manager's player list too.
+            // The data index comes from the count of this manager's list passed at creation, so it
+            // stays in range.
             tmpitem.SetPlayerRankingInfo(Singleton<WeeklyChallengeRankManager>.Instance.Players[dataIndex]);
         }
 
@@ -92,7 +92,7 @@ namespace BeldeVia
         /// </summary>
         public void UpdateRank()
         {
-            CreateWeekRankingItems(Singleton<EndlessRankManager>.Instance.Players);
+            CreateWeekRankingItems(Singleton<WeeklyChallengeRankManager>.Instance.Players);
         }
     }
 }

@@ -84,6 +84,7 @@ namespace BeldeVia
         {
             Hide();
             Window<WndActivityWeekRanking>.Instance.Open(true);
+            Singleton<WeeklyChallengeRankManager>.Instance.UpdateRankList(Window<WndActivityWeekRanking>.Instance.UpdateRank);
             Window<WndMenu>.Instance.SetMenuState(EMenuState.EMS_ActivityWeekRanking, false, null);
         }
     }

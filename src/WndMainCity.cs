@@ -63,6 +63,11 @@ namespace BeldeVia
             {
                 Window<WndMenu>.Instance.SetMenuState(state, true);
                 UIHelper.SendUIMsgOpenWnd(wnd, null, PrefabName);
+                // the old endless screen's leaderboard fills when the server's list arrives
+                if (wnd == "WndEndless")
+                {
+                    Singleton<EndlessRankManager>.Instance.UpdateRankList(Window<WndEndless>.Instance.UpdateRank);
+                }
             }
         }
 

@@ -198,7 +198,7 @@ namespace Game.Tests
             Assert.Contains("Button_Assemble: sprite , button off", after);
         }
 
-        // J15 (A-L)
+        // J15 (A-L): the leaderboard fills from the server's list (a row, 8 spaces in, ranks from 1).
         [Fact]
         public void StartAnEndlessRunFromTheOldEndlessScreen()
         {
@@ -206,6 +206,8 @@ namespace Game.Tests
             string endless = LastWindow(Step(screen, 0), "WndEndless");
             Assert.Contains("Sprite_Primary: sprite ui_wq_bag_WQ02001", endless);
             Assert.Contains("Label_Num: label \"5\"", endless);
+            Assert.Contains("        Label_PlayerName: label \"Tester\"", endless);
+            Assert.Contains("        Sprite_Ranking: sprite ui_wj_ph_1\n", endless);
             Assert.Contains("== WndCombat", Step(screen, 1));
         }
 
@@ -236,7 +238,8 @@ namespace Game.Tests
             Assert.Contains("== WndCombat", Step(screen, 1));
         }
 
-        // J18, J19 (A-L): the week view's leaderboard and reward lists open and return to it.
+        // J18, J19 (A-L): the week view's leaderboard (filled from the server's list, ranks from 1) and
+        // reward lists open and return to it.
         [Fact]
         public void ViewTheWeeklyEventLeaderboardAndRewards()
         {
@@ -247,6 +250,9 @@ namespace Game.Tests
             string screen = Play(commands);
             Assert.Contains("== WndActivityWeekRanking\n", Step(screen, 0));
             Assert.Contains("Label_RankingSelf", Step(screen, 0));
+            string board = LastWindow(Step(screen, 0), "WndActivityWeekRanking");
+            Assert.Contains("Label_PlayerName: label \"Tester\"", board);
+            Assert.Contains("Sprite_Ranking: sprite ui_wj_ph_1\n", board);
             Assert.Contains("== WndActivityWeekRankingAward", Step(screen, 2));
             Assert.Contains("Sprite_AwardIcon#2", Step(screen, 2));
             Assert.Contains("== WndActivityWeekIntegral", Step(screen, 4));
