@@ -210,6 +210,8 @@ namespace BeldeVia
             // Puts the piece back into the stored inventory, matching the bag item created or
             // incremented above.
             GameDataManager.Instance.AddEquipment(mEquipmentDataEntity.ID, mEquipmentDataEntity.EquipLvID, 1);
+            // Leaves the worn list, whose attack buffs the next show adds again.
+            Window<WndEquipment>.Instance.BeEquipItems.Remove(this);
             // Must stay last, because every step above reads mEquipmentDataEntity and mSlotNum.
             Destroy();
         }

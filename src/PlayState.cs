@@ -306,8 +306,8 @@ namespace BeldeVia
 
                         // Endless mode always shows its own end window whatever the result. Boss
                         // challenge shows its end window only on a win. Other levels except the
-                        // tutorial show the level-end window only on a win; on a loss nothing
-                        // opens here.
+                        // tutorial show the level-end window only on a win; on a loss the
+                        // recommended-weapon offer opens.
                         // A daily or weekly level the server started is settled with it and ends in WndTaskEnd.
                         if (WndMainCity.ServerLevel && (Global.SCLevelType == Deploy.LevelType.ELT_Daily || Global.SCLevelType == Deploy.LevelType.ELT_Week))
                         {

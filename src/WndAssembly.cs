@@ -226,8 +226,7 @@ namespace BeldeVia
                 {
                     // Keys are the child texture names; SetBackGroundPicture looks them up as
                     // "Texture_" + ResID, so a role texture must be named that way. Add throws on
-                    // a duplicate name, and this runs on every open without the dictionary being
-                    // cleared.
+                    // a duplicate name; OnClose clears the dictionary for the next open.
                     mRolePictureHash.Add(arrTexture[i].name, arrTexture[i]);
                     arrTexture[i].gameObject.SetActive(false);
                 }
@@ -240,6 +239,7 @@ namespace BeldeVia
 
         protected override bool OnClose()
         {
+            mRolePictureHash.Clear();
             DestroyItemList();
             if (mSlotButtonSelEffect != null)
             {

@@ -141,7 +141,7 @@ namespace BeldeVia
                 // without touching mReturnMsgName, so a later return from level-up still goes to
                 // the screen it came from.
                 case EMenuState.EMS_GoodsSel:
-                    SendReturnWndMag("WndUpLevel", "WndGoodsSel");
+                    SendReturnWndMag("WndUpLevel", "WndGoodsSelect");
                     break;
 
                 case EMenuState.EMS_Activity:

@@ -465,10 +465,11 @@ namespace BeldeVia
             }
             else
             {
-                // Missing diamonds opens the missing-diamonds prompt instead of a message box, and
-                // the weapon page is not rebuilt.
+                // Missing diamonds opens the missing-diamonds prompt instead of a message box, over
+                // the weapon page rebuilt.
                 if (code == RETURN_CODE.ERR_NOT_ENOUGH_DIAMOND)
                 {
+                    PageSwitch("Button_Weapon");
                     Window<WndLackDiamond>.Instance.Open(true);
                 }
                 else

@@ -160,6 +160,20 @@ namespace Game.Tests
             Assert.DoesNotContain("button off", shop.Substring(shop.IndexOf("Label_NowPrice", StringComparison.Ordinal)));
         }
 
+        // J30: with too few diamonds (50, 20 a refresh) the third refresh is refused and the page stays.
+        [Fact]
+        public void RefreshTheMysteryShopWithTooFewDiamondsKeepsItsPage()
+        {
+            string refresh = "click Button_RefreshWeapon\nframes 3\n";
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Weapon\nframes 3\n" + refresh + "click Button_Ok\nframes 3\n"
+                + refresh + "click Button_Ok\nframes 3\n" + refresh + "show");
+            Assert.Contains("== WndLackDiamond", screen);
+            Assert.Contains("Label_Masonry: label \"10\"", screen);
+            string shop = LastWindow(screen, "WndShop");
+            Assert.Contains("Button_Weapon: sprite ui_bb_qy_2, button off", shop);
+            Assert.Contains("Label_NowPrice: label \"5000\"", shop);
+        }
+
         // J31 (J34 reaches it): the fill-in feeds the one unequipped item, the strategic prop.
         [Fact]
         public void LevelUpABagItemByConsumingOtherItems()
@@ -288,6 +302,23 @@ namespace Game.Tests
             string after = LastWindow(Step(screen, 1), "WndAssembly");
             Assert.Equal(1, Count(after, "Sprite_Equip"));
             Assert.DoesNotContain("Button_Equip", after);
+        }
+
+        // J33 (A-L): after the bar's return the loadout window opens again and shows the player.
+        [Fact]
+        public void AssembleTheLoadoutOpensAgainAfterReturn()
+        {
+            string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Return\nframes 3\nclick Button_WndAssembly\nframes 3\nshow");
+            Assert.Contains("Label_PlayerName: label \"Tester\"", LastWindow(screen, "WndAssembly"));
+        }
+
+        // J31 (M-Z): the bar's return from the material picker closes it and shows level-up again.
+        [Fact]
+        public void ReturnFromTheMaterialPickerShowsLevelUp()
+        {
+            string screen = Play("click Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\nclick Button_UptakeBg#0\nframes 3\nclick Button_Return\nframes 3\nshow");
+            Assert.Contains("== WndUpLevel", screen);
+            Assert.DoesNotContain("== WndGoodsSelect", screen);
         }
 
         // J34 (A-L): the bag opens on its weapons; its level-up returns to it; a role shows its details.

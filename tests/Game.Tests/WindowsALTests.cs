@@ -523,6 +523,18 @@ namespace Game.Tests
             Assert.Equal("101|1\\=2;102|4\\=1;", run.Saved("EquipmentBackpack"));
         }
 
+        // J31: a piece taken off (201: +10 attack for the worn gun) adds nothing when the window shows again
+        [Fact]
+        public void TakenOffEquipmentAddsNoAttackWhenTheEquipmentWindowShowsAgain()
+        {
+            using var run = Hub("EquipmentBackpack", "201|7\\=1;", "WaitPassLevelIDIndex", "12");
+            string[] s = Screens(run.Play(
+                ToHub + "click Button_Equipment\nframes 5\nclick Button_Right\nframes 30\nclick Sprite_Equip\nframes 30\nshow\n" +
+                "click Sprite_Icon\nframes 5\nclick Button_action1\nframes 30\nclick Button_Close\nframes 5\nclick Button_Equipment\nframes 5\n" + Mark + "\nshow"));
+            Assert.Contains("Label_Attack: label \"[FFC62EFF]Attack：[-]10[2BDF13FF]+10[-]\"", Window(s[0], "WndEquipment"));
+            Assert.Contains("Label_Attack: label \"[FFC62EFF]Attack：[-]10[2BDF13FF]+0[-]\"", Window(s[1], "WndEquipment"));
+        }
+
         [Fact]
         public void LevelUpAWornEquipmentItemWhenGoldAllows()
         {
