@@ -32,9 +32,12 @@ namespace Game.Tests
         public void MainMenuBossChallengeBeforeLevel15OnlyPrompts()
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "WaitPassLevelIDIndex", "14");
-            string screen = run.Play("frames 120\nclick Button_BossChallenge\nframes 3\nshow");
-            Assert.Contains("Label_Prompt: label \"Pass level 15 to open the boss challenge\"", screen);
+            string screen = run.Play("frames 120\nclick Button_BossChallenge\nframes 3\nshow\nclick #\nframes 60\nshow");
+            string[] shows = screen.Split("no such widget: #\n");
+            Assert.Contains("Label_Prompt: label \"Pass level 15 to open the boss challenge\"", shows[0]);
             Assert.DoesNotContain("== WndBossChallenge", screen);
+            // the prompt closes itself when its fade-out tween ends
+            Assert.DoesNotContain("== WndCostPrompt", shows[1]);
         }
 
         // J2 and the ad stand-in: a finished video credits 2 diamonds; during the 30 s cooldown another click only prompts; after it, a video pays again
