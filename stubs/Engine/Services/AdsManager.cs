@@ -1,4 +1,5 @@
-// Stand-in for the project's video-ad wrapper over Unity Ads: no video is shown, the view is reported finished.
+// Stand-in for the project's video-ad wrapper over Unity Ads: no video is shown, the view is reported finished
+// (a test's own call may make it report none ready and failed).
 using System;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -27,14 +28,17 @@ namespace Ads
         /// <summary>Placement to show ("rewardedVideo").</summary>
         public static string zoneId;
 
+        /// <summary>For tests only: no video is ready, and a view reports Failed.</summary>
+        public static bool FailForTest;
+
         public bool CanShow
         {
-            get { return true; }
+            get { return !FailForTest; }
         }
 
         public override void ShowAdPlacement(Action<ShowResult> callback)
         {
-            ShowResult result = ShowResult.Finished;
+            ShowResult result = FailForTest ? ShowResult.Failed : ShowResult.Finished;
             Debug.Log("Ads: placement " + zoneId + " (no video) -> " + result);
             if (callback != null) callback(result);
         }
