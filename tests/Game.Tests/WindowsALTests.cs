@@ -580,15 +580,18 @@ namespace Game.Tests
         public void ChangeTheLanguageTwice()
         {
             using var run = Hub();
+            const string Apply = "click Button_Apply\nframes 5\n" + Mark + "\nshow\nclick Button_Close\nclick Button_Close\nframes 5\n" + Mark + "\nshow\n";
             string[] s = Screens(run.Play(
-                ToHub + "click Button_Set\nframes 5\nclick Button_Language\nframes 5\nclick Button_Language_1\nframes 2\nshow\n" +
-                "click Button_Apply\nframes 5\nclick Button_Close\nclick Button_Language\nframes 5\nclick Button_Language_2\n" +
-                "click Button_Apply\nframes 5\n" + Mark + "\nshow"));
-            string lang = Window(s[0], "WndLanguage");
-            Assert.Contains("Button_Language_1: sprite ui_language_ch, button on\n      Selected_Flag", lang);
+                ToHub + "click Button_Set\nframes 5\nclick Button_Language\nframes 5\nclick Button_Language_1\n" + Apply +
+                "click Button_Set\nframes 5\nclick Button_Language\nframes 5\nclick Button_Language_2\n" + Apply));
+            Assert.Contains("Button_Language_1: sprite ui_language_ch, button on\n      Selected_Flag", Window(s[1], "WndLanguage"));
+            Assert.Contains("Label_LoginOrLogout: label \"登入\"", Window(s[1], "WndSetting"));
+            Assert.Contains("Label_Sign: label \"簽到\"", Window(s[2], "WndMain"));
             Assert.Equal("23", run.Saved("LanguageEnum"));   // Korean, chosen on the second open
             Assert.Equal("kr", run.Saved("Language"));
-            Assert.Contains("Button_Language_2: sprite ui_language_kr, button on\n      Selected_Flag", Window(s[1], "WndLanguage"));
+            Assert.Contains("Button_Language_2: sprite ui_language_kr, button on\n      Selected_Flag", Window(s[3], "WndLanguage"));
+            Assert.Contains("Label_LoginOrLogout: label \"로그인\"", Window(s[3], "WndSetting"));
+            Assert.Contains("Label_Sign: label \"출석\"", Window(s[4], "WndMain"));
         }
 
         [Fact]
