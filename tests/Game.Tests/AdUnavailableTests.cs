@@ -25,11 +25,11 @@ namespace Game.Tests
             string screen = host.Execute("show");
             host.Execute("quit");
 
-            Assert.Contains("== WndAdsFaile", offer);
+            Assert.Contains("Label_Context: label \"Still pay 5 diamond and get 5000 gold?\"", Window(offer, "WndAdsFaile"));
             Assert.DoesNotContain("== WndAdsFaile", screen);
-            Assert.Contains("Label_Gold: label \"1000\"", Window(screen, "WndMain"));
-            Assert.Equal("1000", run.Saved("PlayerGold"));
-            Assert.Equal("40", run.Saved("PlayerDiamond"));
+            Assert.Contains("Label_Gold: label \"5000\"", Window(screen, "WndMain"));
+            Assert.Equal("5000", run.Saved("PlayerGold"));
+            Assert.Equal("45", run.Saved("PlayerDiamond"));
         }
     }
 }

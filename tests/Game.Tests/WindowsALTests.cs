@@ -63,21 +63,21 @@ namespace Game.Tests
         [Fact]
         public void StockSupportPropsBeforeALevelWithDiamondsOrByAd()
         {
-            using var run = Hub("PlayerDiamond", "15");
+            using var run = Hub("PlayerDiamond", "25");
             string[] s = Screens(run.Play(
                 ToReady + "click Button_Buy#0\nframes 5\nclick Button_Black\nshow\n" +
                 "click Button_Buy#0\nframes 5\n" + Mark + "\nshow\n" +
                 "click Button_Close\nclick Button_PlayVideo#1\nframes 5\n" + Mark + "\nshow"));
-            Assert.Contains("Label_PropNum#0: label \"1\"", Window(s[0], "WndLevelReady"));
+            Assert.Contains("Label_PropNum#0: label \"2\"", Window(s[0], "WndLevelReady"));
             Assert.Contains("Label_Diamond: label \"5\"", Window(s[0], "WndMain"));
-            // 5 diamonds left, the kit costs 10: nothing bought
+            // 5 diamonds left, two kits cost 20: nothing bought
             Assert.Contains("== WndLackDiamond", s[1]);
-            Assert.Contains("Label_PropNum#0: label \"1\"", Window(s[1], "WndLevelReady"));
+            Assert.Contains("Label_PropNum#0: label \"2\"", Window(s[1], "WndLevelReady"));
             string ready = Window(s[2], "WndLevelReady");
-            Assert.Contains("Label_PropNum#1: label \"1\"", ready);
+            Assert.Contains("Label_PropNum#1: label \"3\"", ready);
             Assert.Contains("Label_RemindTime#1: label \"Free after", ready);
             Assert.DoesNotContain("Button_PlayVideo#1", ready);
-            Assert.Equal("1,1,0,0", run.Saved("PlayerPropNums"));
+            Assert.Equal("2,3,0,0", run.Saved("PlayerPropNums"));
             Assert.Equal("5", run.Saved("PlayerDiamond"));
         }
 
@@ -95,7 +95,7 @@ namespace Game.Tests
         [Fact]
         public void UseABattlePropAndBuyMoreWhenOut()
         {
-            using var run = Hub("PlayerDiamond", "15", "PlayerPropNums", "1,0,0,0");
+            using var run = Hub("PlayerDiamond", "25", "PlayerPropNums", "1,0,0,0");
             string[] s = Screens(run.Play(
                 ToFight + "click Button_PropAddHp\nframes 5\nshow\n" +
                 "click Button_PropAddHp\nframes 5\n" + Mark + "\nshow\n" +
@@ -103,8 +103,8 @@ namespace Game.Tests
             Assert.Contains("Label_PropAddHp: label \"0\"", Window(s[0], "WndCombat"));
             Assert.DoesNotContain("== WndBuyStrategyProp", s[0]);
             // none left: the buy dialog instead
-            Assert.Contains("Label_CommonCost: label \"10\"", Window(s[1], "WndBuyStrategyProp"));
-            Assert.Contains("Label_PropAddHp: label \"1\"", Window(s[2], "WndCombat"));
+            Assert.Contains("Label_CommonCost: label \"20\"", Window(s[1], "WndBuyStrategyProp"));
+            Assert.Contains("Label_PropAddHp: label \"2\"", Window(s[2], "WndCombat"));
             Assert.DoesNotContain("== WndBuyStrategyProp", s[2]);
             Assert.Equal("5", run.Saved("PlayerDiamond"));
         }
@@ -304,13 +304,13 @@ namespace Game.Tests
             string[] s = Screens(run.Play(
                 ToHub + "click Button_Gold\nframes 5\nclick Button_Pay#0\nframes 5\nshow\n" +
                 "click Button_Black\nclick Button_Pay#3\nframes 5\n" + Mark + "\nshow"));
-            Assert.Contains("Label_Gold1: label \"GoldX1000\"", Window(s[0], "WndGold"));
-            Assert.Contains("Label_Gold: label \"1000\"", Window(s[0], "WndMain"));
-            Assert.Contains("Label_Diamond: label \"20\"", Window(s[0], "WndMain"));
-            // 500 diamonds wanted, 20 left
+            Assert.Contains("Label_Gold1: label \"GoldX5000\"", Window(s[0], "WndGold"));
+            Assert.Contains("Label_Gold: label \"5000\"", Window(s[0], "WndMain"));
+            Assert.Contains("Label_Diamond: label \"25\"", Window(s[0], "WndMain"));
+            // 500 diamonds wanted, 25 left
             Assert.Contains("== WndLackDiamond", s[1]);
-            Assert.Equal("1000", run.Saved("PlayerGold"));
-            Assert.Equal("20", run.Saved("PlayerDiamond"));
+            Assert.Equal("5000", run.Saved("PlayerGold"));
+            Assert.Equal("25", run.Saved("PlayerDiamond"));
         }
 
         [Fact]

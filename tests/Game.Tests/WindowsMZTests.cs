@@ -61,7 +61,7 @@ namespace Game.Tests
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerDiamond", "5");
             string screen = run.Play("frames 120\nclick Button_Pay\nframes 3\nshow\nclick Button_Pay\nframes 3\nshow");
-            Assert.Contains("Label_FixedNum: label \"Diamonds 60\"", screen);
+            Assert.Contains("Label_FixedNum: label \"Diamonds 20\"", screen);
             Assert.Contains("Label_Cost: label \"$0.99 USD\"", screen);
             Assert.Contains("Label_Message: label \"Payment not completed. Nothing was charged.\"", LastWindow(screen, "WndPaymentOptions"));
             Assert.Contains("Label_Diamond: label \"5\"", LastWindow(screen, "WndMain"));
