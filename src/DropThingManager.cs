@@ -128,11 +128,13 @@ namespace BeldeVia
         }
 
         /// <summary>
-        /// 本关的金币记在本地玩家身上,并显示在战斗界面
+        /// 本关的金币记在本地玩家身上,并显示在战斗界面;无尽模式里也计入金币任务
         /// </summary>
         private void AddRunGold(LocalPlayer lp, int gold)
         {
             lp.Attrib.CurGold += gold;
+            if (Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin)
+                Singleton<GameDataManager>.Instance.GoldTask.CurrentDegree += (uint)gold;
             if (Window<WndCombat>.Exist)
                 Window<WndCombat>.Instance.AddDropGoldNum(lp.Attrib.CurGold);
         }
