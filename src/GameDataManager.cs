@@ -936,10 +936,10 @@ namespace BeldeVia
             }
         }
 
-        /// <summary>Campaign levels: Outline rows without the two extra rows.</summary>
+        /// <summary>Campaign levels: Outline rows without the three extra rows (999, 1000, 2001).</summary>
         public int MaxLevelNum
         {
-            get { return Math.Max(0, DataContainer<string, Outline>.Instance.Items.Count - 2); }
+            get { return Math.Max(0, DataContainer<string, Outline>.Instance.Items.Count - 3); }
         }
 
         public int MaxChapterNum

@@ -153,6 +153,18 @@ namespace Game.Tests
             Assert.Equal("50", run.Saved("Task_integral_Degree"));
         }
 
+        // G: the campaign's last level (20) is a boss level of the campaign: its boss falls to a bomb and the win ends in the
+        // level's results (not the boss challenge's), advancing the campaign to its end
+        [Fact]
+        public void WinTheLastCampaignLevel()
+        {
+            using var run = Hub("WaitPassLevelIDIndex", "19", "PlayerPropNums", "0,0,1,0", "1", "5", "WQ02001", "5");
+            string screen = run.Play(ToFight + "click Button_PropBomb\nframes 400\nshow");
+            Assert.Equal("100", Label(Window(screen, "WndLevelEnd"), "Label_Score"));
+            Assert.DoesNotContain("== WndBossChallengeLevelEnd", screen);
+            Assert.Equal("20", run.Saved("WaitPassLevelIDIndex"));
+        }
+
         // G8: the boss of the challenge is announced when it comes and when it falls; its points, gold and 1 % of the
         // points as experience are paid at the end (99 + 1 experience raises the player to level 2); Home goes home
         [Fact]

@@ -185,7 +185,7 @@ namespace Game.Tests
         [Fact]
         public void ClaimABossChallengePointsRewardOnlyWhenEarned()
         {
-            using var run = Hub("WaitPassLevelIDIndex", "15", "ChallengeIntergral20", "150");
+            using var run = Hub("WaitPassLevelIDIndex", "15", "ChallengeIntergral2001", "150");
             string[] s = Screens(run.Play(
                 ToHub + "click Button_BossChallenge\nframes 5\nclick Button_Recieve\nframes 5\nshow\n" +
                 "click Button_Black\nclick Button_Recieve\nframes 5\n" + Mark + "\nshow"));
@@ -195,7 +195,7 @@ namespace Game.Tests
             Assert.Contains("Sprite_RecieveMask", Window(s[1], "WndBossChallenge"));
             Assert.Contains("Label_Intergral: label \"50/200\"", Window(s[1], "WndBossChallenge"));
             Assert.Equal("500", run.Saved("PlayerGold"));
-            Assert.Equal("50", run.Saved("ChallengeIntergral20"));
+            Assert.Equal("50", run.Saved("ChallengeIntergral2001"));
             Assert.Null(run.Saved("PlayerDiamond"));
         }
             [Fact]
