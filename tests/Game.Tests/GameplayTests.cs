@@ -137,7 +137,7 @@ namespace Game.Tests
         }
 
         // G7: the first wave's five kills score 50; the run ends by death and giving up; the end window counts the run
-        // up and pays it, and the endless tasks (the ranking's score) grow by the kills and the score
+        // up and pays it, and the endless tasks (the ranking's score) grow by the kills, the gold and the score
         [Fact]
         public void EndlessRunScoresForTheTasksAndIsPaid()
         {
@@ -148,8 +148,10 @@ namespace Game.Tests
             Assert.Equal("50", Label(end, "Label_Score"));
             Assert.Equal("25", Label(end, "Label_Gold"));
             Assert.Contains("Label_TaskDegree: label \"50/500\"", end);
+            Assert.Contains("Label_TaskDegree: label \"25/1000\"", end);
             Assert.Equal("25", run.Saved("PlayerGold"));
             Assert.Equal("5", run.Saved("Task_monster_Degree"));
+            Assert.Equal("25", run.Saved("Task_gold_Degree"));
             Assert.Equal("50", run.Saved("Task_integral_Degree"));
         }
 
