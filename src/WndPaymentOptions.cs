@@ -4,8 +4,9 @@ using UnityEngine;
 namespace BeldeVia
 {
     /// <summary>
-    /// Real-money purchase through the store: the pack is asked for, and the reward callback
-    /// runs only when the store reports it paid. The window shows the outcome.
+    /// Real-money purchase through the store: the pack is asked for, and only when the store
+    /// reports it paid are its diamonds credited and the reward callback run. The window shows
+    /// the outcome.
     /// </summary>
     public class WndPaymentOptions : Window<WndPaymentOptions>
     {
@@ -23,7 +24,7 @@ namespace BeldeVia
         }
 
         /// <summary>
-        /// Shows the window and buys sdkId; onPaid runs only on a paid answer.
+        /// Shows the window and buys sdkId; a paid answer credits the pack's diamonds, then runs onPaid.
         /// </summary>
         public void Show(string sdkId, Action onPaid)
         {
@@ -34,6 +35,10 @@ namespace BeldeVia
                 if (paid)
                 {
                     mLabelMessage.text = "Payment completed.";
+                    // PAY rows are keyed from 1 in the order of DiamondPaySDKNum.
+                    uint payID = (uint)(Array.IndexOf(GameDataManager.DiamondPaySDKNum, sdkId) + 1);
+                    BeldeVia.Deploy.PAY pay = DataContainer<uint, BeldeVia.Deploy.PAY>.Instance.Items[payID];
+                    Singleton<GameDataManager>.Instance.AddDiamond(pay.FixedNum + pay.ExtraNum);
                     if (onPaid != null)
                     {
                         onPaid();

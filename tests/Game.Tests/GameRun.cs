@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
 
 namespace Game.Tests
 {
@@ -125,6 +127,50 @@ namespace Game.Tests
         public static string Taps(int count)
         {
             return string.Concat(Enumerable.Repeat("click Button_Attack\nframes 10\n", count));
+        }
+    }
+
+    // The host run inside the test process, for what only a test's own call may do: set a stand-in's test switch or
+    // read the engine's state. Each run loads the engine, the game and the host afresh (a load context of its own),
+    // so no two runs share their statics; the save is the run's own (GAME_PREFS, read once as the run starts).
+    public sealed class HostInProcess : AssemblyLoadContext
+    {
+        private readonly dynamic mHost;
+
+        public HostInProcess(GameRun run) : base(true)
+        {
+            Environment.SetEnvironmentVariable("GAME_PREFS", run.PrefsPath);
+            mHost = Activator.CreateInstance(Loaded("Player.Host"));
+        }
+
+        // Sets a stand-in's test switch: the static bool FIELD of TYPE, e.g. ("BeldeVia.Store", "PaidForTest").
+        public void Switch(string type, string field)
+        {
+            Loaded(type).GetField(field).SetValue(null, true);
+        }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+            return name.Name is "Engine" or "Game" or "Player" ? LoadFromAssemblyPath(path) : null;
+        }
+
+        // The type NAME (namespace included) of the engine, the game or the host, as this run loaded it.
+        public Type Loaded(string name)
+        {
+            return new[] { "Engine", "Game", "Player" }.Select(a => LoadFromAssemblyName(new AssemblyName(a)).GetType(name)).First(t => t != null);
+        }
+
+        // The game's manager NAME (Singleton<NAME>.Instance).
+        public dynamic Manager(string name)
+        {
+            return Loaded("BeldeVia.Singleton`1").MakeGenericType(Loaded(name)).GetProperty("Instance").GetValue(null);
+        }
+
+        // Runs the commands (one a line, as the host reads them); returns what they print.
+        public string Play(string commands)
+        {
+            return string.Concat(commands.Split('\n').Select(line => (string)mHost.Execute(line)));
         }
     }
 }

@@ -55,12 +55,12 @@ namespace Game.Tests
             Assert.Equal("9", run.Saved("PlayerDiamond"));
         }
 
-        // J3 and the store stand-in: a diamond pack ends unpaid and nothing is credited
+        // J3 and the store stand-in: a diamond pack (the 3rd) ends unpaid and nothing is credited
         [Fact]
         public void BuyADiamondPackEndsUnpaidWithNothingCredited()
         {
             using var run = GameRun.AtHub("SignDate", NoSign, "PlayerDiamond", "5");
-            string screen = run.Play("frames 120\nclick Button_Pay\nframes 3\nshow\nclick Button_Pay\nframes 3\nshow");
+            string screen = run.Play("frames 120\nclick Button_Pay\nframes 3\nshow\nclick Button_Pay 3\nframes 3\nshow");
             Assert.Contains("Label_FixedNum: label \"Diamonds 60\"", screen);
             Assert.Contains("Label_Cost: label \"$0.99 USD\"", screen);
             Assert.Contains("Label_Message: label \"Payment not completed. Nothing was charged.\"", LastWindow(screen, "WndPaymentOptions"));

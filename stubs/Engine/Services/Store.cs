@@ -1,4 +1,5 @@
-// Stand-in for the real-money store (in-app billing): it always answers unpaid.
+// Stand-in for the real-money store (in-app billing): it always answers unpaid, unless a test's own call
+// sets PaidForTest.
 using System;
 using UnityEngine;
 
@@ -6,11 +7,14 @@ namespace BeldeVia
 {
     public static class Store
     {
+        /// <summary>For tests only: every purchase answers paid.</summary>
+        public static bool PaidForTest;
+
         /// <summary>Asks the store to buy <paramref name="sdkId"/>; onResult(true) only when paid.</summary>
         public static void Purchase(string sdkId, Action<bool> onResult)
         {
-            Debug.Log("Store: purchase " + sdkId + " not paid");
-            if (onResult != null) onResult(false);
+            Debug.Log("Store: purchase " + sdkId + (PaidForTest ? " paid" : " not paid"));
+            if (onResult != null) onResult(PaidForTest);
         }
     }
 }

@@ -1,0 +1,44 @@
+using System;
+using Xunit;
+using static Game.Tests.Shown;
+
+namespace Game.Tests
+{
+    // The tests that run the host inside the test process: only this process's own call can set a stand-in's test
+    // switch or read the engine's state. They share the class, so they run one at a time (GAME_PREFS is the
+    // process's); every other test runs the host as a process of its own.
+    public class InProcessTests
+    {
+        // J21's fallback: with no video ready, WndGold's free-gold video offers the same gold for diamonds instead.
+        [Fact]
+        public void NoVideoReadyOffersTheGoldForDiamondsInstead()
+        {
+            using var run = GameRun.AtHub("SignDate", "1/1/3000", "PlayerGold", "0", "PlayerDiamond", "50");
+            var host = new HostInProcess(run);
+            host.Switch("Ads.UnityAdsManager", "FailForTest");
+            string offer = host.Play("frames 120\nclick Button_Gold\nclick Button_PlayVideo\nshow");
+            string screen = host.Play("click Button_Purchase\nframes 5\nshow\nquit");
+
+            Assert.Contains("== WndAdsFaile", offer);
+            Assert.DoesNotContain("== WndAdsFaile", screen);
+            Assert.Contains("Label_Gold: label \"1000\"", Window(screen, "WndMain"));
+            Assert.Equal("1000", run.Saved("PlayerGold"));
+            Assert.Equal("40", run.Saved("PlayerDiamond"));
+        }
+
+        // J3 paid (the store made to pay): pack 3 credits its 680 + 80 diamonds to the save and the hub
+        [Fact]
+        public void APaidDiamondPackCreditsItsDiamonds()
+        {
+            using var run = GameRun.AtHub("SignDate", "1/1/3000", "PlayerDiamond", "5");
+            var host = new HostInProcess(run);
+            host.Switch("BeldeVia.Store", "PaidForTest");
+            string screen = host.Play("frames 120\nclick Button_Pay\nframes 3\nclick Button_Pay 3\nframes 3\nshow\nquit");
+
+            Assert.Contains("Label_Message: label \"Payment completed.\"", LastWindow(screen, "WndPaymentOptions"));
+            Assert.Contains("Label_Diamond: label \"765\"", LastWindow(screen, "WndMain"));
+            Assert.Equal("765", run.Saved("PlayerDiamond"));
+        }
+
+    }
+}
