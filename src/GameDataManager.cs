@@ -1530,8 +1530,8 @@ namespace BeldeVia
 
         public void SetAudioControl(bool muteMusic, bool muteEffect)
         {
-            PlayerPrefs.SetInt("MuteMusic", muteMusic ? 1 : 0);
-            PlayerPrefs.SetInt("MuteEffect", muteEffect ? 1 : 0);
+            Singleton<AudioManager>.Instance.MuteOfMusic = muteMusic;
+            Singleton<AudioManager>.Instance.MuteOfAudioEffect = muteEffect;
         }
 
         /// <summary>(int)UnityEngine.SystemLanguage of the chosen language.</summary>

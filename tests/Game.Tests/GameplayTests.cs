@@ -155,7 +155,7 @@ namespace Game.Tests
             Assert.Equal("50", run.Saved("Task_integral_Degree"));
         }
 
-        // G: the campaign's last level (20) is a boss level of the campaign: its boss falls to a bomb and the win ends in the
+        // The campaign's last level (20) is a boss level of the campaign: its boss falls to a bomb and the win ends in the
         // level's results (not the boss challenge's), advancing the campaign to its end
         [Fact]
         public void WinTheLastCampaignLevel()

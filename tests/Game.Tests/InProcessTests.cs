@@ -40,5 +40,20 @@ namespace Game.Tests
             Assert.Equal("765", run.Saved("PlayerDiamond"));
         }
 
+        // The level pause window's music toggle mutes the music that plays at once, and unmutes it
+        [Fact]
+        public void PauseMusicToggleMutesTheMusicAtOnce()
+        {
+            using var run = GameRun.AtHub("SignDate", "1/1/3000");
+            var host = new HostInProcess(run);
+            host.Play("frames 120\nclick Button_CommonLevel\nframes 3\nclick Button_LevelBegin\nframes 3\nclick Button_Fight\nframes 100\n"
+                + "click Button_Pause\nframes 3\nclick Button_Music");
+            bool muted = host.Manager("BeldeVia.AudioManager").BgmSource.mute;
+            host.Play("click Button_Music");
+
+            Assert.True(muted);
+            Assert.False(host.Manager("BeldeVia.AudioManager").BgmSource.mute);
+            Assert.Equal("0", run.Saved("MuteMusic"));
+        }
     }
 }
