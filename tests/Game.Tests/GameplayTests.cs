@@ -137,7 +137,7 @@ namespace Game.Tests
         }
 
         // G7: the first wave's five kills score 50; the run ends by death and giving up; the end window counts the run
-        // up and pays it, and the endless tasks (the ranking's score) grow by the kills and the score
+        // up and pays it, and the endless tasks (the ranking's score) grow by the kills, the gold and the score
         [Fact]
         public void EndlessRunScoresForTheTasksAndIsPaid()
         {
@@ -148,9 +148,23 @@ namespace Game.Tests
             Assert.Equal("50", Label(end, "Label_Score"));
             Assert.Equal("25", Label(end, "Label_Gold"));
             Assert.Contains("Label_TaskDegree: label \"50/500\"", end);
+            Assert.Contains("Label_TaskDegree: label \"25/1000\"", end);
             Assert.Equal("25", run.Saved("PlayerGold"));
             Assert.Equal("5", run.Saved("Task_monster_Degree"));
+            Assert.Equal("25", run.Saved("Task_gold_Degree"));
             Assert.Equal("50", run.Saved("Task_integral_Degree"));
+        }
+
+        // The campaign's last level (20) is a boss level of the campaign: its boss falls to a bomb and the win ends in the
+        // level's results (not the boss challenge's), advancing the campaign to its end
+        [Fact]
+        public void WinTheLastCampaignLevel()
+        {
+            using var run = Hub("WaitPassLevelIDIndex", "19", "PlayerPropNums", "0,0,1,0", "1", "5", "WQ02001", "5");
+            string screen = run.Play(ToFight + "click Button_PropBomb\nframes 400\nshow");
+            Assert.Equal("100", Label(Window(screen, "WndLevelEnd"), "Label_Score"));
+            Assert.DoesNotContain("== WndBossChallengeLevelEnd", screen);
+            Assert.Equal("20", run.Saved("WaitPassLevelIDIndex"));
         }
 
         // G8: the boss of the challenge is announced when it comes and when it falls; its points, gold and 1 % of the
