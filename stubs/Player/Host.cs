@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Player
 {
-    // Commands (one a line): frames N | click NAME [N] | type NAME TEXT | scroll NAME ROW | show | quit.
+    // Commands (one a line): frames N | click NAME [N] | hold NAME N [X Y] | type NAME TEXT | scroll NAME ROW | show | quit.
     public class Host
     {
         public bool Finished { get; private set; }
@@ -50,6 +50,18 @@ namespace Player
                     UICamera.Click(MaskOver(go) ?? go);
                     EngineLoop.Frame();
                     return "";
+                case "hold":
+                    string[] hold = (arg ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    float x = 0, y = 0;
+                    if (name == null || hold.Length == 0 || !int.TryParse(hold[0], out n) || n < 0 || (hold.Length > 1 && (hold.Length != 3
+                        || !float.TryParse(hold[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                        || !float.TryParse(hold[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))))
+                        return "usage: hold NAME N [X Y]\n";
+                    GameObject held = FindWidget(name, g => HasEnabledCollider(g));
+                    if (held == null) return "no such widget: " + name + "\n";
+                    Hold(MaskOver(held) ?? held, n, x, y);
+                    EngineLoop.Frame();
+                    return "";
                 case "type":
                     if (name == null) return "usage: type NAME TEXT\n";
                     GameObject input = FindWidget(name, g => g.GetComponent<UIInput>() != null);
@@ -71,6 +83,33 @@ namespace Player
                     return "";
                 default:
                     return "unknown command: " + parts[0] + "\n";
+            }
+        }
+
+        // As NGUI: a touch that slid farther than this (pixels) before it lifts sends no click.
+        const float TouchClickThreshold = 40f;
+
+        // A finger goes down on the widget's centre (press), slides x, y pixels, stays for the frames and lifts (release,
+        // click). Code that follows the finger (Input.GetTouch) sees it all along.
+        static void Hold(GameObject go, int frames, float x, float y)
+        {
+            Vector3 at = UICamera.mainCamera.WorldToScreenPoint(go.transform.position);
+            Vector3 to = new Vector3(at.x + x, at.y + y, 0);
+            Input.SetTouch(new Touch(0, TouchPhase.Began, at));
+            try
+            {
+                UICamera.Press(go);
+                for (int i = 0; i < frames; i++)
+                {
+                    Input.SetTouch(new Touch(0, i == 0 && (x != 0 || y != 0) ? TouchPhase.Moved : TouchPhase.Stationary, to));
+                    EngineLoop.Frame();
+                }
+                Input.SetTouch(new Touch(0, TouchPhase.Ended, to));
+            }
+            finally
+            {
+                UICamera.Release(go, new Vector3(x, y, 0).magnitude <= TouchClickThreshold);
+                Input.SetTouch(null);
             }
         }
 

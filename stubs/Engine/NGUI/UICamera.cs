@@ -60,16 +60,37 @@ public class UICamera : MonoBehaviour
     /// <summary>A tap on <paramref name="go"/>, sent in NGUI's order: press, release, click.</summary>
     public static void Click(GameObject go)
     {
+        try
+        {
+            Press(go);
+            Release(go, true);
+        }
+        finally
+        {
+            mPressed = null;
+        }
+    }
+
+    /// <summary>A finger goes down on <paramref name="go"/>: it is pressed until <see cref="Release"/>.</summary>
+    public static void Press(GameObject go)
+    {
         if (go == null) return;
         mCurrentCamera = mainCamera;
         mPressed = go;
+        if (onPress != null) onPress(go, true);
+        Notify(go, "OnPress", true);
+    }
+
+    /// <summary>The finger lifts from <paramref name="go"/>: release, then click unless the touch was dragged off.</summary>
+    public static void Release(GameObject go, bool click)
+    {
+        if (go == null) return;
+        mCurrentCamera = mainCamera;
         try
         {
-            if (onPress != null) onPress(go, true);
-            Notify(go, "OnPress", true);
             if (onPress != null) onPress(go, false);
             Notify(go, "OnPress", false);
-            Notify(go, "OnClick", null);
+            if (click) Notify(go, "OnClick", null);
         }
         finally
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's platform services (Screen, Application, Input, LayerMask, SystemLanguage): headless, fixed phone screen, no touches.
+// Stand-in for Unity's platform services (Screen, Application, Input, LayerMask, SystemLanguage): headless, fixed phone screen, a finger only while the host holds a widget.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,16 +20,25 @@ namespace UnityEngine
 
     public struct Touch
     {
+        public Touch(int fingerId, TouchPhase phase, Vector2 position)
+        {
+            this.fingerId = fingerId;
+            this.phase = phase;
+            this.position = position;
+        }
         public int fingerId { get; }
         public TouchPhase phase { get; }
         public Vector2 position { get; }
     }
 
-    // The host sends clicks through NGUI; no finger ever touches the screen.
+    // The host sends clicks through NGUI; a finger touches the screen only while the host holds a widget (SetTouch).
     public static class Input
     {
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => throw new System.ArgumentOutOfRangeException(nameof(index), "no touch " + index);
+        static Touch? sTouch;
+        public static int touchCount => sTouch.HasValue ? 1 : 0;
+        public static Touch GetTouch(int index) => index == 0 && sTouch.HasValue ? sTouch.Value : throw new System.ArgumentOutOfRangeException(nameof(index), "no touch " + index);
+        // The host's one finger, or null when it is lifted.
+        public static void SetTouch(Touch? touch) => sTouch = touch;
     }
 
     public struct LayerMask
