@@ -86,9 +86,6 @@ namespace Player
             }
         }
 
-        // As NGUI: a touch that slid farther than this (pixels) before it lifts sends no click.
-        const float TouchClickThreshold = 40f;
-
         // A finger goes down on the widget's centre (press), slides x, y pixels, stays for the frames and lifts (release,
         // click). Code that follows the finger (Input.GetTouch) sees it all along.
         static void Hold(GameObject go, int frames, float x, float y)
@@ -108,7 +105,7 @@ namespace Player
             }
             finally
             {
-                UICamera.Release(go, new Vector3(x, y, 0).magnitude <= TouchClickThreshold);
+                UICamera.Release(go);
                 Input.SetTouch(null);
             }
         }

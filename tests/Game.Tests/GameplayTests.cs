@@ -229,6 +229,17 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("WaitPassLevelIDIndex"));
         }
 
+        // G14: with manual aim (the default) a hold of the attack button slid off its centre aims, and its release fires;
+        // twelve win level 1
+        [Fact]
+        public void WinALevelWithManualAimByHoldingTheAttackButton()
+        {
+            using var run = GameRun.AtHub("SignDate", "1/1/3000");
+            string screen = run.Play(ToFight + string.Concat(Enumerable.Repeat("hold Button_Attack 5 0 60\nframes 10\n", 12)) + "frames 300\nshow");
+            Assert.Equal("30", Label(Window(screen, "WndLevelEnd"), "Label_Score"));
+            Assert.Equal("1", run.Saved("WaitPassLevelIDIndex"));
+        }
+
         // G13: a survival level (8) is won by lasting its 30 s; the clock turns red for the last 10 s
         [Fact]
         public void SurviveTheTimeOfAChallengeLevel()

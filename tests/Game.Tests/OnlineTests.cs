@@ -289,17 +289,22 @@ namespace Game.Tests
             Assert.True(drawn.Contains("Label_Money: label \"4000\"") || drawn.Contains("Label_Money: label \"4500\""), drawn);
         }
 
-        // J33 (A-L): the primary weapon taken off loses its equipped mark.
+        // J33 (A-L): the slots show the worn items; the primary weapon taken off loses its equipped mark.
         [Fact]
         public void AssembleTheLoadout()
         {
-            string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Primary\nframes 3\nclick ItemAssemblyGrid1\nframes 3\nshow\n" + Mark(0)
-                + "click Button_Equip\nframes 10\nshow");
-            string details = LastWindow(Step(screen, 0), "WndAssembly");
+            string screen = Play("click Button_WndAssembly\nframes 3\nshow\n" + Mark(0) + "click Button_Primary\nframes 3\nclick ItemAssemblyGrid1\nframes 3\nshow\n"
+                + Mark(1) + "click Button_Equip\nframes 10\nshow");
+            string slots = LastWindow(Step(screen, 0), "WndAssembly");
+            Assert.Contains("Button_Head: sprite ui_js_head_1, button on", slots);
+            Assert.Contains("Button_Primary: sprite ui_wq_bag_WQ02001, button on", slots);
+            Assert.Contains("Button_Secondary: sprite ui_wq_bag_WQ14003, button on", slots);
+            Assert.Contains("Button_Prop: sprite ui_tt_dj_4, button on", slots);
+            string details = LastWindow(Step(screen, 1), "WndAssembly");
             Assert.Contains("Label_Name: label \"2010001\"", details);
             Assert.Contains("Label_Equip: label \"卸 下\"", details);
             Assert.Equal(2, Count(details, "Sprite_Equip"));
-            string after = LastWindow(Step(screen, 1), "WndAssembly");
+            string after = LastWindow(Step(screen, 2), "WndAssembly");
             Assert.Equal(1, Count(after, "Sprite_Equip"));
             Assert.DoesNotContain("Button_Equip", after);
         }
@@ -310,6 +315,15 @@ namespace Game.Tests
         {
             string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Return\nframes 3\nclick Button_WndAssembly\nframes 3\nshow");
             Assert.Contains("Label_PlayerName: label \"Tester\"", LastWindow(screen, "WndAssembly"));
+        }
+
+        // J31: a material picked by hand (the prop, 100 exp) fills the level-up and raises the weapon to level 2.
+        [Fact]
+        public void LevelUpABagItemWithAMaterialPickedByHand()
+        {
+            string screen = Play("click Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\nclick Button_UptakeBg#0\nframes 3\nclick ItemGoodsSelectGrid0\nframes 3\n"
+                + "click Button_Select\nframes 3\nclick Button_Up\nframes 100\nshow");
+            Assert.Contains("Label_LevelBData: label \"2(2)/5\"", LastWindow(screen, "WndUpSucceed"));
         }
 
         // J31 (M-Z): the bar's return from the material picker closes it and shows level-up again.

@@ -137,6 +137,19 @@ namespace Game.Tests
                 string.Concat(Enumerable.Repeat("click Button_Attack\nframes 10\nclick Button_BuyWeapon\n", 30));
         }
 
+        // Level 6's offer holds its gift (300 diamonds: the gun and 2000 gold); the gift button goes with the offer.
+        [Fact]
+        public void BuyTheGiftOfTheWeaponOfferedDuringALevel()
+        {
+            using var run = Hub("WaitPassLevelIDIndex", "5", "PlayerDiamond", "500");
+            string screen = run.Play(ToFight + "frames 60\nclick Button_BuyGift\nclick Button_BuyAd#1\nframes 3\nclick Button_Continue\nframes 3\nshow");
+            Assert.DoesNotContain("no such widget", screen);
+            Assert.DoesNotContain("Button_BuyGift", Window(screen, "WndCombat"));
+            Assert.Equal("200", run.Saved("PlayerDiamond"));
+            Assert.Equal("2000", run.Saved("PlayerGold"));
+            Assert.Equal("WQ13001", run.Saved("CurWeaponID"));
+        }
+
         [Fact]
         public void BuyTheWeaponOfferedDuringALevel()
         {
@@ -405,8 +418,9 @@ namespace Game.Tests
         public void ClaimATimedFreeGiftBagOnlyWhenReady()
         {
             using var early = Hub();
-            string screen = early.Play(ToHub + "click Button_Award#0\nframes 5\nclick Button_Get\nframes 5\nshow");
+            string screen = early.Play(ToHub + "click Button_Award#0\nframes 5\nclick Button_Get\nframes 5\nclick ItemAward 2\nframes 5\nshow");
             Assert.Contains("no such widget: Button_Get", screen);
+            Assert.Contains("Label_name: label \"Light Boots\"", Window(screen, "WndEquipDetail"));
             Assert.Contains("Button_Get: sprite , button off", Window(screen, "WndAwardGiftBag"));
             Assert.Null(early.Saved("EquipmentBackpack"));
 

@@ -63,7 +63,7 @@ public class UICamera : MonoBehaviour
         try
         {
             Press(go);
-            Release(go, true);
+            Release(go);
         }
         finally
         {
@@ -81,8 +81,8 @@ public class UICamera : MonoBehaviour
         Notify(go, "OnPress", true);
     }
 
-    /// <summary>The finger lifts from <paramref name="go"/>: release, then click unless the touch was dragged off.</summary>
-    public static void Release(GameObject go, bool click)
+    /// <summary>The finger lifts from <paramref name="go"/>: release, then click.</summary>
+    public static void Release(GameObject go)
     {
         if (go == null) return;
         mCurrentCamera = mainCamera;
@@ -90,7 +90,7 @@ public class UICamera : MonoBehaviour
         {
             if (onPress != null) onPress(go, false);
             Notify(go, "OnPress", false);
-            if (click) Notify(go, "OnClick", null);
+            Notify(go, "OnClick", null);
         }
         finally
         {
