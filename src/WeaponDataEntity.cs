@@ -68,10 +68,10 @@ namespace BeldeVia
             get { return BaseData; }
         }
 
-        /// <summary>The tables hold no weapon slot, so every weapon counts as a primary one.</summary>
+        /// <summary>The slot the WEAPON row names: primary or secondary.</summary>
         public DataType ItemType
         {
-            get { return DataType.WeaponPri; }
+            get { return (VALLANIA.WEAPON_TYPE)_WEAPON.WeaponType == VALLANIA.WEAPON_TYPE.WEAPON_SEC ? DataType.WeaponSec : DataType.WeaponPri; }
         }
 
         public QualityType Quality

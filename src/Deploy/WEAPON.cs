@@ -180,6 +180,16 @@ namespace BeldeVia.Deploy
             set { _PieceNum = value; }
         }
 
+        private uint _WeaponType;
+        /// <summary>The slot the weapon is worn in, a VALLANIA.WEAPON_TYPE: 0 primary, 1 secondary.</summary>
+        [global::ProtoBuf.ProtoMember(20, IsRequired = false, Name = @"WeaponType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint WeaponType
+        {
+            get { return _WeaponType; }
+            set { _WeaponType = value; }
+        }
+
         private global::ProtoBuf.IExtension extensionObject;
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
