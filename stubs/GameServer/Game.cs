@@ -271,7 +271,8 @@ namespace BeldeVia.Server
 
         private static readonly ITEM_TYPE[] mSlotTypes = { ITEM_TYPE.ITEM_TYPE_HERO, ITEM_TYPE.ITEM_TYPE_WEAPON, ITEM_TYPE.ITEM_TYPE_WEAPON, ITEM_TYPE.ITEM_TYPE_STRATEGIC_PROP };
 
-        // Each slot takes a bag entry of its type; a weapon slot may be emptied with id 0.
+        // Each slot takes a bag entry of its type; a weapon slot may be emptied with id 0. A change
+        // sends the account's share data again, its fight recomputed.
         private static void Equip(Session s, Account a, CS_PKG_EQUIP_ITEM_REQ req)
         {
             bool valid = req.equipInfoList.All(e =>
@@ -293,6 +294,7 @@ namespace BeldeVia.Server
                 {
                     a.Avatar[e.slotId] = e.id;
                 }
+                s.Send(MsgID.SC_MSG_SHARE_DATA_NOTIFY, new SC_PKG_SHARE_DATA_NOTIFY { data = a.Share() });
             }
             s.Send(MsgID.SC_MSG_EQUIP_ITEM_RSP, new SC_PKG_EQUIP_ITEM_RSP { ret = valid ? RETURN_CODE.SUCCESS : RETURN_CODE.ERR_INVALID_PARAM });
         }
