@@ -112,13 +112,24 @@ namespace Game.Tests
             Assert.Contains("Button_Rec: sprite ui_bb_qy_2, button off", Step(screen, 3));
         }
 
+        // J27: the banner's buy opens the prop page, which lists its four goods with their limits.
+        [Fact]
+        public void TheBannersBuyShowsEveryProp()
+        {
+            string page = LastWindow(Play("click Button_WndShop\nframes 3\nclick Button_RecBuy\nframes 3\nshow"), "WndShop");
+            Assert.Contains("Button_Prop: sprite ui_bb_qy_2, button off", page);
+            Assert.Contains("Sprite_Icon: sprite ui_sd_icon_201", page);
+            Assert.Contains("Label_LimitInfo: label \"(限购十次)\"", page);
+            Assert.Equal(4, Count(page, "Label_LimitInfo"));
+        }
+
         // J28 and its limit: the goods may be bought 5 times; once sold out its Buy opens nothing.
         [Fact]
         public void BuyAPropInTheShopUpToItsLimit()
         {
-            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Prop\nframes 3\nclick Button_Buy\nframes 3\n"
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Prop\nframes 3\nclick Button_Buy 3\nframes 3\n"
                 + "click Button_Add\nclick Button_Add\nclick Button_Add\nclick Button_Add\nclick Button_Add\nshow\n" + Mark(0)
-                + "click Button_Buy\nframes 3\nshow\n" + Mark(1) + "click Button_Ok\nframes 3\nclick Button_Buy\nframes 3\nshow");
+                + "click Button_Buy\nframes 3\nshow\n" + Mark(1) + "click Button_Ok\nframes 3\nclick Button_Buy 3\nframes 3\nshow");
             string picker = LastWindow(Step(screen, 0), "WndBuyProp");
             Assert.Contains("Label_BuyNum: label \"5\"", picker);
             Assert.Contains("Button_Add: sprite , button off", picker);
@@ -197,7 +208,7 @@ namespace Game.Tests
         [Fact]
         public void RaiseABagItemsStar()
         {
-            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Prop\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Add\nclick Button_Add\n"
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Prop\nframes 3\nclick Button_Buy 3\nframes 3\nclick Button_Add\nclick Button_Add\n"
                 + "click Button_Buy\nframes 3\nclick Button_Ok\nclick Button_Return\nframes 3\nclick Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\n"
                 + "click Button_Assemble\nframes 3\nclick Button_Up\nframes 100\nclick WndUpSucceed\nframes 3\nclick Button_Return\nframes 3\nshow\n" + Mark(0)
                 + "click Button_UpStar\nframes 3\nshow\n" + Mark(1) + "click Button_Assemble\nframes 10\nshow");
@@ -293,14 +304,14 @@ namespace Game.Tests
         [Fact]
         public void AssembleTheLoadout()
         {
-            string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Primary\nframes 3\nclick ItemAssemblyGrid1\nframes 3\nshow\n" + Mark(0)
+            string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Primary\nframes 3\nclick ItemAssemblyGrid0\nframes 3\nshow\n" + Mark(0)
                 + "click Button_Equip\nframes 10\nshow");
             string details = LastWindow(Step(screen, 0), "WndAssembly");
             Assert.Contains("Label_Name: label \"2010001\"", details);
             Assert.Contains("Label_Equip: label \"卸 下\"", details);
-            Assert.Equal(2, Count(details, "Sprite_Equip"));
+            Assert.Equal(1, Count(details, "Sprite_Equip"));
             string after = LastWindow(Step(screen, 1), "WndAssembly");
-            Assert.Equal(1, Count(after, "Sprite_Equip"));
+            Assert.Equal(0, Count(after, "Sprite_Equip"));
             Assert.DoesNotContain("Button_Equip", after);
         }
 
@@ -310,6 +321,34 @@ namespace Game.Tests
         {
             string screen = Play("click Button_WndAssembly\nframes 3\nclick Button_Return\nframes 3\nclick Button_WndAssembly\nframes 3\nshow");
             Assert.Contains("Label_PlayerName: label \"Tester\"", LastWindow(screen, "WndAssembly"));
+        }
+
+        // J33 (A-L): the secondary slot lists the worn WQ14003 and a bought WQ13001; equipping it moves the mark.
+        [Fact]
+        public void EquipAnotherSecondaryWeapon()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Weapon\nframes 3\nclick Button_Buy 2\nframes 3\nclick Button_Ok\nframes 3\n"
+                + "click Button_Return\nframes 3\nclick Button_WndAssembly\nframes 3\nclick Button_Secondary\nframes 3\nshow\n" + Mark(0)
+                + "click ItemAssemblyGrid1\nframes 3\nclick Button_Equip\nframes 10\nshow");
+            foreach (var (step, worn) in new[] { (0, 1), (1, 0) })
+            {
+                string list = LastWindow(Step(screen, step), "WndAssembly");
+                int bought = list.IndexOf("ui_wq_bag_WQ13001", StringComparison.Ordinal);
+                Assert.Contains("Sprite_Icon: sprite ui_wq_bag_WQ14003", list);
+                Assert.Equal(worn, Count(list.Substring(0, bought), "Sprite_Equip"));
+                Assert.Equal(1 - worn, Count(list.Substring(bought), "Sprite_Equip"));
+            }
+        }
+
+        // J33 (A-L): the fight shown follows the server's share data: a bought WQ12003 (100) for WQ02001 (50).
+        [Fact]
+        public void FightRisesAfterEquippingAStrongerWeapon()
+        {
+            string screen = Play("click Button_WndShop\nframes 3\nclick Button_Weapon\nframes 3\nclick Button_Buy\nframes 3\nclick Button_Ok\nframes 3\n"
+                + "click Button_Return\nframes 3\nclick Button_WndAssembly\nframes 3\nshow\n" + Mark(0) + "click Button_Primary\nframes 3\n"
+                + "click ItemAssemblyGrid1\nframes 3\nclick Button_Equip\nframes 10\nclick Button_Return\nframes 3\nshow");
+            Assert.Contains("Label_FightPoint: label \"310\"", LastWindow(Step(screen, 0), "WndAssembly"));
+            Assert.Contains("Label_FightPoint: label \"360\"", LastWindow(Step(screen, 1), "WndAssembly"));
         }
 
         // J31 (M-Z): the bar's return from the material picker closes it and shows level-up again.
@@ -330,7 +369,7 @@ namespace Game.Tests
             string weapons = LastWindow(Step(screen, 0), "WndBag");
             Assert.Contains("Label_BagNum: label \"4/200\"", weapons);
             Assert.Contains("Sprite_Icon: sprite ui_wq_bag_WQ02001", weapons);
-            Assert.Contains("Label_SWAttack: label \"40\"", weapons);
+            Assert.Contains("Label_SWAttack: label \"10\"", weapons);
             Assert.Contains("== WndUpLevel", Step(screen, 1));
             string back = Step(screen, 2);
             Assert.DoesNotContain("== WndUpLevel", back);
