@@ -30,8 +30,7 @@ namespace BeldeVia
                 {
                     players = new List<PlayerSnapshot>();
                 }
-                // Every read re-sorts ascending by score, so the lowest score comes first and
-                // index order is the reverse of leaderboard order.
+                // Every read re-sorts by score, highest first, so index order is leaderboard order.
                 players.Sort();
                 return players;
             }
@@ -142,8 +141,8 @@ namespace BeldeVia
     }
 
     /// <summary>
-    /// One leaderboard row; ordering compares score only, so rows with equal scores have no defined
-    /// order after a sort.
+    /// One leaderboard row; ordering compares score only, highest first, so rows with equal scores
+    /// have no defined order after a sort.
     /// </summary>
     public class PlayerSnapshot : IComparable<PlayerSnapshot>
     {
@@ -157,7 +156,7 @@ namespace BeldeVia
 
         public int CompareTo(PlayerSnapshot other)
         {
-            return score.CompareTo(other.score);
+            return other.score.CompareTo(score);
         }
     }
 }

@@ -585,6 +585,8 @@ namespace BeldeVia
             {
                 this.LevelType = (ELevelType)System.Enum.Parse(typeof(ELevelType), Helper.GetStringByJson(scenedata[0]["LevelType"]));
                 this.mCurGameResultProperty.Deserialize(scenedata[0]["GameResultData"]);
+                // such a level (a server level) spawns the levels rows of the file's LevelID, if it names one
+                mLevelID = scenedata[0].Keys.Contains("LevelID") ? Helper.GetIntByJson(scenedata[0]["LevelID"]) : 0;
             }
 
             //spawner

@@ -80,6 +80,11 @@ namespace BeldeVia
             {
                 Singleton<LevelManager>.Instance.Load("level_test", OnTestLoadFinished);
             }
+            else if (WndMainCity.ServerLevel)
+            {
+                // a level the server started is the one its LEVEL row (LevelName) names
+                Singleton<LevelManager>.Instance.Load(Global.LevelName, OnSceneLoadFinished);
+            }
             else
             {
                 Singleton<LevelManager>.Instance.LoadByExcel(Global.LevelID, OnSceneLoadFinished);
@@ -320,6 +325,9 @@ namespace BeldeVia
                         }
                         else if (Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin)
                         {
+                            // an endless run the server started is settled with it too (its score, waves and seconds)
+                            if (WndMainCity.ServerLevel)
+                                Singleton<SettleAccountManager>.Instance.EndLevel(VALLANIA.MISSION_REQ_CODE.MISSION_WIN, (uint)integral, (uint)(fTime * 1000), (uint)maxSpawnTimes, null);
                             Window<WndEndlessEnd>.Instance.Show();
                             // The gold shown on the combat screen's drop label is parsed as a
                             // uint, so that label must hold a plain non-negative number.

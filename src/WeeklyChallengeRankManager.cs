@@ -32,8 +32,7 @@ namespace BeldeVia
                     players = new List<PlayerSnapshot>();
                 }
 
-                // Sorted ascending by score on every read, so the highest weekly score ends up
-                // last.
+                // Sorted by weekly score on every read, the highest first.
                 players.Sort();
                 return players;
             }
@@ -113,7 +112,7 @@ namespace BeldeVia
                     info.name = item.name;
                     info.level = item.level;
                     info.fightPoint = item.fight;
-                    info.score = item.score;
+                    info.score = item.weeklyChallengeScore;
                     info.maxWave = item.monsterWaves;
                     // One-based position in the order the server sent the entries.
                     info.ranking = (uint)Players.Count + 1;

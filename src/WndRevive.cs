@@ -58,12 +58,13 @@ namespace BeldeVia
 				case "Button_Back":
 				
 					// Giving up in ELT_WuJin mode settles the run as a win with the current time
-					// and score. Teach levels return to the main city and are flagged as given up.
-					// Other levels go on to the weapon recommendation.
-					if(Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin)
+					// and score; in another level the server started, as a loss. Teach levels
+					// return to the main city and are flagged as given up. Other levels go on to
+					// the weapon recommendation.
+					if(Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin || WndMainCity.ServerLevel)
 					{
 						Message msg					= new Message("CMD_SETTLEACCOUNT");
-						msg.AddArg("Win", true);
+						msg.AddArg("Win", Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin);
 						msg.AddArg("Time", Singleton<LevelManager>.Instance.CurPlayingTime);
 						msg.AddArg("Integral", Singleton<LevelManager>.Instance.CurIntegral);
 						msg.AddArg("MaxSpawnTimes", Singleton<LevelManager>.Instance.MaxSpawnTimes);

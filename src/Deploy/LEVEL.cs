@@ -70,6 +70,14 @@ namespace BeldeVia.Deploy
             set { _Group = value; }
         }
 
+        // The ITEM_MAP ids a won mission of this level pays, one of each, with its gold.
+        private readonly global::System.Collections.Generic.List<string> _Drops = new global::System.Collections.Generic.List<string>();
+        [global::ProtoBuf.ProtoMember(8, Name = @"Drops", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public global::System.Collections.Generic.List<string> Drops
+        {
+            get { return _Drops; }
+        }
+
         private global::ProtoBuf.IExtension extensionObject;
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);

@@ -468,7 +468,7 @@ namespace BeldeVia.Server
 
         /// <summary>
         /// A map level needs its record (opened by finishing the one before); a level costs its
-        /// PConsume of hp, an endless run one endless count.
+        /// PConsume of hp, an endless run one endless count. The reply tells the level's pay (its drops).
         /// </summary>
         private static void StartMission(Session s, Account a, CS_PKG_START_MISSION_REQ req)
         {
@@ -495,14 +495,16 @@ namespace BeldeVia.Server
                     a.EndlessTimes--;
                 }
                 a.Mission = level.ID;
+                rsp.bases.AddRange(Pay(level));
                 s.Send(MsgID.SC_MSG_BASE_UPDATE_NOTIFY, a.Base());
             }
             s.Send(MsgID.SC_MSG_START_MISSION_RSP, rsp);
         }
 
         /// <summary>
-        /// Ends the running mission. A win counts a finish, keeps the best score, gives 3 stars and
-        /// opens the next level of its map group; endless keeps its best run, weekly adds its score.
+        /// Ends the running mission. A win counts a finish, keeps the best score, gives 3 stars,
+        /// opens the next level of its map group and pays the level; endless keeps its best run,
+        /// weekly adds its score.
         /// </summary>
         private static void Settle(Session s, Account a, CS_PKG_MISSION_SETTLE_ACCOUNTS_REQ req)
         {
@@ -516,8 +518,11 @@ namespace BeldeVia.Server
                 return;
             }
             var missions = new SC_PKG_MISSION_INFO_NOTIFY();
+            var bag = new SC_PKG_BAG_UPDATE_ITEM_RSP();
             if (req.code == MISSION_REQ_CODE.MISSION_WIN)
             {
+                rsp.bases.AddRange(Pay(level));
+                rsp.bases.ForEach(b => a.Grant(b.itemMapId, b.num, bag));
                 DT_MAP_MISSION_INFO record = a.Open(level.ID);
                 record.finishTimes++;
                 record.dailyFinishTimes++;
@@ -543,9 +548,19 @@ namespace BeldeVia.Server
             }
             rsp.score = req.score;
             s.Send(MsgID.SC_MSG_MISSION_INFO_NOTIFY, missions);
-            s.Send(MsgID.SC_MSG_BASE_UPDATE_NOTIFY, a.Base());
+            Push(s, a, bag);
             s.Send(MsgID.SC_MSG_SHARE_DATA_NOTIFY, new SC_PKG_SHARE_DATA_NOTIFY { data = a.Share() });
             s.Send(MsgID.SC_MSG_MISSION_SETTLE_ACCOUNTS_RSP, rsp);
+        }
+
+        // A level's pay: its gold (GoldStack, as WndActivityDaily tells it) and one of each drop it names.
+        private static IEnumerable<DT_ITEM_BASE> Pay(LEVEL level)
+        {
+            yield return new DT_ITEM_BASE { itemMapId = "1", num = level.GoldStack };
+            foreach (string drop in level.Drops)
+            {
+                yield return new DT_ITEM_BASE { itemMapId = drop, num = 1 };
+            }
         }
 
         #endregion
