@@ -222,7 +222,22 @@ namespace Game.Tests
             Assert.Contains("Label_Num: label \"5\"", endless);
             Assert.Contains("        Label_PlayerName: label \"Tester\"", endless);
             Assert.Contains("        Sprite_Ranking: sprite ui_wj_ph_1\n", endless);
-            Assert.Contains("== WndCombat", Step(screen, 1));
+            Assert.Contains("Label_TargetName: label \"Score\"", LastWindow(Step(screen, 1), "WndCombat"));
+        }
+
+        // J15 (A-L): the run is settled with the server: one run fewer, and the board holds the run's score.
+        [Fact]
+        public void AnEndlessRunIsSettledWithTheServer()
+        {
+            using var server = new ServerRun();
+            using var run = GameRun.AtHub("AutoPresent", "1");
+            string screen = run.Play(Login + "click Button_WndEndless\nframes 3\nclick Button_Fight\nframes 250\n" + Taps(12) + "frames 2700\nshow\nclick Button_Back\n"
+                + "frames 300\n" + Mark(0) + "click Button_Return\nframes 200\nclick Button_WndEndless\nframes 3\nshow", server.Address);
+            string score = LastWindow(Step(screen, 0), "WndCombat").Split("Label_TargetValue: label \"")[1].Split('"')[0].Trim();
+            Assert.NotEqual("0", score);
+            string endless = LastWindow(Step(screen, 1), "WndEndless");
+            Assert.Contains("Label_Num: label \"4\"", endless);
+            Assert.Contains("        Label_Integral: label \"" + score + "\"", endless);
         }
 
         // J16 (A-L): the normal level costs 5 stamina; quitting it returns to the online hub.
@@ -250,6 +265,17 @@ namespace Game.Tests
             string week = LastWindow(Step(screen, 0), "WndActivityWeek");
             Assert.Contains("Label_StrengthLegend: label \"35\"", week);
             Assert.Contains("== WndCombat", Step(screen, 1));
+        }
+
+        // J16, J17 (A-L): each difficulty plays its own level: daily Hell kills 6, weekly Normal 4 (campaign level 1: 3).
+        [Fact]
+        public void DailyHellAndWeeklyNormalPlayTheirOwnLevels()
+        {
+            string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Daily\nframes 3\nclick Button_Hell\nclick Button_Start\nframes 250\nshow\n" + Mark(0)
+                + "click Button_Pause\nframes 3\nclick Button_Back\nframes 200\nclick Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\nclick Button_Start\nframes 3\n"
+                + "click Button_Start\nframes 250\nshow");
+            Assert.Matches("Label_TargetValue: label \"Kill the enemies  .*0.*/6\"", LastWindow(Step(screen, 0), "WndCombat"));
+            Assert.Matches("Label_TargetValue: label \"Kill the enemies  .*0.*/4\"", LastWindow(Step(screen, 1), "WndCombat"));
         }
 
         // J18, J19 (A-L): the week view's leaderboard (filled from the server's list, ranks from 1) and
@@ -474,7 +500,8 @@ namespace Game.Tests
         }
 
         // J33 (M-Z): a won daily level ends in WndTaskEnd, settled with the server (the level's record takes the
-        // score). Restart plays it again (5 more stamina), Return goes to the hub, Continue to the daily window.
+        // score, the account the level's 2 gold). Restart plays it again (5 more stamina), Return goes to the hub,
+        // Continue to the daily window.
         [Fact]
         public void FinishAnActivityLevelThenRetryReturnOrContinue()
         {
@@ -492,14 +519,47 @@ namespace Game.Tests
             Assert.Contains("Label_Exp: label \"0\"", LastWindow(Step(screen, 0), "WndActivityDaily"));
             string end = LastWindow(Step(screen, 1), "WndTaskEnd");
             Assert.Contains("Sprite_DeathTips: sprite ui_hdb_rwwc", end);
+            Assert.Contains("Label_Gold: label \"2\"", end);
             Assert.Contains("Button_Continue: sprite , button on", end);
             string back = Step(screen, 2);
             Assert.Contains("== WndMainCity", back);
             Assert.Contains("Label_Power: label \"40\"", LastWindow(back, "WndMenu"));
+            Assert.Contains("Label_Money: label \"5004\"", LastWindow(back, "WndMenu"));
             string next = Step(screen, 3);
             Assert.DoesNotContain("== WndTaskEnd", next);
             Assert.Contains("Label_Exp: label \"30\"", LastWindow(next, "WndActivityDaily"));
             Assert.Contains("Label_Power: label \"35\"", LastWindow(next, "WndMenu"));
+        }
+
+        // J33 (M-Z): killed in a daily level and giving up, the level is settled as lost: WndTaskEnd tells the loss
+        // and pays nothing; the 5 stamina stay spent.
+        [Fact]
+        public void GivingUpADailyLevelEndsItAsLost()
+        {
+            string screen = Play("click Button_WndActivity\nframes 3\nclick Button_Daily\nframes 3\nclick Button_Start\nframes 1800\nclick Button_Back\nframes 200\nshow\n"
+                + Mark(0) + "click Button_Return\nframes 200\nshow");
+            string end = LastWindow(Step(screen, 0), "WndTaskEnd");
+            Assert.Contains("Sprite_DeathTips: sprite ui_hdb_rwsb", end);
+            Assert.Contains("Label_Lose: label", end);
+            Assert.DoesNotContain("== WndRecommendWeapon", Step(screen, 0));
+            Assert.Contains("Label_Power: label \"45\"", LastWindow(Step(screen, 1), "WndMenu"));
+            Assert.Contains("Label_Money: label \"5000\"", LastWindow(Step(screen, 1), "WndMenu"));
+        }
+
+        // J18 (A-L): two players' weekly wins: Ann's Hard (5 kills, 50 points) stands above Bob's Normal (4 kills, 40).
+        [Fact]
+        public void TheWeeklyBoardListsWeeklyPointsFromRankOne()
+        {
+            const string week = "frames 60\nclick Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\nclick Button_Start\nframes 3\n";
+            using var server = new ServerRun();
+            using var bob = GameRun.AtHub("PlayerName", "Bob", "AutoPresent", "1");
+            using var ann = GameRun.AtHub("PlayerName", "Ann", "AutoPresent", "1");
+            bob.Play(week + "click Button_Start\nframes 250\n" + Taps(20) + "frames 300", server.Address);
+            string screen = ann.Play(week + "click Button_Hard\nclick Button_Start\nframes 250\n" + Taps(25) + "frames 300\nclick Button_Return\nframes 200\n"
+                + "click Button_WndActivity\nframes 3\nclick Button_Week\nframes 3\nclick Button_Rank\nframes 3\nshow", server.Address);
+            string board = LastWindow(screen, "WndActivityWeekRanking");
+            // the rows in order: rank sprite, head, name, fight points, weekly points
+            Assert.Matches("ui_wj_ph_1\n.*\n.*\"Ann\"\n.*\n.*Label_Score: label \"50\"\n.*\n.*ui_wj_ph_2\n.*\n.*\"Bob\"\n.*\n.*Label_Score: label \"40\"", board);
         }
 
         static int Count(string text, string part)
