@@ -63,8 +63,8 @@ namespace BeldeVia
 
         /// <summary>
         /// Handlers are registered before loading starts so messages raised while the level builds
-        /// are not lost. "level_test" loads by scene name, every other level by its ID from the
-        /// level table.
+        /// are not lost. "level_test" and a level the server started load by name, every other
+        /// level by its ID from the level table.
         /// </summary>
         public void Enter()
         {
