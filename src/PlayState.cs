@@ -63,8 +63,8 @@ namespace BeldeVia
 
         /// <summary>
         /// Handlers are registered before loading starts so messages raised while the level builds
-        /// are not lost. "level_test" loads by scene name, every other level by its ID from the
-        /// level table.
+        /// are not lost. "level_test" and a level the server started load by name, every other
+        /// level by its ID from the level table.
         /// </summary>
         public void Enter()
         {
@@ -79,6 +79,11 @@ namespace BeldeVia
             if(Global.LevelName == "level_test")
             {
                 Singleton<LevelManager>.Instance.Load("level_test", OnTestLoadFinished);
+            }
+            else if (WndMainCity.ServerLevel)
+            {
+                // a level the server started is the one its LEVEL row (LevelName) names
+                Singleton<LevelManager>.Instance.Load(Global.LevelName, OnSceneLoadFinished);
             }
             else
             {
@@ -320,6 +325,9 @@ namespace BeldeVia
                         }
                         else if (Singleton<LevelManager>.Instance.LevelType == ELevelType.ELT_WuJin)
                         {
+                            // an endless run the server started is settled with it too (its score, waves and seconds)
+                            if (WndMainCity.ServerLevel)
+                                Singleton<SettleAccountManager>.Instance.EndLevel(VALLANIA.MISSION_REQ_CODE.MISSION_WIN, (uint)integral, (uint)(fTime * 1000), (uint)maxSpawnTimes, null);
                             Window<WndEndlessEnd>.Instance.Show();
                             // The gold shown on the combat screen's drop label is parsed as a
                             // uint, so that label must hold a plain non-negative number.
