@@ -218,7 +218,8 @@ namespace BeldeVia.Server
                     s.Send(MsgID.SC_MSG_REFRESH_SHOP_NOTIFY, refresh);
                     return;
                 case SHOP_TYPE.SHOP_TYPE_LOTTERY:
-                    LOTTERY lottery = DataContainer<string, LOTTERY>.Instance[goods.LotteryIndex];
+                    // The chest a lottery good opens: the first LOTTERY row of the good's currency and price.
+                    LOTTERY lottery = DataContainer<string, LOTTERY>.Instance.IDs.Select(k => DataContainer<string, LOTTERY>.Instance[k]).FirstOrDefault(l => l.Type == goods.Currency && l.Cost == goods.Price);
                     if (lottery != null)
                     {
                         for (uint i = 0; i < num * Math.Max(1, lottery.Times); i++)

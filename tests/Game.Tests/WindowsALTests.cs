@@ -432,37 +432,37 @@ namespace Game.Tests
             Assert.Equal("1,0", run.Saved("GetAward"));
         }
 
-        // On the third page: the first two read lottery_1..6, whose rows 2-4 are the online lottery's.
         [Fact]
         public void DrawFromTheLuckyDrawChests()
         {
             using var run = Hub("PlayerGold", "3000", "PlayerDiamond", "100");
             string[] s = Screens(run.Play(
-                ToHub + "click Button_Lottery\nframes 5\nshow\nclick Button_GoldEquipt 3\nframes 5\nclick Button_Black\n" +
-                "click Button_DoOneTime 3\nframes 5\n" + Mark + "\nshow\n" +
-                "click Button_Black\nclick Button_DoTenTimes 3\nframes 5\n" + Mark + "\nshow"));
+                ToHub + "click Button_Lottery\nframes 5\nshow\nclick Button_GoldEquipt\nframes 5\nclick Button_Black\n" +
+                "click Button_DoOneTime\nframes 5\n" + Mark + "\nshow\n" +
+                "click Button_Black\nclick Button_DoTenTimes\nframes 5\n" + Mark + "\nshow"));
             string draw = Window(s[0], "WndLuckDraw");
             Assert.Contains("Label_GoldCount: label \"1000\"", draw);
             Assert.Contains("Label_TenTimesDiamondCount: label \"900\"", draw);
+            Assert.Contains("Label_DiamondDescription: label \"10 more draws for a special prize\"", draw);
             Assert.Contains("== WndLevelGetSpoils", s[1]);
             // ten draws want 900 diamonds, none left
             Assert.Contains("== WndLackDiamond", s[2]);
             Assert.Contains(run.Saved("PlayerGold"), new[] { "2000", "2500", "3000", "3500" });
             Assert.Equal("0", run.Saved("PlayerDiamond"));
-            Assert.Contains("lottery_8:1,", run.Saved("LotteryTimes"));
-            Assert.Contains("lottery_9:0,", run.Saved("LotteryTimes"));
+            Assert.Contains("lottery_2:1,", run.Saved("LotteryTimes"));
+            Assert.Contains("lottery_3:0,", run.Saved("LotteryTimes"));
         }
 
         [Fact]
         public void FreeDiamondDrawByWatchingAnAd()
         {
             using var run = Hub("PlayerDiamond", "100");
-            string screen = run.Play(ToHub + "click Button_Lottery\nframes 60\nclick Button_PlayVedio 3\nframes 5\nshow");
+            string screen = run.Play(ToHub + "click Button_Lottery\nframes 60\nclick Button_PlayVedio\nframes 5\nshow");
             Assert.Contains("Label_NextDrawTime: label \"23:59:59\"", Window(screen, "WndLuckDraw"));
             Assert.Contains("== WndLevelGetSpoils", screen);
             Assert.Equal("100", run.Saved("PlayerDiamond"));
-            Assert.Contains("lottery_8:1,", run.Saved("LotteryTimes"));
-            Assert.NotNull(run.Saved("lottery_8"));
+            Assert.Contains("lottery_2:1,", run.Saved("LotteryTimes"));
+            Assert.NotNull(run.Saved("lottery_2"));
         }
 
         [Fact]
