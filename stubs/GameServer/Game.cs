@@ -219,7 +219,7 @@ namespace BeldeVia.Server
                     return;
                 case SHOP_TYPE.SHOP_TYPE_LOTTERY:
                     // The chest a lottery good opens: the first LOTTERY row of the good's currency and price.
-                    LOTTERY lottery = DataContainer<string, LOTTERY>.Instance.IDs.Select(k => DataContainer<string, LOTTERY>.Instance[k]).FirstOrDefault(l => l.Type == goods.Currency && l.Cost == goods.Price);
+                    LOTTERY lottery = DataContainer<string, LOTTERY>.Instance.Items.Values.FirstOrDefault(l => l.Type == goods.Currency && l.Cost == goods.Price);
                     if (lottery != null)
                     {
                         for (uint i = 0; i < num * Math.Max(1, lottery.Times); i++)
