@@ -413,9 +413,11 @@ namespace BeldeVia {
 				AllItems[info.id] = new StrategicPropDataEntity(info.id, info.itemid, info.expiringDate);
 				break;
 			}
-			// Indexing throws KeyNotFoundException for equipment or an unknown type, because those
-			// branches store nothing.
-			newItemCache.Add(AllItems[info.id]);
+			// Equipment and unknown types store nothing, so there is no new item to record.
+			IBagItem added;
+			if (AllItems.TryGetValue(info.id, out added)) {
+				newItemCache.Add(added);
+			}
 			Invalidate();
 		}
 
