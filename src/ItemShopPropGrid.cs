@@ -40,6 +40,7 @@ namespace BeldeVia
         public void InitGrid(ShopItem goods)
         {
             mGoods = goods;
+            WndObject.SetActive(true);
             // Any currency other than diamond or gold keeps the previous sprite.
             switch (goods.PriceType)
             {
