@@ -25,9 +25,8 @@ namespace BeldeVia
         {
             mRecBg = GetUITexture("Texture_RecBg");
             mGoods = goods;
-            // This renames the texture currently assigned; it does not load BgPicture. A null
-            // mainTexture would throw here.
-            mRecBg.mainTexture.name = goods.BgPicture;
+            // Loads the background picture named by BgPicture.
+            mRecBg.mainTexture = Resources.Load<Texture>(goods.BgPicture);
         }
         protected override void OnClicked(GameObject go)
         {
