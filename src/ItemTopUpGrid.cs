@@ -46,6 +46,7 @@ namespace BeldeVia
         /// </summary>
         public void InitGrid(ShopItem goods)
         {
+            this.WndObject.SetActive(true);
             // The ID is kept for the buy button, which always asks for exactly one unit.
             mID = goods.ID;
             mGetNum.text = goods.Number.ToString();
