@@ -792,6 +792,7 @@ namespace BeldeVia
             mPrefabNumHash.Clear();
             mCurPlayingTime = 0;
             mCurIntegral = 0;
+            mMaxSpawnTimes = 0;
 
             mCurKills = 0;
             mCurKillsIndex = 0;
