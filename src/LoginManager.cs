@@ -401,7 +401,7 @@ namespace BeldeVia
                 int endIndex = tUrl.IndexOf(":", startIndex);
                 ip = tUrl.Substring(startIndex, endIndex - startIndex);
                 int tmpStartIndex = endIndex + 1;
-                var tmpEndIndex = tUrl.IndexOf("?", tmpStartIndex);
+                var tmpEndIndex = tUrl.IndexOfAny(new[] { '/', '?' }, tmpStartIndex);
                 port = int.Parse(tUrl.Substring(tmpStartIndex, tmpEndIndex - tmpStartIndex));
                 return true;
             }
