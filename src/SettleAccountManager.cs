@@ -64,8 +64,8 @@ namespace BeldeVia
 		{
             SC_PKG_START_MISSION_RSP rsp = obj as SC_PKG_START_MISSION_RSP;
             var rs = new List<ItemMapCell>();
-            // Any code at or above SUCCESS counts as success; only that branch invokes the
-            // caller's callback, so on failure the start callback is never called.
+            // Any code at or above SUCCESS counts as success; on failure a message is shown and
+            // the start callback receives the code with an empty list.
             if (rsp.ret >= RETURN_CODE.SUCCESS)
             {
                 rsp.bases.ForEach(itemBase =>
@@ -121,6 +121,10 @@ namespace BeldeVia
                 Window<WndMsgBox>.Instance.SetMsg(rsp.ret.ToString(), false);
                 Window<WndMsgBox>.Instance.Show();
             }
+            if (rsp.ret < RETURN_CODE.SUCCESS && _startLevelCallback != null)
+            {
+                _startLevelCallback(rsp.ret, rs);
+            }
         }
 
         /// <summary>
@@ -169,7 +173,7 @@ namespace BeldeVia
                 });
             }
             
-            // Unlike the start response, the callback runs on failure too, with an empty list and
+            // As for the start response, the callback runs on failure too, with an empty list and
             // the server's stars and score.
             if (_endLevelCallback != null)
             {
