@@ -368,7 +368,7 @@ namespace BeldeVia
         {
             VALLANIA.SC_PKG_REFRESH_SHOP_NOTIFY info = obj as VALLANIA.SC_PKG_REFRESH_SHOP_NOTIFY;
 
-            if (info.type == SHOP_TYPE_MYSTERIOUS)
+            if (info.type == SHOP_TYPE_MYSTERIOUS && info.ret >= 0)
             {
                 // MysteriousGoods is read before any entry is removed because the getter builds
                 // the list from AllGoods. Once the old ids are gone, it could no longer find them.
@@ -379,8 +379,8 @@ namespace BeldeVia
                 }
 
                 // Nulling the list makes the next MysteriousGoods read rebuild it from the entries
-                // added below. The old goods are dropped even when ret is negative, so a failed
-                // refresh leaves the mysterious shop empty.
+                // added below. The old goods are dropped only when ret is not negative, so a failed
+                // refresh keeps the current mysterious shop.
                 _mysteriousGoods.Clear();
                 _mysteriousGoods = null;
             }
