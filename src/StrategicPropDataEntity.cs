@@ -70,9 +70,9 @@ namespace BeldeVia
                 if (_ID != value)
                 {
                     _ID = value;
-                    // Clears the cached config row so the next read looks up the new ResID. The
-                    // cached InternalWeaponData is not cleared here and keeps the old weapon.
+                    // Clears the cached config row and weapon so the next read looks up the new ResID.
                     _baseData = null;
+                    _internalWeaponData = null;
                 }
             }
         }
