@@ -57,9 +57,9 @@ namespace BeldeVia
             // from the epoch to midnight of the server day. For example, 90061000 ms (1970-01-02
             // 01:01:01) gives a daily value of 3661000.
             DailyTicks = ticks - (tDay.ToUniversalTime().Ticks - 621355968000000000) / 10000;
-            // _today is never updated here, so the reset also fires on later calls once the server
-            // day differs from the day the trigger was created.
+            // _today follows the server day, so the reset fires once when the server day changes.
             if (_today != tDay) {
+                _today = tDay;
                 ResetDailyEvent();
             }
         }
