@@ -1071,7 +1071,9 @@ namespace BeldeVia
                     if ((Singleton<GameDataManager>.Instance.TeachStep != 3 ||
                         (Singleton<GameDataManager>.Instance.TeachSecondaryStep[3] != 1 && Singleton<GameDataManager>.Instance.TeachSecondaryStep[3] != 2))
                     && (Singleton<GameDataManager>.Instance.TeachStep != 5 ||
-                        (Singleton<GameDataManager>.Instance.TeachSecondaryStep[5] != 1 && Singleton<GameDataManager>.Instance.TeachSecondaryStep[5] != 2)))
+                        (Singleton<GameDataManager>.Instance.TeachSecondaryStep[5] != 1 && Singleton<GameDataManager>.Instance.TeachSecondaryStep[5] != 2))
+                    && (Singleton<GameDataManager>.Instance.TeachStep != 7 ||
+                        (Singleton<GameDataManager>.Instance.TeachSecondaryStep[7] != 1 && Singleton<GameDataManager>.Instance.TeachSecondaryStep[7] != 2)))
                     {
                         return true;
                     }
