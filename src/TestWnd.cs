@@ -26,6 +26,7 @@ namespace BeldeVia
         }
 		protected override bool OnOpen()
 		{
+			mDatas.Clear();
 			for (int i = 0; i < mRoles.Length; ++i)
 			{
 				mDatas.Add(mRoles[i]);
