@@ -116,6 +116,7 @@ namespace BeldeVia
 			}
 			if (go.name == "Button_CloseAd#1")
 			{
+				ShowWidget("Widget_Ad#1", false);
                 if (Singleton<GameDataManager>.Instance.TeachStep != 1) { Close(); return; }
                 Singleton<TeachManeger>.Instance.SendStepEndMsg();
                 Singleton<TeachManeger>.Instance.SendStepBeginMsg(2);
