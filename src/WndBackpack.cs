@@ -243,10 +243,15 @@ namespace BeldeVia
 
                 if (newItem)
                 {
-                    EquipmentDataEntity tempEntityNumber = new EquipmentDataEntity(resId, equiplvid, num);
-                    // The first gain of an item not yet in the bag becomes a single slot holding
-                    // the whole amount.
+                    int maxSpack = (int)tempEntity.StackNumber;
+                    EquipmentDataEntity tempEntityNumber = new EquipmentDataEntity(resId, equiplvid, num > maxSpack ? maxSpack : num);
+                    // A gain with no non-full stack fills a new slot up to the stack size, and any
+                    // remainder goes to a recursive call.
                     GenerateBackpackItem(tempEntityNumber);
+                    if (num > maxSpack)
+                    {
+                        UpdateEquipment(resId, equiplvid, num - maxSpack);
+                    }
                 }else{
                     // Space left in the non-full stack. With a stack size of 99, a stack holding
                     // 90 and a gain of 15, 9 fill this stack and the remaining 6 go to a recursive
