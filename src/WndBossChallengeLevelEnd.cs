@@ -767,6 +767,10 @@ namespace BeldeVia
             // tweens start, and OnTweenFinished handles their end.
             Singleton<TimerManager>.Instance.AddTimer(mShowAwardTime, false, 0, (object[] obj) =>
             {
+                if (mTweenPos_Item0 == null)
+                {
+                    return;
+                }
                 for (int i = 0; i < mDropItemInfos.Length; i++)
                 {
                     mDropItemInfos[i].Tween.enabled = true;
@@ -775,6 +779,10 @@ namespace BeldeVia
 
                 Singleton<TimerManager>.Instance.AddTimer(mOverturnTime / 2f, false, 0, (objs) =>
                 {
+                    if (mTweenPos_Item0 == null)
+                    {
+                        return;
+                    }
                     for (int i = 0; i < mDropItemInfos.Length; i++)
                     {
                         mDropItemInfos[i].Button.SetState(UIButtonColor.State.Normal, true);
@@ -784,6 +792,10 @@ namespace BeldeVia
 
                 Singleton<TimerManager>.Instance.AddTimer(mOverturnTime, false, 0, (objss) =>
                 {
+                    if (mTweenPos_Item0 == null)
+                    {
+                        return;
+                    }
                     mTweenPos_Item0.enabled = true;
                     mTweenPos_Item1.enabled = true;
                     mTweenPos_Item2.enabled = true;
