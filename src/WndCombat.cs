@@ -1017,6 +1017,10 @@ namespace BeldeVia
 
         private void CloseBuyWeapon(params object[] obj)
         {
+            if (mWidgetBuyWeapon == null)
+            {
+                return;
+            }
             mWidgetBuyWeapon.gameObject.SetActive(false);
         }
 
