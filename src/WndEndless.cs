@@ -232,6 +232,7 @@ namespace BeldeVia
             // The player's own entry is filled before the rows are rebuilt from the manager's
             // current list.
             SetPlayerRankingInfo(Singleton<EndlessRankManager>.Instance.Self);
+            DestroyRankingItems();
             CreateRankingItems(Singleton<EndlessRankManager>.Instance.Players);
         }
     }
