@@ -84,6 +84,7 @@ namespace BeldeVia
             if(mItemRankList != null)
             {
                 mItemRankList.Destroy();
+                mItemRankList = null;
             }
 
             for(int i = 0; i < mItemTasks.Count; ++i)
