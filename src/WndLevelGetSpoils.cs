@@ -83,6 +83,7 @@ namespace BeldeVia
             // keep its frozen time scale.
             if (mPause)
                 Time.timeScale = 1.0f;
+            mPause = false;
 
             if (Window<WndCombat>.Exist)
             {
