@@ -80,6 +80,8 @@ namespace BeldeVia
                 case "Button_Ok":
                     if (Ok != null)
                     {
+                        mCancelParamList.Clear();
+                        Cancel = null;
                         // The callback runs before the clear, so it gets a copy of the arguments;
                         // if it sets Ok again, that new callback is wiped by the next line.
                         Ok(mOkParamList.ToArray());
@@ -90,6 +92,8 @@ namespace BeldeVia
                 case "Button_Cancel":
                     if (Cancel != null)
                     {
+                        mOkParamList.Clear();
+                        Ok = null;
                         Cancel(mCancelParamList.ToArray());
                         mCancelParamList.Clear();
                         Cancel = null;
