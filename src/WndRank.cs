@@ -55,8 +55,9 @@ namespace BeldeVia
 		{
 			if (itemRankList != null)
 			{
-				// Destroy is never followed by clearing the field.
+				// Destroy is followed by clearing the field so the next show rebuilds it.
 				itemRankList.Destroy();
+				itemRankList = null;
 			}
 			return true;
 		}
