@@ -140,9 +140,21 @@ namespace BeldeVia
                 return;
             }
 
-            // The loop only ends once it finds an entry after index whose Weight is 1; if there is
-            // none, it never ends. Random indexes WeaponIDs as well, so both lists must line up
-            // position for position.
+            // When no entry after index has Weight 1, there is nothing to offer, so the screen
+            // returns to the main city at once.
+            bool hasCandidate = false;
+            for (int i = index + 1; i < Singleton<GameDataManager>.Instance.Player.WeaponRecom.Count; i++)
+                if (Singleton<GameDataManager>.Instance.Player.WeaponRecom[i].Weight == 1)
+                    hasCandidate = true;
+            if (!hasCandidate)
+            {
+                BackMainCity();
+                Close();
+                return;
+            }
+
+            // The loop ends once it finds an entry after index whose Weight is 1. Random indexes
+            // WeaponIDs as well, so both lists must line up position for position.
             while (true)
             {
                 int Random = UnityEngine.Random.Range(index + 1, Singleton<GameDataManager>.Instance.Player.WeaponRecom.Count);
