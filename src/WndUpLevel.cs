@@ -181,6 +181,7 @@ namespace BeldeVia
                     {
                         // Submission runs through two effects: this one's callback plays the
                         // second, whose callback sends the request.
+                        ActiveSubmitButton(false);
                         Singleton<UEffectManager>.Instance.PlayEffect("fx_ui_shengxingliudong", mEffectDummy, 1, this.OnEffectHandler1);
                     }
                     break;
@@ -313,6 +314,8 @@ namespace BeldeVia
                 }
 
                 Window<WndMsgBox>.Instance.SetMsg(code.ToString());
+
+                ActiveSubmitButton(mUptakeItems.Count != 0);
                 Window<WndMsgBox>.Instance.Show();
             }
         }

@@ -185,12 +185,13 @@ namespace Game.Tests
             Assert.Contains("Label_NowPrice: label \"5000\"", shop);
         }
 
-        // J31 (J34 reaches it): the fill-in feeds the one unequipped item, the strategic prop.
+        // J31 (J34 reaches it): the fill-in feeds the one unequipped item, the strategic prop; a second tap
+        // while the effects play sends no second request for the consumed item.
         [Fact]
         public void LevelUpABagItemByConsumingOtherItems()
         {
             string screen = Play("click Button_WndBag\nframes 3\nclick Button_UpLv\nframes 3\nclick Button_Assemble\nframes 3\nshow\n" + Mark(0)
-                + "click Button_Up\nframes 100\nshow\n" + Mark(1) + "click WndUpSucceed\nframes 3\nshow");
+                + "click Button_Up\nclick Button_Up\nframes 100\nshow\n" + Mark(1) + "click WndUpSucceed\nframes 3\nshow");
             string filled = LastWindow(Step(screen, 0), "WndUpLevel");
             Assert.Contains("Label_LevelPData: label \"1/5\"", filled);
             Assert.Contains("Sprite_UptakeIcon#0: sprite ui_tt_dj_4", filled);
@@ -198,6 +199,7 @@ namespace Game.Tests
             Assert.Contains("Label_Spend: label \"500\"", filled);
             string done = LastWindow(Step(screen, 1), "WndUpSucceed");
             Assert.Contains("Sprite_Tips: sprite ui_cz_sjcg", done);
+            Assert.DoesNotContain("== WndMsgBox", Step(screen, 1));
             Assert.Contains("Label_LevelBData: label \"2(2)/5\"", done);
             string back = LastWindow(Step(screen, 2), "WndUpLevel");
             Assert.Contains("Label_LevelPData: label \"2/5\"", back);
