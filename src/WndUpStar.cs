@@ -133,6 +133,7 @@ namespace BeldeVia
                 mAmmoBData.gameObject.SetActive(false);
                 // The parent row is hidden too, so the unused stat disappears with its caption.
                 mAmmoBData.transform.parent.gameObject.SetActive(false);
+                mHpBData.transform.parent.gameObject.SetActive(true);
                 mHpBData.gameObject.SetActive(true);
                 mHpBData.text = oldRoleData.MaxHp.ToString();
 
@@ -145,6 +146,7 @@ namespace BeldeVia
                     mAttackAData.text = " ";
                     mAmmoAData.gameObject.SetActive(false);
                     mAmmoAData.transform.parent.gameObject.SetActive(false);
+                    mHpAData.transform.parent.gameObject.SetActive(true);
                     mHpAData.gameObject.SetActive(true);
                     mHpAData.text = " ";
                 }
@@ -162,6 +164,7 @@ namespace BeldeVia
                     mAttackAData.text = newRoleData.Hit.ToString();
                     mAmmoAData.gameObject.SetActive(false);
                     mAmmoAData.transform.parent.gameObject.SetActive(false);
+                    mHpAData.transform.parent.gameObject.SetActive(true);
                     mHpAData.gameObject.SetActive(true);
                     mHpAData.text = newRoleData.MaxHp.ToString();
                 }
@@ -180,6 +183,7 @@ namespace BeldeVia
                 mAttackBData.text = oldWeaponData.PhysicalAttack.ToString();
                 mHpBData.gameObject.SetActive(false);
                 mHpBData.transform.parent.gameObject.SetActive(false);
+                mAmmoBData.transform.parent.gameObject.SetActive(true);
                 mAmmoBData.gameObject.SetActive(true);
                 mAmmoBData.text = oldWeaponData.MaxMagazineNum.ToString();
                 if (oldWeaponData.CurrentStarLevel == oldWeaponData.CurrentStarLevelLimit)
@@ -191,6 +195,7 @@ namespace BeldeVia
                     mAttackAData.text = " ";
                     mHpAData.gameObject.SetActive(false);
                     mHpAData.transform.parent.gameObject.SetActive(false);
+                    mAmmoAData.transform.parent.gameObject.SetActive(true);
                     mAmmoAData.gameObject.SetActive(true);
                     mAmmoAData.text = " ";
                 }
@@ -206,6 +211,7 @@ namespace BeldeVia
                     mAttackAData.text = newWeaponData.PhysicalAttack.ToString();
                     mHpAData.gameObject.SetActive(false);
                     mHpAData.transform.parent.gameObject.SetActive(false);
+                    mAmmoAData.transform.parent.gameObject.SetActive(true);
                     mAmmoAData.gameObject.SetActive(true);
                     mAmmoAData.text = newWeaponData.MaxMagazineNum.ToString();
                 }
