@@ -296,8 +296,10 @@ namespace BeldeVia
         {
             // Once per calendar day, all per-weapon ad counters are reset and today's date is
             // stored. The default string yields a past date, so the first run always resets. The
-            // stored value is written as a short date and parsed back with the current culture.
-            if (DateTime.Parse(PlayerPrefs.GetString("LastWeaponRolePlayVideo", "2/5/1924")).Year != DateTime.Now.Year || DateTime.Parse(PlayerPrefs.GetString("LastWeaponRolePlayVideo", "2/5/1924")).DayOfYear != DateTime.Now.DayOfYear)
+            // stored value is written as a short date and parsed back with the current culture; a
+            // date it cannot read counts as a new day.
+            DateTime lastPlayDate;
+            if (!DateTime.TryParse(PlayerPrefs.GetString("LastWeaponRolePlayVideo", "2/5/1924"), out lastPlayDate) || lastPlayDate.Year != DateTime.Now.Year || lastPlayDate.DayOfYear != DateTime.Now.DayOfYear)
             {
                 Singleton<GameDataManager>.Instance.ResetallLimitPlaytime();
                 PlayerPrefs.SetString("LastWeaponRolePlayVideo", DateTime.Now.ToShortDateString());
@@ -415,7 +417,13 @@ namespace BeldeVia
                         mLabelPlayTime.text = string.Format("{0}/{1}", PlayerPrefs.GetInt("CurPlaytime_" + mEntity.ResID, 0), mEntity.AdSpend);
 
                     }
-
+                    else
+                    {
+                        mButtonBuy.gameObject.SetActive(false);
+                        mLabelSpend.gameObject.SetActive(false);
+                        mSpriteSpend.gameObject.SetActive(false);
+                        mButtonPlayvideo.gameObject.SetActive(false);
+                    }
                     mButtonTry.gameObject.SetActive(true);
                     break;
                     //for locked
