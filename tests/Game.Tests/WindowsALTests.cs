@@ -198,7 +198,8 @@ namespace Game.Tests
         [Fact]
         public void ClaimABossChallengePointsRewardOnlyWhenEarned()
         {
-            using var run = Hub("WaitPassLevelIDIndex", "15", "ChallengeIntergral2001", "150");
+            // stamped today, so a run on the weekly reset day (Monday) keeps the points
+            using var run = Hub("WaitPassLevelIDIndex", "15", "ChallengeIntergral2001", "150", "RefreshIntegralTime", DateTime.Now.ToString());
             string[] s = Screens(run.Play(
                 ToHub + "click Button_BossChallenge\nframes 5\nclick Button_Recieve\nframes 5\nshow\n" +
                 "click Button_Black\nclick Button_Recieve\nframes 5\n" + Mark + "\nshow"));
