@@ -274,9 +274,10 @@ namespace BeldeVia
             // If the stored date's year or day of year differs from today, all daily ad counts are
             // reset and today's date is saved. The default string makes the first run count as a
             // new day. Parsing depends on the current culture, and the date is written in that
-            // same short format.
-            if(DateTime.Parse(PlayerPrefs.GetString("LastWeaponRolePlayVideo","2/5/1924")).Year != DateTime.Now.Year
-                || DateTime.Parse(PlayerPrefs.GetString("LastWeaponRolePlayVideo", "2/5/1924")).DayOfYear != DateTime.Now.DayOfYear)
+            // same short format; a date the current culture cannot read also counts as a new day.
+            DateTime lastPlayDate;
+            if(!DateTime.TryParse(PlayerPrefs.GetString("LastWeaponRolePlayVideo","2/5/1924"), out lastPlayDate) || lastPlayDate.Year != DateTime.Now.Year
+                || lastPlayDate.DayOfYear != DateTime.Now.DayOfYear)
             {
                 Singleton<GameDataManager>.Instance.ResetallLimitPlaytime();
                 PlayerPrefs.SetString("LastWeaponRolePlayVideo", DateTime.Now.ToShortDateString());
