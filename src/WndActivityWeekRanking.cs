@@ -87,11 +87,11 @@ namespace BeldeVia
         }
 
         /// <summary>
-        /// Builds rows only when called, not in OnOpen; calling it twice without closing adds a
-        /// second set of rows.
+        /// Builds rows only when called, not in OnOpen; a second call replaces the first set of rows.
         /// </summary>
         public void UpdateRank()
         {
+            DestroyWeekRankingItems();
             CreateWeekRankingItems(Singleton<WeeklyChallengeRankManager>.Instance.Players);
         }
     }
