@@ -77,10 +77,10 @@ namespace BeldeVia.Server
                 a.Token = Guid.NewGuid().ToString("N");
                 rsp.uin = a.Uin;
                 rsp.tokens = a.Token;
-                // the game server is this same port
+                // the game server is this same port, in the zone url format that LoginManager reads
                 rsp.zoneList.Add(new SC_PKG_ACCOUNT_LOGIN_RSP.zone
                 {
-                    url = "ws://127.0.0.1:" + Program.Port + "?ws_type=ih",
+                    url = "ws://127.0.0.1:" + Program.Port + "/websocket?ws_type=ih",
                     onLineNum = (uint)mAccounts.Values.Count(x => x.Session != null),
                 });
             }
