@@ -27,7 +27,7 @@ namespace Game.Tests
             return window.Split(name + ": label \"")[1].Split('"')[0];
         }
 
-        // G1 + data job 13/14: three kills win level 1; the settlement counts the run up and pays it; the first clear
+        // three kills win level 1; the settlement counts the run up and pays it; the first clear
         // advances the campaign and unlocks the level's weapon and role for purchase
         [Fact]
         public void PlayAnOrdinaryLevelToVictory()
@@ -56,7 +56,7 @@ namespace Game.Tests
             Assert.Null(run.Saved("WQ12003_Lock"));
         }
 
-        // G2: killed after a kill or two, the free revive stands the player up with full health and the run's gold, shielded
+        // killed after a kill or two, the free revive stands the player up with full health and the run's gold, shielded
         // for a while; play goes on to victory and the gold of both lives is paid
         [Fact]
         public void DieAndReviveKeepingTheRunsGold()
@@ -76,7 +76,7 @@ namespace Game.Tests
             Assert.Equal("15", run.Saved("PlayerGold"));
         }
 
-        // G3: giving up when every recommended weapon is owned skips the offer and goes home, where the promotion shows
+        // giving up when every recommended weapon is owned skips the offer and goes home, where the promotion shows
         [Fact]
         public void DieAndGiveUpWithNothingLeftToRecommend()
         {
@@ -87,7 +87,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndRecommendWeapon", screen);
         }
 
-        // G4: while paused the level clock stands, and the monsters next to the player strike nothing for 40 s (they
+        // while paused the level clock stands, and the monsters next to the player strike nothing for 40 s (they
         // would kill in 30); play goes on after Continue
         [Fact]
         public void PauseStopsTheClockAndTheMonsters()
@@ -103,7 +103,7 @@ namespace Game.Tests
             Assert.NotEqual(time, Label(Window(s[3], "WndCombat"), "Label_LevelTimeS"));
         }
 
-        // G5: the ammo prop refills the reserve and the bomb kills every enemy; each count drops to 0
+        // the ammo prop refills the reserve and the bomb kills every enemy; each count drops to 0
         [Fact]
         public void UseTheAmmoAndBombProps()
         {
@@ -119,7 +119,7 @@ namespace Game.Tests
             Assert.Equal("0,0,0,0", run.Saved("PlayerPropNums"));
         }
 
-        // G6: Reload shows the reload bar and then fills the clip from the reserve; Prop switches to the prop's weapon
+        // Reload shows the reload bar and then fills the clip from the reserve; Prop switches to the prop's weapon
         [Fact]
         public void ReloadAndSwitchToThePropWeapon()
         {
@@ -136,7 +136,7 @@ namespace Game.Tests
             Assert.Contains("Button_Prop: sprite , button off", combat);   // cooling down
         }
 
-        // G7: the first wave's five kills score 50; the run ends by death and giving up; the end window counts the run
+        // the first wave's five kills score 50; the run ends by death and giving up; the end window counts the run
         // up and pays it, and the endless tasks (the ranking's score) grow by the kills, the gold and the score
         [Fact]
         public void EndlessRunScoresForTheTasksAndIsPaid()
@@ -167,7 +167,7 @@ namespace Game.Tests
             Assert.Equal("20", run.Saved("WaitPassLevelIDIndex"));
         }
 
-        // G8: the boss of the challenge is announced when it comes and when it falls; its points, gold and 1 % of the
+        // the boss of the challenge is announced when it comes and when it falls; its points, gold and 1 % of the
         // points as experience are paid at the end (99 + 1 experience raises the player to level 2); Home goes home
         [Fact]
         public void BossChallengeAnnouncesTheBossAndPaysItsPoints()
@@ -185,7 +185,7 @@ namespace Game.Tests
             Assert.Equal("100", run.Saved("PlayerExp"));
         }
 
-        // G10: at tutorial step 2 level 1 is won (step 3); Next leads to level 2, where low health pauses the game on the
+        // at tutorial step 2 level 1 is won (step 3); Next leads to level 2, where low health pauses the game on the
         // heal prop; its click grants and uses one for free and play resumes; winning level 2 ends step 3
         [Fact]
         public void TutorialCombatStepsTeachTheHealProp()
@@ -207,7 +207,7 @@ namespace Game.Tests
             Assert.Equal("0,0,0,0", run.Saved("PlayerPropNums"));
         }
 
-        // G11: the trial level is played with the tried role (role 1: 550 health, the equipped role 2 has 600); death
+        // the trial level is played with the tried role (role 1: 550 health, the equipped role 2 has 600); death
         // stands the player up again by itself, with no revive offer; the win goes home and grants nothing
         [Fact]
         public void TryARoleThroughTheTrialLevel()
@@ -227,7 +227,7 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("1_Lock"));
         }
 
-        // G12: Play Again on the level end plays the same level from the start; its second win pays again and does not
+        // Play Again on the level end plays the same level from the start; its second win pays again and does not
         // count as the next level
         [Fact]
         public void PlayALevelAgainFromItsEnd()
@@ -243,7 +243,7 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("WaitPassLevelIDIndex"));
         }
 
-        // G14: with manual aim (the default) a hold of the attack button slid off its centre aims, and its release fires;
+        // with manual aim (the default) a hold of the attack button slid off its centre aims, and its release fires;
         // twelve win level 1
         [Fact]
         public void WinALevelWithManualAimByHoldingTheAttackButton()
@@ -254,7 +254,7 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("WaitPassLevelIDIndex"));
         }
 
-        // G13: a survival level (8) is won by lasting its 30 s; the clock turns red for the last 10 s
+        // a survival level (8) is won by lasting its 30 s; the clock turns red for the last 10 s
         [Fact]
         public void SurviveTheTimeOfAChallengeLevel()
         {

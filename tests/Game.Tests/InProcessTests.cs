@@ -9,7 +9,7 @@ namespace Game.Tests
     // process's); every other test runs the host as a process of its own.
     public class InProcessTests
     {
-        // J21's fallback: with no video ready, WndGold's free-gold video offers the same gold for diamonds instead.
+        // with no video ready, WndGold's free-gold video offers the same gold for diamonds instead.
         [Fact]
         public void NoVideoReadyOffersTheGoldForDiamondsInstead()
         {
@@ -26,7 +26,7 @@ namespace Game.Tests
             Assert.Equal("45", run.Saved("PlayerDiamond"));
         }
 
-        // J3 paid (the store made to pay): pack 3 credits its 680 + 80 diamonds to the save and the hub
+        // the store made to pay: pack 3 credits its 680 + 80 diamonds to the save and the hub
         [Fact]
         public void APaidDiamondPackCreditsItsDiamonds()
         {

@@ -38,7 +38,7 @@ namespace Game.Tests
             return run.Play(Login + commands, server.Address);
         }
 
-        // Start + J24: the saved player logs in, the hub opens under the bar, each hub button opens its
+        // the saved player logs in, the hub opens under the bar, each hub button opens its
         // window and the bar's Button_Return brings the hub back.
         [Fact]
         public void LoginOpensTheOnlineHubAndTheTopBarReturnsFromEachWindow()
@@ -67,7 +67,6 @@ namespace Game.Tests
             }
         }
 
-        // J25
         [Fact]
         public void BuyGoldWithDiamondsFromTheTopBar()
         {
@@ -81,7 +80,7 @@ namespace Game.Tests
             Assert.Contains("Label_Masonry: label \"40\"", bought);
         }
 
-        // J26: recharge goods are paid in the store, which answers unpaid: the server refuses them.
+        // recharge goods are paid in the store, which answers unpaid: the server refuses them.
         [Fact]
         public void TopUpDiamondsIsRefusedWithoutAStorePayment()
         {
@@ -94,7 +93,6 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndMsgBox", after);
         }
 
-        // J27
         [Fact]
         public void BrowseTheShopTabs()
         {
@@ -112,7 +110,7 @@ namespace Game.Tests
             Assert.Contains("Button_Rec: sprite ui_bb_qy_2, button off", Step(screen, 3));
         }
 
-        // J27: the banner's buy opens the prop page, which lists its four goods with their limits.
+        // the banner's buy opens the prop page, which lists its four goods with their limits.
         [Fact]
         public void TheBannersBuyShowsEveryProp()
         {
@@ -123,7 +121,7 @@ namespace Game.Tests
             Assert.Equal(4, Count(page, "Label_LimitInfo"));
         }
 
-        // J28 and its limit: the goods may be bought 5 times; once sold out its Buy opens nothing.
+        // the goods may be bought 5 times; once sold out its Buy opens nothing.
         [Fact]
         public void BuyAPropInTheShopUpToItsLimit()
         {
@@ -142,7 +140,6 @@ namespace Game.Tests
             Assert.Contains("Label_Money: label \"4500\"", soldOut);
         }
 
-        // J29
         [Fact]
         public void BuyAWeaponInTheMysteryShop()
         {
@@ -156,7 +153,7 @@ namespace Game.Tests
             Assert.Contains("Button_Buy: sprite , button off", shop);
         }
 
-        // J30: a refresh puts sold goods on sale again.
+        // a refresh puts sold goods on sale again.
         [Fact]
         public void RefreshTheMysteryShop()
         {
@@ -171,7 +168,7 @@ namespace Game.Tests
             Assert.DoesNotContain("button off", shop.Substring(shop.IndexOf("Label_NowPrice", StringComparison.Ordinal)));
         }
 
-        // J30: with too few diamonds (50, 20 a refresh) the third refresh is refused and the page stays.
+        // with too few diamonds (50, 20 a refresh) the third refresh is refused and the page stays.
         [Fact]
         public void RefreshTheMysteryShopWithTooFewDiamondsKeepsItsPage()
         {
@@ -185,7 +182,7 @@ namespace Game.Tests
             Assert.Contains("Label_NowPrice: label \"5000\"", shop);
         }
 
-        // J31 (J34 reaches it): the fill-in feeds the one unequipped item, the strategic prop; a second tap
+        // the fill-in feeds the one unequipped item, the strategic prop; a second tap
         // while the effects play sends no second request for the consumed item.
         [Fact]
         public void LevelUpABagItemByConsumingOtherItems()
@@ -206,7 +203,7 @@ namespace Game.Tests
             Assert.Contains("Label_Money: label \"4500\"", LastWindow(Step(screen, 2), "WndMenu"));
         }
 
-        // J32: a weapon at its level cap takes 2 upgrade parts to its next star.
+        // a weapon at its level cap takes 2 upgrade parts to its next star.
         [Fact]
         public void RaiseABagItemsStar()
         {
@@ -225,7 +222,7 @@ namespace Game.Tests
             Assert.Contains("Button_Assemble: sprite , button off", after);
         }
 
-        // J15 (A-L): the leaderboard fills from the server's list (a row, 8 spaces in, ranks from 1).
+        // the leaderboard fills from the server's list (a row, 8 spaces in, ranks from 1).
         [Fact]
         public void StartAnEndlessRunFromTheOldEndlessScreen()
         {
@@ -238,7 +235,7 @@ namespace Game.Tests
             Assert.Contains("Label_TargetName: label \"Score\"", LastWindow(Step(screen, 1), "WndCombat"));
         }
 
-        // J15 (A-L): the run is settled with the server: one run fewer, and the board holds the run's score.
+        // the run is settled with the server: one run fewer, and the board holds the run's score.
         [Fact]
         public void AnEndlessRunIsSettledWithTheServer()
         {
@@ -253,7 +250,7 @@ namespace Game.Tests
             Assert.Contains("        Label_Integral: label \"" + score + "\"", endless);
         }
 
-        // J16 (A-L): the normal level costs 5 stamina; quitting it returns to the online hub.
+        // the normal level costs 5 stamina; quitting it returns to the online hub.
         [Fact]
         public void PlayTheDailyChallenge()
         {
@@ -269,7 +266,6 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndMain\n", back);
         }
 
-        // J17 (A-L)
         [Fact]
         public void PlayTheWeeklyChallenge()
         {
@@ -280,7 +276,7 @@ namespace Game.Tests
             Assert.Contains("== WndCombat", Step(screen, 1));
         }
 
-        // J16, J17 (A-L): each difficulty plays its own level: daily Hell kills 6, weekly Normal 4 (campaign level 1: 3).
+        // each difficulty plays its own level: daily Hell kills 6, weekly Normal 4 (campaign level 1: 3).
         [Fact]
         public void DailyHellAndWeeklyNormalPlayTheirOwnLevels()
         {
@@ -291,7 +287,7 @@ namespace Game.Tests
             Assert.Matches("Label_TargetValue: label \"Kill the enemies  .*0.*/4\"", LastWindow(Step(screen, 1), "WndCombat"));
         }
 
-        // J18, J19 (A-L): the week view's leaderboard (filled from the server's list, ranks from 1) and
+        // the week view's leaderboard (filled from the server's list, ranks from 1) and
         // reward lists open and return to it.
         [Fact]
         public void ViewTheWeeklyEventLeaderboardAndRewards()
@@ -317,7 +313,7 @@ namespace Game.Tests
             }
         }
 
-        // J28 (A-L): a gold draw costs 1000 gold and gives 500 gold or a strategic prop.
+        // a gold draw costs 1000 gold and gives 500 gold or a strategic prop.
         [Fact]
         public void DrawFromTheOldLottery()
         {
@@ -328,7 +324,7 @@ namespace Game.Tests
             Assert.True(drawn.Contains("Label_Money: label \"4000\"") || drawn.Contains("Label_Money: label \"4500\""), drawn);
         }
 
-        // J33 (A-L): the slots show the worn items; the primary weapon taken off loses its equipped mark.
+        // the slots show the worn items; the primary weapon taken off loses its equipped mark.
         [Fact]
         public void AssembleTheLoadout()
         {
@@ -348,7 +344,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Button_Equip", after);
         }
 
-        // J33 (A-L): after the bar's return the loadout window opens again and shows the player.
+        // after the bar's return the loadout window opens again and shows the player.
         [Fact]
         public void AssembleTheLoadoutOpensAgainAfterReturn()
         {
@@ -356,7 +352,7 @@ namespace Game.Tests
             Assert.Contains("Label_PlayerName: label \"Tester\"", LastWindow(screen, "WndAssembly"));
         }
 
-        // J31: a material picked by hand (the prop, 100 exp) fills the level-up and raises the weapon to level 2.
+        // a material picked by hand (the prop, 100 exp) fills the level-up and raises the weapon to level 2.
         [Fact]
         public void LevelUpABagItemWithAMaterialPickedByHand()
         {
@@ -365,7 +361,7 @@ namespace Game.Tests
             Assert.Contains("Label_LevelBData: label \"2(2)/5\"", LastWindow(screen, "WndUpSucceed"));
         }
 
-        // J33 (A-L): the secondary slot lists the worn WQ14003 and a bought WQ13001; equipping it moves the mark.
+        // the secondary slot lists the worn WQ14003 and a bought WQ13001; equipping it moves the mark.
         [Fact]
         public void EquipAnotherSecondaryWeapon()
         {
@@ -382,7 +378,7 @@ namespace Game.Tests
             }
         }
 
-        // J33 (A-L): the fight shown follows the server's share data: a bought WQ12003 (100) for WQ02001 (50).
+        // the fight shown follows the server's share data: a bought WQ12003 (100) for WQ02001 (50).
         [Fact]
         public void FightRisesAfterEquippingAStrongerWeapon()
         {
@@ -393,7 +389,7 @@ namespace Game.Tests
             Assert.Contains("Label_FightPoint: label \"360\"", LastWindow(Step(screen, 1), "WndAssembly"));
         }
 
-        // J31 (M-Z): the bar's return from the material picker closes it and shows level-up again.
+        // the bar's return from the material picker closes it and shows level-up again.
         [Fact]
         public void ReturnFromTheMaterialPickerShowsLevelUp()
         {
@@ -402,7 +398,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndGoodsSelect", screen);
         }
 
-        // J34 (A-L): the bag opens on its weapons; its level-up returns to it; a role shows its details.
+        // the bag opens on its weapons; its level-up returns to it; a role shows its details.
         [Fact]
         public void BrowseTheBagAndGoToLevelUp()
         {
@@ -554,7 +550,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndMenu", after);
         }
 
-        // J33 (M-Z): a won daily level ends in WndTaskEnd, settled with the server (the level's record takes the
+        // a won daily level ends in WndTaskEnd, settled with the server (the level's record takes the
         // score, the account the level's 2 gold). Restart plays it again (5 more stamina), Return goes to the hub,
         // Continue to the daily window.
         [Fact]
@@ -586,7 +582,7 @@ namespace Game.Tests
             Assert.Contains("Label_Power: label \"35\"", LastWindow(next, "WndMenu"));
         }
 
-        // J33 (M-Z): killed in a daily level and giving up, the level is settled as lost: WndTaskEnd tells the loss
+        // killed in a daily level and giving up, the level is settled as lost: WndTaskEnd tells the loss
         // and pays nothing; the 5 stamina stay spent.
         [Fact]
         public void GivingUpADailyLevelEndsItAsLost()
@@ -601,7 +597,7 @@ namespace Game.Tests
             Assert.Contains("Label_Money: label \"5000\"", LastWindow(Step(screen, 1), "WndMenu"));
         }
 
-        // J18 (A-L): two players' weekly wins: Ann's Hard (5 kills, 50 points) stands above Bob's Normal (4 kills, 40).
+        // two players' weekly wins: Ann's Hard (5 kills, 50 points) stands above Bob's Normal (4 kills, 40).
         [Fact]
         public void TheWeeklyBoardListsWeeklyPointsFromRankOne()
         {

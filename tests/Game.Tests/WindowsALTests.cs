@@ -539,7 +539,7 @@ namespace Game.Tests
             Assert.Equal("101|1\\=2;102|4\\=1;", run.Saved("EquipmentBackpack"));
         }
 
-        // J31: a piece taken off (201: +10 attack for the worn gun) adds nothing when the window shows again
+        // a piece taken off (201: +10 attack for the worn gun) adds nothing when the window shows again
         [Fact]
         public void TakenOffEquipmentAddsNoAttackWhenTheEquipmentWindowShowsAgain()
         {

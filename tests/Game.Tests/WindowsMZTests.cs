@@ -12,7 +12,6 @@ namespace Game.Tests
         const string NoSign = "1/1/3000";
 
         // The lines of the window `name` in the last `show` of a screen (up to the next window).
-        // J1
         [Fact]
         public void NavigateTheMainMenuToTheRolesTabAndBack()
         {
@@ -27,7 +26,7 @@ namespace Game.Tests
             Assert.Contains("Button_Role: sprite , button on", back);
         }
 
-        // J1: the boss challenge before level 15 only prompts
+        // the boss challenge before level 15 only prompts
         [Fact]
         public void MainMenuBossChallengeBeforeLevel15OnlyPrompts()
         {
@@ -40,7 +39,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndCostPrompt", shows[1]);
         }
 
-        // J2 and the ad stand-in: a finished video credits 2 diamonds; during the 30 s cooldown another click only prompts; after it, a video pays again
+        // with the ad stand-in, a finished video credits 2 diamonds; during the 30 s cooldown another click only prompts; after it, a video pays again
         [Fact]
         public void WatchAVideoAdOnTheMainMenuForDiamonds()
         {
@@ -55,7 +54,7 @@ namespace Game.Tests
             Assert.Equal("9", run.Saved("PlayerDiamond"));
         }
 
-        // J3 and the store stand-in: a diamond pack (the 3rd) ends unpaid and nothing is credited
+        // with the store stand-in, a diamond pack (the 3rd) ends unpaid and nothing is credited
         [Fact]
         public void BuyADiamondPackEndsUnpaidWithNothingCredited()
         {
@@ -68,7 +67,6 @@ namespace Game.Tests
             Assert.Equal("5", run.Saved("PlayerDiamond"));
         }
 
-        // J4
         [Fact]
         public void WatchAVideoInTheDiamondShopFor20Diamonds()
         {
@@ -82,7 +80,7 @@ namespace Game.Tests
             Assert.Equal("25", run.Saved("PlayerDiamond"));
         }
 
-        // J4: within the 4 h cooldown the video button is hidden and nothing can be claimed
+        // within the 4 h cooldown the video button is hidden and nothing can be claimed
         [Fact]
         public void DiamondShopVideoDuringItsCooldownIsHidden()
         {
@@ -95,7 +93,6 @@ namespace Game.Tests
             Assert.Contains("Label_Diamond: label \"5\"", LastWindow(screen, "WndMain"));
         }
 
-        // J5
         [Fact]
         public void ViewTheLeaderboard()
         {
@@ -109,7 +106,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndRank", screen.Substring(first.Length));
         }
 
-        // J6: the sign window opens by itself; today's claim pays once, and the claimed button is disabled
+        // the sign window opens by itself; today's claim pays once, and the claimed button is disabled
         [Fact]
         public void SignInDailyClaimsTodayOnce()
         {
@@ -125,7 +122,7 @@ namespace Game.Tests
             Assert.Equal("1,0,0,0,0,0,0", run.Saved("WeekSignStates"));
         }
 
-        // J6: on a day already signed the window does not open by itself and the next day's button stays disabled
+        // on a day already signed the window does not open by itself and the next day's button stays disabled
         [Fact]
         public void SignInOnADayAlreadySignedGivesNothing()
         {
@@ -140,7 +137,7 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("SignIndex"));
         }
 
-        // J6: the claim of the week's last day hides the main menu's sign button
+        // the claim of the week's last day hides the main menu's sign button
         [Fact]
         public void SignInOnTheLastDayOfTheWeekHidesTheSignButton()
         {
@@ -151,7 +148,6 @@ namespace Game.Tests
             Assert.Equal("0", run.Saved("WQ12003_Lock"));
         }
 
-        // J7
         [Fact]
         public void ChangeAudioAndDialogueAutoAdvanceSettings()
         {
@@ -169,7 +165,7 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("AutoPresent"));
         }
 
-        // J7/J9: in the save tutorial step (17) only Save and Load answer; Load ends the step, then Close works again
+        // in the save tutorial step (17) only Save and Load answer; Load ends the step, then Close works again
         [Fact]
         public void SettingsDuringTheSaveTutorialStepAnswerOnlySaveAndLoad()
         {
@@ -186,7 +182,7 @@ namespace Game.Tests
             Assert.Equal("18", run.Saved("TeachStep"));
         }
 
-        // J8: leaderboard and achievements while signed out start the sign-in; the label follows on the next open; sign-out
+        // leaderboard and achievements while signed out start the sign-in; the label follows on the next open; sign-out
         [Fact]
         public void UseGooglePlaySignInAchievementsAndLeaderboards()
         {
@@ -201,7 +197,7 @@ namespace Game.Tests
             Assert.Contains("Label_LoginOrLogout: label \"Sign out\"", shows[3]);
         }
 
-        // J9 and the cloud-save stand-in: Button_SaveGame, then a load brings the save back (screen and save file)
+        // with the cloud-save stand-in, Button_SaveGame, then a load brings the save back (screen and save file)
         [Fact]
         public void SaveTheGameInTheCloudThenALoadBringsItBack()
         {
@@ -213,7 +209,7 @@ namespace Game.Tests
             Assert.Equal("25", run.Saved("PlayerDiamond"));
         }
 
-        // J9: signed out, save and load only start the sign-in; a load with no cloud save changes nothing
+        // signed out, save and load only start the sign-in; a load with no cloud save changes nothing
         [Fact]
         public void CloudSaveOrLoadWhileSignedOutOnlySignsIn()
         {
@@ -225,7 +221,7 @@ namespace Game.Tests
             Assert.Equal("5", run.Saved("PlayerDiamond"));
         }
 
-        // J10: a new save plays the combat tutorial through its five prompts, then asks for the login
+        // a new save plays the combat tutorial through its five prompts, then asks for the login
         [Fact]
         public void PlayTheCombatTutorial()
         {
@@ -237,7 +233,7 @@ namespace Game.Tests
             Assert.Contains("Button_End", LastWindow(screen.Substring(0, login), "WndTeach"));
         }
 
-        // J10: the replay from the settings ends back at the main menu, not the login
+        // the replay from the settings ends back at the main menu, not the login
         [Fact]
         public void ReplayTheCombatTutorialFromTheSettings()
         {
@@ -250,7 +246,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndLogin", screen);
         }
 
-        // J11: the first list entry (not the equipped role) is previewed, then equipped
+        // the first list entry (not the equipped role) is previewed, then equipped
         [Fact]
         public void PreviewAndEquipARole()
         {
@@ -265,7 +261,6 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("CurRoleID"));
         }
 
-        // J14
         [Fact]
         public void PreviewAndEquipAWeapon()
         {
@@ -278,7 +273,7 @@ namespace Game.Tests
             Assert.Equal("WQ02001", run.Saved("CurWeaponID"));
         }
 
-        // J17: a role not owned yet is tried in the trial level
+        // a role not owned yet is tried in the trial level
         [Fact]
         public void TryARoleInTheTrialLevel()
         {
@@ -289,7 +284,7 @@ namespace Game.Tests
             Assert.Equal("1", run.Saved("1_Lock"));
         }
 
-        // J18: one gold step raises the equipped role's level and takes its price
+        // one gold step raises the equipped role's level and takes its price
         [Fact]
         public void LevelUpARoleWithGold()
         {
@@ -304,7 +299,7 @@ namespace Game.Tests
             Assert.Equal("2", run.Saved("1"));
         }
 
-        // J18: with too little gold the step only prompts; with too few diamonds the one-click max offers a top-up
+        // with too little gold the step only prompts; with too few diamonds the one-click max offers a top-up
         [Fact]
         public void LevelUpWithTooLittleGoldOrDiamondsChangesNothing()
         {
@@ -319,7 +314,7 @@ namespace Game.Tests
             Assert.Null(run.Saved("1"));
         }
 
-        // J18: the one-click max for diamonds
+        // the one-click max for diamonds
         [Fact]
         public void LevelUpARoleToMaxWithDiamonds()
         {
@@ -331,7 +326,7 @@ namespace Game.Tests
             Assert.Equal("50", run.Saved("PlayerDiamond"));
         }
 
-        // J18: at max level neither button charges anything
+        // at max level neither button charges anything
         [Fact]
         public void LevelUpAtMaxLevelDoesNothing()
         {
@@ -342,7 +337,7 @@ namespace Game.Tests
             Assert.Equal("500", run.Saved("PlayerDiamond"));
         }
 
-        // J19: below the recommended power, Fight offers WndUpPWR; its Role button leads to the roles tab
+        // below the recommended power, Fight offers WndUpPWR; its Role button leads to the roles tab
         [Fact]
         public void RaiseFightPowerBeforeALevel()
         {
@@ -357,7 +352,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndLevel", then);
         }
 
-        // J20: the pause stops the clock; Continue resumes the run; Return goes back to the main menu and saves
+        // the pause stops the clock; Continue resumes the run; Return goes back to the main menu and saves
         [Fact]
         public void PauseAnEndlessRun()
         {
@@ -374,7 +369,7 @@ namespace Game.Tests
             Assert.Equal("0", run.Saved("Task_monster_Level"));
         }
 
-        // J21: the first death in a run offers a free revive, which brings the player back at full health
+        // the first death in a run offers a free revive, which brings the player back at full health
         [Fact]
         public void ReviveAfterDeath()
         {
@@ -386,7 +381,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndRevive", shows[2]);
         }
 
-        // J21: later revives spend a token first, then diamonds; with too few diamonds only the top-up offer comes
+        // later revives spend a token first, then diamonds; with too few diamonds only the top-up offer comes
         [Fact]
         public void ReviveSpendsATokenThenDiamondsAndTooFewDiamondsDoNotRevive()
         {
@@ -402,7 +397,7 @@ namespace Game.Tests
             Assert.Equal("3", run.Saved("PlayerDiamond"));
         }
 
-        // J21: giving up after death in an endless run settles it
+        // giving up after death in an endless run settles it
         [Fact]
         public void GiveUpAfterDeathInAnEndlessRunSettlesIt()
         {
@@ -413,7 +408,7 @@ namespace Game.Tests
             Assert.DoesNotContain("== WndRecommendWeapon", screen);
         }
 
-        // J22: giving up a level offers the next recommended weapon at 90 %; one purchase unlocks and equips it
+        // giving up a level offers the next recommended weapon at 90 %; one purchase unlocks and equips it
         [Fact]
         public void BuyTheDiscountedRecommendedWeaponAfterGivingUp()
         {
@@ -430,7 +425,7 @@ namespace Game.Tests
             Assert.Equal("WQ04002", run.Saved("CurWeaponID"));
         }
 
-        // J22: with too few diamonds the offer only prompts; Back returns to the main menu
+        // with too few diamonds the offer only prompts; Back returns to the main menu
         [Fact]
         public void RecommendedWeaponWithTooFewDiamondsThenBackToTheMainMenu()
         {
@@ -444,7 +439,7 @@ namespace Game.Tests
             Assert.Null(run.Saved("CurWeaponID"));
         }
 
-        // J23: a reached task pays its reward once and moves to its next level (the claim lives in WndEndlessReady)
+        // a reached task pays its reward once and moves to its next level (the claim lives in WndEndlessReady)
         [Fact]
         public void ClaimATaskReward()
         {
@@ -458,7 +453,7 @@ namespace Game.Tests
             Assert.Equal("1100", run.Saved("PlayerGold"));
         }
 
-        // J12: a priced role (Ranger, 5000 gold; second list row) is bought, unlocked and equipped
+        // a priced role (Ranger, 5000 gold; second list row) is bought, unlocked and equipped
         [Fact]
         public void BuyAPricedRoleWithGold()
         {
@@ -476,7 +471,7 @@ namespace Game.Tests
             Assert.Equal("2", run.Saved("CurRoleID"));
         }
 
-        // J13: a video role (Scout, 3 videos; fourth list row) counts each finished video and is granted and equipped at the third
+        // a video role (Scout, 3 videos; fourth list row) counts each finished video and is granted and equipped at the third
         [Fact]
         public void EarnARoleByWatchingVideos()
         {
@@ -494,7 +489,7 @@ namespace Game.Tests
             Assert.Equal("3", run.Saved("LimitPlaytime_3"));
         }
 
-        // J15: a priced weapon (Shotgun, 300 diamonds; third list row) is bought, unlocked and equipped
+        // a priced weapon (Shotgun, 300 diamonds; third list row) is bought, unlocked and equipped
         [Fact]
         public void BuyAPricedWeaponWithDiamonds()
         {
@@ -512,7 +507,7 @@ namespace Game.Tests
             Assert.Equal("WQ13001", run.Saved("CurWeaponID"));
         }
 
-        // J16: a video weapon (Laser Gun, 3 videos; fourth list row) counts each finished video and is granted and equipped at the third
+        // a video weapon (Laser Gun, 3 videos; fourth list row) counts each finished video and is granted and equipped at the third
         [Fact]
         public void EarnAWeaponByWatchingVideos()
         {
@@ -530,7 +525,7 @@ namespace Game.Tests
             Assert.Equal("3", run.Saved("LimitPlaytime_WQ14003"));
         }
 
-        // J12/J15: with too little gold a priced role only prompts; with too few diamonds a priced weapon offers a top-up
+        // with too little gold a priced role only prompts; with too few diamonds a priced weapon offers a top-up
         [Fact]
         public void BuyARoleOrWeaponWithTooLittleCurrencyChangesNothing()
         {
