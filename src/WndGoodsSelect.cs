@@ -293,8 +293,8 @@ namespace BeldeVia
         {
             for (int i = 0; i < mSelectedGridItemList.Count; ++i)
             {
-                // Only the grid icons picked in this session are tracked. Items that were
-                // preselected through InitWndGoodsSelect keep their icon.
+                // Preselected grids were added to this list when their rows were built
+                // (ItemGoodsSelect), so their icons are cleared with the ones picked here.
                 mSelectedGridItemList[i].SelectIcon.gameObject.SetActive(false);
             }
 
