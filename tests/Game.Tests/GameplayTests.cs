@@ -5,7 +5,7 @@ using static Game.Tests.Shown;
 
 namespace Game.Tests
 {
-    // Playing a level (design/gameplay.md §5) and the rules its settlement rests on (design/data.md §4).
+    // Playing a level and the rules its settlement rests on.
     public class GameplayTests
     {
         // Separates the screens of one run: the host answers "no such widget: |".

@@ -10,9 +10,9 @@ using static Game.Tests.Shown;
 
 namespace Game.Tests
 {
-    // The online account: the start's login, the hub WndMainCity under the WndMenu bar, and the server
-    // jobs of design/jobs-windows-m-z.md part C and the old online windows of jobs-windows-a-l.md, each
-    // against its own server stand-in (ServerRun). A new account holds 5000 gold, 50 diamonds, 50 stamina.
+    // The online account: the start's login, the hub WndMainCity under the WndMenu bar, and the jobs of
+    // the server's windows, each against its own server stand-in (ServerRun). A new account holds 5000 gold,
+    // 50 diamonds, 50 stamina.
     public class OnlineTests
     {
         // The login: both links answer within the first frames.

@@ -5,7 +5,7 @@ using static Game.Tests.Shown;
 
 namespace Game.Tests
 {
-    // Jobs of the local-account windows M..Z (design/jobs-windows-m-z.md parts A and B) and the service stand-ins.
+    // Jobs of the local-account windows M..Z and the service stand-ins.
     public class WindowsMZTests
     {
         // A sign-in date in the future keeps WndSign from opening by itself at the hub.
