@@ -130,18 +130,9 @@ namespace BeldeVia
                     index = Singleton<GameDataManager>.Instance.Player.WeaponRecom.IndexOf(item);
             }
 
-            // If the last entry is already owned, there is nothing left to offer, so the screen
-            // returns to the main city at once. An empty WeaponRecom skips this check, and the
-            // Range call below then returns index.
-            if (index == Singleton<GameDataManager>.Instance.Player.WeaponRecom.Count - 1)
-            {
-                BackMainCity();
-                Close();
-                return;
-            }
-
-            // When no entry after index has Weight 1, there is nothing to offer, so the screen
-            // returns to the main city at once.
+            // When no entry after index has Weight 1 (also when the last entry is already owned,
+            // or WeaponRecom is empty), there is nothing left to offer, so the screen returns to
+            // the main city at once.
             bool hasCandidate = false;
             for (int i = index + 1; i < Singleton<GameDataManager>.Instance.Player.WeaponRecom.Count; i++)
                 if (Singleton<GameDataManager>.Instance.Player.WeaponRecom[i].Weight == 1)
