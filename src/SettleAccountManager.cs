@@ -92,10 +92,6 @@ namespace BeldeVia
                         rs.Add(ItemMapHelper.BuildItemInfo(itemBase.itemMapId, itemBase.num));
                     }
                 });
-                if (_startLevelCallback != null)
-                {
-                    _startLevelCallback(rsp.ret,rs);
-                }
             }
             else if (rsp.ret == RETURN_CODE.ERR_UNLOCK_CHAPTER)
             {
@@ -121,7 +117,7 @@ namespace BeldeVia
                 Window<WndMsgBox>.Instance.SetMsg(rsp.ret.ToString(), false);
                 Window<WndMsgBox>.Instance.Show();
             }
-            if (rsp.ret < RETURN_CODE.SUCCESS && _startLevelCallback != null)
+            if (_startLevelCallback != null)
             {
                 _startLevelCallback(rsp.ret, rs);
             }
