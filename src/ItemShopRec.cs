@@ -26,7 +26,7 @@ namespace BeldeVia
             mRecBg = GetUITexture("Texture_RecBg");
             mGoods = goods;
             // Loads the background picture named by BgPicture.
-            mRecBg.mainTexture = Resources.Load<Texture>(goods.BgPicture);
+            mRecBg.mainTexture = Singleton<ResourceManager>.Instance.LoadAsset<Texture>(goods.BgPicture);
         }
         protected override void OnClicked(GameObject go)
         {
