@@ -316,19 +316,7 @@ namespace BeldeVia
         {
             //每个模式寻找最后一条已记录的关卡记录
             int index = 0;
-            // The list scanned for LastEasyRecordIndex follows CurrentMapDegree, so it can be the
-            // Middle or Hard list rather than the Easy one. The other two indices always scan
-            // their own lists.
             List<LevelRecord> list = MapEasyLevelRecords;
-            switch (CurrentMapDegree)
-            {
-                case MapDegree.Middle:
-                    list = MapMiddleLevelRecords;
-                    break;
-                case MapDegree.Hard:
-                    list = MapHardLevelRecords;
-                    break;
-            }
             for (; index < list.Count; index++)
             {
                 if (list[index].state == LevelRecord.State.UnlockedWithoutRecord)
