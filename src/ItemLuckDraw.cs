@@ -147,10 +147,6 @@ namespace BeldeVia
 			
 			case "Button_PlayVedio":
 				PlayVideo();
-				SetPlayVedioUIEnabled(false);
-				// The cooldown uses VideoCD from the diamond single-draw entry, and it starts at
-				// click time, before the ad result is known.
-				SetNextDrawTime(currentPlayVedioLottery, DateTime.Now.AddHours(lotteryGroup[1].VideoCD));
 				break;
 
 			case "Button_GoldEquipt":
@@ -444,9 +440,12 @@ namespace BeldeVia
 				// User has opted to skip video, no reward!
 				//No reward
 				break;
-			// Only a finished ad grants the reward, always as a diamond single draw at no cost.
+			// Only a finished ad grants the reward, always as a diamond single draw at no cost, and
+			// starts the cooldown, which uses VideoCD from the diamond single-draw entry.
 			case ShowResult.Finished:
 				//获得奖励
+				SetPlayVedioUIEnabled(false);
+				SetNextDrawTime(currentPlayVedioLottery, DateTime.Now.AddHours(lotteryGroup[1].VideoCD));
 				currentLottery = lotteryGroup[1];
 				CostSuccessed ();
 				break;

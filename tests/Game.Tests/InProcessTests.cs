@@ -26,6 +26,21 @@ namespace Game.Tests
             Assert.Equal("45", run.Saved("PlayerDiamond"));
         }
 
+        // with no video ready, the lottery's free diamond draw grants nothing and stays offered, with no cooldown
+        [Fact]
+        public void NoVideoReadyKeepsTheFreeDiamondDrawOffered()
+        {
+            using var run = GameRun.AtHub("SignDate", "1/1/3000", "PlayerDiamond", "100");
+            var host = new HostInProcess(run);
+            host.Switch("Ads.UnityAdsManager", "FailForTest");
+            string screen = host.Play("frames 120\nclick Button_Lottery\nframes 60\nclick Button_PlayVedio\nframes 5\nshow\nquit");
+
+            Assert.Contains("Label_Tips: label \"Advertising temporarily unavailable\"", Window(screen, "WndMsgBox"));
+            Assert.DoesNotContain("Label_NextDrawTime", Window(screen, "WndLuckDraw"));
+            Assert.DoesNotContain("== WndLevelGetSpoils", screen);
+            Assert.Null(run.Saved("lottery_2"));
+        }
+
         // the store made to pay: pack 3 credits its 680 + 80 diamonds to the save and the hub
         [Fact]
         public void APaidDiamondPackCreditsItsDiamonds()
