@@ -28,6 +28,12 @@ namespace BeldeVia
             // Loads the background picture named by BgPicture.
             mRecBg.mainTexture = Singleton<ResourceManager>.Instance.LoadAsset<Texture>(goods.BgPicture);
         }
+        //rebinds the banner to the goods scrolled to
+        public void ResetGoods(ShopItem goods)
+        {
+            mGoods = goods;
+            mRecBg.mainTexture = Singleton<ResourceManager>.Instance.LoadAsset<Texture>(goods.BgPicture);
+        }
         protected override void OnClicked(GameObject go)
         {
             switch (go.name)

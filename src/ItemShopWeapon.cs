@@ -58,6 +58,15 @@ namespace BeldeVia
             SetInfo();
         }
 
+        /// <summary>
+        /// Rebinds the entry to the goods scrolled to.
+        /// </summary>
+        public void ResetGoods(ShopItem goods)
+        {
+            mGoods = goods;
+            SetInfo();
+        }
+
         protected override void OnClicked(GameObject go)
         {
             // Always asks for a quantity of one; the result arrives later in BuySuccess.
@@ -168,6 +177,7 @@ namespace BeldeVia
             // sold-out banner.
             if(mGoods.BuyCount>0)
             {
+                mBuyButton.isEnabled = true;
                 mSelaInfo.gameObject.SetActive(false);
             }
             else

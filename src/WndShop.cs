@@ -396,12 +396,20 @@ namespace BeldeVia
             {
                 return;
             }
-            // Only prop items rebind their data on drag. Items on other pages keep the data they
-            // were built with.
+            // The recommended index dots are not bound to goods, so they keep what they were built
+            // with.
             if (mCurWidget == mWidgetProp)
             {
                 ItemShopProp _item = item as ItemShopProp;
                 _item.ResetItemGrid(dataIndex);
+            }
+            else if (item is ItemShopRec)
+            {
+                (item as ItemShopRec).ResetGoods(Data.Global.Shop.RecommendedGoods[dataIndex]);
+            }
+            else if (item is ItemShopWeapon)
+            {
+                (item as ItemShopWeapon).ResetGoods(Data.Global.Shop.MysteriousGoods[dataIndex]);
             }
         }
 
